@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace Examples
+{
+    /// <summary>
+    /// One short example per library: mono Examples.exe &lt;name&gt; [args].
+    /// </summary>
+    public static class Program
+    {
+        static readonly Dictionary<string, Action<string[]>> examples = new Dictionary<string, Action<string[]>>
+        {
+        };
+
+        public static int Main(string[] args)
+        {
+            if (args.Length == 0 || !examples.ContainsKey(args[0]))
+            {
+                Console.WriteLine("usage: Examples.exe <name> [args]; names: " + string.Join(", ", examples.Keys));
+                return 1;
+            }
+            string[] rest = new string[args.Length - 1];
+            Array.Copy(args, 1, rest, 0, rest.Length);
+            examples[args[0]](rest);
+            return 0;
+        }
+    }
+}
