@@ -10,6 +10,8 @@ namespace Examples
     {
         static readonly Dictionary<string, Action<string[]>> examples = new Dictionary<string, Action<string[]>>
         {
+            { "pi620lx", Pi620lxExample.Run },
+            { "pi620", Pi620Example.Run },
         };
 
         public static int Main(string[] args)
