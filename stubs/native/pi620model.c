@@ -597,7 +597,7 @@ int p620_read_waveform_file(const char *filename, int fieldsize, double *wavefor
 {
 	FILE *f;
 	int n = 0;
-	char sep;
+	char sep[2];
 	if (!filename || !waveform || !length || fieldsize < 1)
 		return P620_ERR_PARAMETER;
 	f = fopen(filename, "r");
@@ -605,7 +605,7 @@ int p620_read_waveform_file(const char *filename, int fieldsize, double *wavefor
 		return P620_ERR_OPEN;
 	while (n < fieldsize && fscanf(f, " %lf", &waveform[n]) == 1) {
 		n++;
-		if (fscanf(f, " %1[,;]", &sep) < 0)
+		if (fscanf(f, " %1[,;]", sep) < 0)
 			break;
 	}
 	fclose(f);
