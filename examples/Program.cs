@@ -10,6 +10,9 @@ namespace Examples
     {
         static readonly Dictionary<string, Action<string[]>> examples = new Dictionary<string, Action<string[]>>
         {
+            { "pi40ivrt", Pi40ivrtExample.Run },
+            { "pi40iv", Pi40ivExample.Run },
+            { "picmlx", PicmlxExample.Run },
         };
 
         public static int Main(string[] args)

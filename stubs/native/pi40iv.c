@@ -11,7 +11,7 @@
  * channel-based) with the ids the libraries' enums declare. Errors use the libraries' ErrorCode values
  * and every one of them has a message.
  */
-#include <ctype.h>
+#include <errno.h>
 #include <math.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -354,12 +354,12 @@ static double now_s(void)
 	return t.tv_sec + t.tv_nsec / 1e9;
 }
 
-static void sleep_s(double d)
+/* Sleeps until the monotonic time t, also when a signal breaks the sleep. */
+static void sleep_until(double t)
 {
-	if (d <= 0)
-		return;
-	struct timespec t = { (time_t)d, (long)((d - (time_t)d) * 1e9) };
-	nanosleep(&t, NULL);
+	struct timespec ts = { (time_t)t, (long)((t - (time_t)t) * 1e9) };
+	while (clock_nanosleep(CLOCK_MONOTONIC, TIMER_ABSTIME, &ts, NULL) == EINTR)
+		;
 }
 
 /* After a relay change the switch is debounced once the longest settling time of the channels passes. */
@@ -777,12 +777,12 @@ int FN(IsDebounced)(int vi, int *isDebounced)
 int FN(WaitForDebounce)(int vi, int maxTime)
 {
 	SESSION(vi);
-	double left = s->settledAt - now_s();
-	if (left > maxTime / 1000.0) {
-		sleep_s(maxTime / 1000.0);
+	double limit = now_s() + maxTime / 1000.0;
+	if (s->settledAt > limit) {
+		sleep_until(limit);
 		return fail(s, MAX_TIME_EXCEEDED);
 	}
-	sleep_s(left);
+	sleep_until(s->settledAt + 1e-6);
 	return 0;
 }
 
