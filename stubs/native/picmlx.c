@@ -675,9 +675,16 @@ int PICMLX_GetUsableCards(int SID, int cardType, int *list, int *numCards)
 
 /* ---- the chassis file system ---- */
 
+static char root[PATH_MAX];
+
+/* The default temporary folder goes away with the process when nothing was left in it. */
+static void remove_root(void)
+{
+	rmdir(root);
+}
+
 static const char *fs_root(void)
 {
-	static char root[PATH_MAX];
 	if (!*root) {
 		const char *r = getenv("PICMLX_FS_ROOT"), *tmp = getenv("TMPDIR");
 		if (r && *r)
@@ -686,6 +693,8 @@ static const char *fs_root(void)
 			snprintf(root, sizeof root, "%s/picmlx-fs-XXXXXX", tmp && *tmp ? tmp : "/tmp");
 			if (!mkdtemp(root))
 				*root = 0;
+			else
+				atexit(remove_root);
 		}
 	}
 	return root;
