@@ -12,6 +12,9 @@ namespace Examples
         {
             { "pi620lx", Pi620lxExample.Run },
             { "pi620", Pi620Example.Run },
+            { "pi40ivrt", Pi40ivrtExample.Run },
+            { "pi40iv", Pi40ivExample.Run },
+            { "picmlx", PicmlxExample.Run },
         };
 
         public static int Main(string[] args)
