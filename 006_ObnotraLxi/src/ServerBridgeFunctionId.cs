@@ -22,6 +22,7 @@ namespace Obnotra.Lxi
         UseAnotherSession = (15 << 16) + 12,// 0x000f000c
         ReleaseAnotherSession = (15 << 16) + 13,// 0x000f000d
         ReleaseForUse = (15 << 16) + 14,	// 0x000f000e
+        CurrentSession = (15 << 16) + 14,	// 0x000f000e
         UseCard = (15 << 16) + 15,			// 0x000f000f
         UseCards = (15 << 16) + 16,			// 0x000f0010
         ReleaseCard = (15 << 16) + 17,		// 0x000f0011

@@ -94,6 +94,23 @@ namespace Lxi.Vxi11Discovery
                 return list;
             }
         }
+
+        /// <summary> Discover VXI-11 instruments in LAN </summary>
+        /// <param name="broadcastAddress"> Broadcast address </param>
+        /// <param name="discoveryParams"> Discovery parameters</param>
+        /// <returns>The hosts of the found instruments</returns>
+        public static IList<string> Vxi11NetworkDiscovery(string broadcastAddress, DiscoveryParameters discoveryParams)
+        {
+            IList<string> hosts = new List<string>();
+            foreach (IList<DeviceInfo> node in NetworkDiscovery(broadcastAddress, discoveryParams))
+            {
+                foreach (DeviceInfo info in node)
+                {
+                    hosts.Add(info.Host.ToString());
+                }
+            }
+            return hosts;
+        }
         
         /// <summary> Discover single instrument</summary>
 		/// <param name="hostname"> Hostname </param>

@@ -12,7 +12,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Net.NetworkInformation;
 
-using Obnotra.Lxi.Vxi11;
+using Lxi.Vxi11Discovery;
 using Obnotra.Lxi.Communication.Filters;
 
 namespace Obnotra.Lxi.Communication
@@ -35,11 +35,15 @@ namespace Obnotra.Lxi.Communication
             }
         }
 
-        protected System.Collections.Generic.List<Card> CardList
+        protected System.Collections.Generic.List<ICard> CardList
         {
             get
             {
                 return cardList;
+            }
+            set
+            {
+                cardList = value;
             }
         }
 
@@ -383,7 +387,7 @@ namespace Obnotra.Lxi.Communication
             echoPort = default(int?);
             rpcPort = default(int?);
             resource = string.Empty;
-            cardList = new List<Card>();
+            cardList = new List<ICard>();
             data = new Dictionary<string, object>();
             management = new LxiDeviceManagement(this);
         }
@@ -745,7 +749,7 @@ namespace Obnotra.Lxi.Communication
                 ReadOnlyCollection<Card> result;
                 lock (this)
                 {
-                    result = new ReadOnlyCollection<Card>(cardList);
+                    result = new ReadOnlyCollection<Card>(cardList.ConvertAll(card => (Card)card));
                 }
                 return result;
             }
@@ -1014,7 +1018,7 @@ namespace Obnotra.Lxi.Communication
 
         private bool locked;
 
-        private List<Card> cardList;
+        private List<ICard> cardList;
 
         private Dictionary<string, object> data;
 

@@ -15,7 +15,7 @@ namespace Obnotra.Lxi.Communication {
       /// <summary>
       /// Gets the class of the device.
       /// </summary>
-      DeviceClass LxiClass {
+      LxiClass LxiClass {
          // None (0) means the class is not specified, so callers should not treat zero as a valid
          // class.
          get;

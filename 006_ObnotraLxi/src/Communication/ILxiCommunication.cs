@@ -12,12 +12,12 @@ namespace Obnotra.Lxi.Communication {
       /// </summary>
       /// <param name="types">The types of the values to receive.</param>
       /// <returns>array of received values.</returns>
-      object[] ReceiveMessage (Type[] types);
+      object[] ReceiveMessage (params Type[] types);
 
       /// <summary>
       /// Sends a message made of the specified values.
       /// </summary>
       /// <param name="commandSignature">The values to send.</param>
-      void SendMessage (object[] commandSignature);
+      void SendMessage (params object[] commandSignature);
    }
 }

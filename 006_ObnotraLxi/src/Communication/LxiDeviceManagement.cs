@@ -68,7 +68,7 @@ namespace Obnotra.Lxi.Communication
         {
           // The trailing 512 is passed to the device as the longest version text to return.
           this.manager.Stream.SendMessage(
-            ServerBridgeFunctionId.ServerBridgeVersion,
+            ServerBridgeFunctionId.SbVersionString,
             512);
           return this.manager.Stream.ReceiveMessage(
             typeof(string))[ServerBridgeResponseParameter.Message] as string;
@@ -86,7 +86,7 @@ namespace Obnotra.Lxi.Communication
       lock (this)
       {
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.CardsCountCardType,
+          ServerBridgeFunctionId.GetCountCardByType,
           (int)cardType);
         return (int)this.manager.Stream.ReceiveMessage(
           typeof(int))[ServerBridgeResponseParameter.ArrayCountCardType];
@@ -103,7 +103,7 @@ namespace Obnotra.Lxi.Communication
         lock (this)
         {
           this.manager.Stream.SendMessage(
-            ServerBridgeFunctionId.CardsCountTotal);
+            ServerBridgeFunctionId.GetTotalCardsCount);
           return (int)this.manager.Stream.ReceiveMessage(
              typeof(int))[ServerBridgeResponseParameter.ArrayCountCardType];
         }
@@ -120,7 +120,7 @@ namespace Obnotra.Lxi.Communication
       lock (this)
       {
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.CardsCountOpened);
+          ServerBridgeFunctionId.GetTotalOpenedCards);
         return (int)this.manager.Stream.ReceiveMessage(
           typeof(int))[ServerBridgeResponseParameter.ArrayCountCardType];
       }
@@ -136,7 +136,7 @@ namespace Obnotra.Lxi.Communication
         lock (this)
         {
           this.manager.Stream.SendMessage(
-            ServerBridgeFunctionId.CardsCountClose);
+            ServerBridgeFunctionId.GetTotalModulesCount);
           return (int)this.manager.Stream.ReceiveMessage(
             typeof(int))[ServerBridgeResponseParameter.ArrayCountCardType];
         }
@@ -152,7 +152,7 @@ namespace Obnotra.Lxi.Communication
       lock (this)
       {
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.SessionsCountTotal);
+          ServerBridgeFunctionId.GetTotalSessionsCount);
         return (int)this.manager.Stream.ReceiveMessage(
           typeof(int))[ServerBridgeResponseParameter.ArrayCountCardType];
       }
@@ -172,7 +172,7 @@ namespace Obnotra.Lxi.Communication
       lock (this)
       {
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.SessionsCardCount,
+          ServerBridgeFunctionId.GetTotalSessionsByCardId,
           (int)cardsType, cardId);
         return (int)this.manager.Stream.ReceiveMessage(
             typeof(int))[ServerBridgeResponseParameter.ArrayCountCardType];
@@ -192,7 +192,7 @@ namespace Obnotra.Lxi.Communication
       lock (this)
       {
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.SessionsCardCount,
+          ServerBridgeFunctionId.GetTotalSessionsByCardId,
           (int)card.Info.TypeInfo, card.Info.Id);
         return (int)this.manager.Stream.ReceiveMessage(
             typeof(int))[ServerBridgeResponseParameter.ArrayCountCardType];
@@ -221,7 +221,7 @@ namespace Obnotra.Lxi.Communication
       lock (this)
       {
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.OpenSession,
+          ServerBridgeFunctionId.UseAnotherSession,
           (int)sessionId, token);
         this.manager.Stream.ReceiveMessage();
       }
@@ -254,7 +254,7 @@ namespace Obnotra.Lxi.Communication
       lock (this)
       {
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.ReleaseForeignSession,
+          ServerBridgeFunctionId.ReleaseAnotherSession,
           (int)sessionId);
         this.manager.Stream.ReceiveMessage();
       }
@@ -297,7 +297,7 @@ namespace Obnotra.Lxi.Communication
       lock (this)
       {
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.IsCardUsable,
+          ServerBridgeFunctionId.HasExclusiveAccess,
           (int)cardsType, cardId, (int)owner);
         // Any nonzero reply value means true.
         return (int)this.manager.Stream.ReceiveMessage(
@@ -366,7 +366,7 @@ namespace Obnotra.Lxi.Communication
       {
         // MAX_ITEMS is sent as the capacity of the returned list, 90 entries.
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.GetCardsListUsed,
+          ServerBridgeFunctionId.GetUsedCards,
           (int)cardType,
           MAX_ITEMS);
         return (int[])this.manager.Stream.ReceiveMessage(
@@ -386,7 +386,7 @@ namespace Obnotra.Lxi.Communication
       lock (this)
       {
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.GetCardsListUsable,
+          ServerBridgeFunctionId.GetUsableCards,
           (int)cardType, MAX_ITEMS);
         return (int[])this.manager.Stream.ReceiveMessage(
           typeof(int[])) [ServerBridgeResponseParameter.CardsList];
@@ -448,7 +448,7 @@ namespace Obnotra.Lxi.Communication
       lock (this)
       {
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.ChangeCardAccess,
+          ServerBridgeFunctionId.UseCard,
           (int)cardType, cardId, (int)cardAccess);
         this.manager.Stream.ReceiveMessage(typeof(int));
       }
@@ -467,7 +467,7 @@ namespace Obnotra.Lxi.Communication
         List<DeviceClient> clients = new List<DeviceClient>();
 
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.GetClientsConnected,
+          ServerBridgeFunctionId.GetConnectedHosts,
           1024);
         // The reply is a ';'-separated list of "<id>-<address>" entries. Empty entries are
         // dropped, so a trailing ';' or an empty reply gives no clients.
@@ -499,7 +499,7 @@ namespace Obnotra.Lxi.Communication
         List<DeviceClient> clients = new List<DeviceClient>();
 
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.GetCardClientsConnected,
+          ServerBridgeFunctionId.GetConnectedCardHosts,
           (int)cardType, cardId, 1024);
         // The reply has the same ';' and '-' layout as the connected-clients list. Empty entries
         // are skipped.
@@ -577,7 +577,7 @@ namespace Obnotra.Lxi.Communication
       {
         // MAX_ITEMS is sent as the capacity of the returned fan-speed list.
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.GetChassisSpeeds,
+          ServerBridgeFunctionId.GetChassisFanspeeds,
           MAX_ITEMS);
         return (int[])this.manager.Stream.ReceiveMessage(
           typeof(int[])) [ServerBridgeResponseParameter.ArrayOfInt];
@@ -595,7 +595,7 @@ namespace Obnotra.Lxi.Communication
       {
         // The value is passed on unchecked; the 0 to 100 range is left to the device.
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.SetChassisFanSpeed,
+          ServerBridgeFunctionId.SetChassisFanspeed,
           maxSpeed);
         this.manager.Stream.ReceiveMessage(typeof(int));
       }
@@ -813,7 +813,7 @@ namespace Obnotra.Lxi.Communication
     public void FsDownloadFile(string remoteFile, Stream stream, FileTransferProgressHandler progressStatus, int bufferSize = 512)
     {
       this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.FsDownloadFile,
+          ServerBridgeFunctionId.FsDownloadFileBegin,
           remoteFile);
       var response = this.manager.Stream.ReceiveMessage(
         typeof(int));
@@ -827,7 +827,7 @@ namespace Obnotra.Lxi.Communication
         do
         {
           this.manager.Stream.SendMessage(
-            ServerBridgeFunctionId.FsReceiveFile,
+            ServerBridgeFunctionId.FsDownloadFileData,
             bufferSize);
           response = this.manager.Stream.ReceiveMessage(
             typeof(byte[]));
@@ -839,7 +839,7 @@ namespace Obnotra.Lxi.Communication
         while (buffer.Length != 0);
         // The device expects this finish message after the empty chunk. Its reply must still be
         // read so the next request gets its own answer.
-        this.manager.Stream.SendMessage(ServerBridgeFunctionId.FsReceiveFileFinish);
+        this.manager.Stream.SendMessage(ServerBridgeFunctionId.FsDownloadFileEnd);
         response = this.manager.Stream.ReceiveMessage();
 
         // The stream is rewound so the caller can read the downloaded data at once. This requires
@@ -894,7 +894,7 @@ namespace Obnotra.Lxi.Communication
     public int FsGetDirectoryAttributes(string remoteDirectory)
     {
       this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsGetDirectoryAttr,
+        ServerBridgeFunctionId.FsGetDirectoryAttributes,
         remoteDirectory);
       return (int)this.manager.Stream.ReceiveMessage(
         typeof(int))[ServerBridgeResponseParameter.FileAttributes];
@@ -908,7 +908,7 @@ namespace Obnotra.Lxi.Communication
     public int FsGetFileAttributes(string remoteFile)
     {
       this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsGetFileAttr,
+        ServerBridgeFunctionId.FsGetFileAttributes,
         remoteFile);
       return (int)this.manager.Stream.ReceiveMessage(
         typeof(int))[ServerBridgeResponseParameter.FileAttributes];
@@ -924,7 +924,7 @@ namespace Obnotra.Lxi.Communication
     {
       // The attributes are sent before the path, the same order as in FsCreateDirectory.
       this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsSetDirAttr,
+        ServerBridgeFunctionId.FsSetDirectoryAttributes,
         attributes,
         remoteDirectory);
       this.manager.Stream.ReceiveMessage();
@@ -940,7 +940,7 @@ namespace Obnotra.Lxi.Communication
     {
       // The attributes are sent before the path, the same order as in FsCreateDirectory.
       this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsSetFileAttr,
+        ServerBridgeFunctionId.FsSetFileAttributes,
         attributes,
         remoteFile);
       this.manager.Stream.ReceiveMessage();
@@ -1006,7 +1006,7 @@ namespace Obnotra.Lxi.Communication
       // The start message carries the overwrite flag as 1 or 0. Its reply is read before any data
       // goes out, so a refused start stops the upload before the first chunk.
       this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsSendFileStart,
+        ServerBridgeFunctionId.FsUploadFileBegin,
         force ? 1 : 0,
         remoteFile);
       this.manager.Stream.ReceiveMessage();
@@ -1020,7 +1020,7 @@ namespace Obnotra.Lxi.Communication
         byte[] bytesToSend = new byte[bytes];
         Array.Copy(buffer, bytesToSend, bytes);
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.FsSendFile,
+          ServerBridgeFunctionId.FsUploadFileData,
           bytesToSend);
         // Every chunk waits for its reply before the next one, which keeps requests and replies
         // paired one to one.
@@ -1031,7 +1031,7 @@ namespace Obnotra.Lxi.Communication
 
       // The attributes go out only with the finish message, after all the data.
       this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsSendFileFinish,
+        ServerBridgeFunctionId.FsUploadFileEnd,
         attributes,
         remoteFile);
       this.manager.Stream.ReceiveMessage();
@@ -1045,7 +1045,7 @@ namespace Obnotra.Lxi.Communication
     public bool IsServiceRunning(LxiServices service)
     {
       this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.ProcessRunning,
+        ServerBridgeFunctionId.IsServiceRunning,
         (int)service);
       var response = this.manager.Stream.ReceiveMessage(
         typeof(int));
@@ -1074,7 +1074,8 @@ namespace Obnotra.Lxi.Communication
         if (CompareAlphanum(this.ServerBridgeVersion, "3.70") > 0)
         {
           this.manager.Stream.SendMessage(
-            ServerBridgeFunctionId.GetRemoteModuleVersion);
+            ServerBridgeFunctionId.GetRemoteModuleVersion,
+            (int)remoteModule);
           var response = this.manager.Stream.ReceiveMessage(
             typeof(string));
           if ((ServerBridgeErrorCode)response[ServerBridgeResponseParameter.StatusCode] != ServerBridgeErrorCode.Success)

@@ -7,7 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Obnotra.Lxi.Communication.Filters;
-using Obnotra.Lxi.Vxi11;
+using Lxi.Vxi11Discovery;
 
 namespace Obnotra.Lxi.Communication
 {

@@ -96,7 +96,7 @@ namespace Obnotra.Lxi.Communication.Filters
         /// their object answer from different threads
         /// </summary>
         /// <param name="commandSignature">transfered object</param>
-        public void SendMessage(object[] commandSignature)
+        public void SendMessage(params object[] commandSignature)
         {
             // The lock serializes whole command writes so two threads cannot interleave frames on
             // the shared socket.
@@ -118,7 +118,7 @@ namespace Obnotra.Lxi.Communication.Filters
         /// </summary>
         /// <param name="types">transfered object</param>
         /// <returns>transfered object answer</returns>
-        public object[] ReceiveMessage(Type[] types)
+        public object[] ReceiveMessage(params Type[] types)
         {
             // Holding the same lock as SendMessage keeps each reply paired with the thread that
             // reads it.

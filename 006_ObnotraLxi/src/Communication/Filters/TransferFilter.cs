@@ -47,6 +47,9 @@ namespace Obnotra.Lxi.Communication.Filters
                         stream.Position += (long)4;
                     }
 
+                    // An enum value (a function id) goes out as its int value.
+                    if (msg[i] is Enum)
+                        msg[i] = Convert.ToInt32(msg[i]);
                     // Dispatch uses the runtime type, so a null element throws
                     // NullReferenceException.
                     var type = msg[i].GetType().FullName;

@@ -48,7 +48,7 @@ namespace Obnotra.Lxi.Communication.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0},TCPIP[{1}]::INST0::INSTR onwards {2} ({3}).
+        ///   Looks up a localized string similar to TCPIP[{0}]::INST0::INSTR.
         /// </summary>
         internal static string ResDeviceManagerTS1 {
             get {
