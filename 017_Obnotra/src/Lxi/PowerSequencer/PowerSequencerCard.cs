@@ -82,6 +82,8 @@ namespace Obnotra.Lxi.PowerSequencer {
             // reach the device through this card's DeviceManager property.
             this.deviceManager = deviceManager;
             this.cardNumber = cardNumber;
+            cardId = cardNumber;
+            cardInfo = new CardInfo(this, CardType.PowerSequencer);
 
             // The device is opened read-only just long enough to build the subunits, whose
             // constructors query settle time and channel count; it is closed again so a new card
