@@ -11,6 +11,7 @@ namespace Examples
         static readonly Dictionary<string, Action<string[]>> examples = new Dictionary<string, Action<string[]>>
         {
             { "pipslx", PipslxExample.Run },
+            { "sequencer", SequencerExample.Run },
         };
 
         public static int Main(string[] args)

@@ -58,6 +58,7 @@ namespace Obnotra.LxiStandIn
         private void RegisterHandlers()
         {
             Register(new ServerBridgeHandler());     // 0x000F00xx, server bridge
+            Register(new PowerSequencerHandler());   // 0x0002xxxx, power sequencer (001 PipslxModule)
         }
 
         /// <summary>Adds a handler after those registered already.</summary>
