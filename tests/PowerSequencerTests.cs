@@ -47,11 +47,12 @@ namespace Obnotra.Tests
             {
                 new PowerSequencerManager(Resource, device.EchoPort, device.RpcPort),
                 new PowerSequencerManager(Resource, device.EchoPort),
+                new PowerSequencerManager(info),
                 new PowerSequencerManager(),
                 new PowerSequencerManager(),
             };
-            managers[2].Connect(Resource, device.EchoPort, device.RpcPort);
-            managers[3].Connect(info);
+            managers[3].Connect(Resource, device.EchoPort, device.RpcPort);
+            managers[4].Connect(info);
             foreach (PowerSequencerManager manager in managers)
             {
                 using (manager)
@@ -139,6 +140,11 @@ namespace Obnotra.Tests
                 PowerSequencerException busy = Assert.Throws<PowerSequencerException>(() => ((PowerSequencerCard)other.Cards[0]).Open());
                 Assert.Equal((int)PowerSequencerErrorCode.Busy, busy.ErrorCode);
                 Assert.False(other.Cards[0].IsOpen());
+
+                // A resource naming a bus loads the cards, then refuses it.
+                PowerSequencerException visa = Assert.Throws<PowerSequencerException>(() => new PowerSequencerManager("TCPIP::127.0.0.1::1.2::INSTR", device.EchoPort, device.RpcPort));
+                Assert.Equal((int)PowerSequencerErrorCode.BadVisaResource, visa.ErrorCode);
+                Assert.Equal("The driver calls viOpen() with a string that is too long. Can only happen when using PiVISA.", visa.Message);
             }
         }
     }
