@@ -15,6 +15,8 @@ namespace Examples
             { "pi40ivrt", Pi40ivrtExample.Run },
             { "pi40iv", Pi40ivExample.Run },
             { "picmlx", PicmlxExample.Run },
+            { "pipslx", PipslxExample.Run },
+            { "sequencer", SequencerExample.Run },
         };
 
         public static int Main(string[] args)
