@@ -10,6 +10,8 @@ namespace Examples
     {
         static readonly Dictionary<string, Action<string[]>> examples = new Dictionary<string, Action<string[]>>
         {
+            { "lxi", LxiExample.Run },
+            { "vxi11", Vxi11Example.Run },
         };
 
         public static int Main(string[] args)

@@ -169,6 +169,15 @@ namespace Obnotra.LxiStandIn
             }
         }
 
+        /// <summary>The number of cards the session uses.</summary>
+        public int UsedCardsOf(Session session)
+        {
+            lock (this)
+            {
+                return cardUse.Count(c => c.Value.ContainsKey(session));
+            }
+        }
+
         /// <summary>The number of cards used by any session.</summary>
         public int OpenedCardsCount
         {

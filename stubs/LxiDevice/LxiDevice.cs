@@ -58,6 +58,7 @@ namespace Obnotra.LxiStandIn
         private void RegisterHandlers()
         {
             Register(new ServerBridgeHandler());     // 0x000F00xx, server bridge
+            Register(new FileSystemHandler());       // 0x000F0029-0x000F003B, device file system
         }
 
         /// <summary>Adds a handler after those registered already.</summary>
