@@ -17,6 +17,8 @@ namespace Examples
             { "picmlx", PicmlxExample.Run },
             { "pipslx", PipslxExample.Run },
             { "sequencer", SequencerExample.Run },
+            { "lxi", LxiExample.Run },
+            { "vxi11", Vxi11Example.Run },
         };
 
         public static int Main(string[] args)

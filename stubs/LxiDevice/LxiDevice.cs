@@ -59,6 +59,7 @@ namespace Obnotra.LxiStandIn
         {
             Register(new ServerBridgeHandler());     // 0x000F00xx, server bridge
             Register(new PowerSequencerHandler());   // 0x0002xxxx, power sequencer (001 PipslxModule)
+            Register(new FileSystemHandler());       // 0x000F0029-0x000F003B, device file system
         }
 
         /// <summary>Adds a handler after those registered already.</summary>
