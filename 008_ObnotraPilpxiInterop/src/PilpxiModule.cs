@@ -453,7 +453,7 @@ namespace Obnotra.Pilpxi.Interop {
 						case "System.Char": Marshal.Copy(BitConverter.GetBytes((char)(object)attrValue), 0, unmanagedPointer, len); break;
 						case "System.Single": Marshal.Copy(BitConverter.GetBytes((float)(object)attrValue), 0, unmanagedPointer, len); break;
 						case "System.Double": Marshal.Copy(BitConverter.GetBytes((double)(object)attrValue), 0, unmanagedPointer, len); break;
-						case "System.Boolean": Marshal.Copy(BitConverter.GetBytes((bool)(object)attrValue), 0, unmanagedPointer, len); break;
+						case "System.Boolean": Marshal.Copy(BitConverter.GetBytes((bool)(object)attrValue ? 1 : 0), 0, unmanagedPointer, len); break;
 					}
 				}
 				ret = _SetAttribute(CardNum, SubNum, outputSub, (int)attrCode, unmanagedPointer);
