@@ -478,17 +478,17 @@ namespace Obnotra.Pipx40.Interop {
         InputComparator = 2,
         
         [System.ObsoleteAttribute("Use SubunitType.Switch instead.")]
-        Sw = 3,
+        Sw = 1,
         
-        Switch = 4,
+        Switch = 1,
         
         [System.ObsoleteAttribute("Use SubunitType.Multiplexer instead.")]
-        Mux = 5,
+        Mux = 2,
         
-        Multiplexer = 6,
+        Multiplexer = 2,
         
         [System.ObsoleteAttribute("Use SubunitType.MultiChannelMultiplexer instead.")]
-        Muxm = 7,
+        Muxm = 3,
         
         MultiChannelMultiplexer = 3,
         
@@ -513,7 +513,7 @@ namespace Obnotra.Pipx40.Interop {
         Resistor = 7,
         
         /// <summary>
-        /// From here on, each obsolete name has the same number as the member that replaces it.
+        /// Each obsolete name has the same number as the member that replaces it.
         /// Code that still uses the old name sends the same integer, and both names compare equal.
         /// </summary>
         [System.ObsoleteAttribute("Use SubunitType.Attenuator instead.")]

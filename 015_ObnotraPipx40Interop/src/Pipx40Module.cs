@@ -906,7 +906,7 @@ namespace Obnotra.Pipx40.Interop
                         case "System.Char": Marshal.Copy(BitConverter.GetBytes((Char)((object)attrValue)), 0, src, size); break;
                         case "System.Single": Marshal.Copy(BitConverter.GetBytes((Single)((object)attrValue)), 0, src, size); break;
                         case "System.Double": Marshal.Copy(BitConverter.GetBytes((Double)((object)attrValue)), 0, src, size); break;
-                        case "System.Boolean": Marshal.Copy(BitConverter.GetBytes((Boolean)((object)attrValue)), 0, src, size); break;
+                        case "System.Boolean": Marshal.Copy(BitConverter.GetBytes((Boolean)((object)attrValue) ? 1 : 0), 0, src, size); break;
                     }
                 }
 

@@ -8,6 +8,9 @@
 #ifndef CARDMODEL_H
 #define CARDMODEL_H
 
+/* The model's functions stay inside each library, so that every driver keeps its own cards. */
+#pragma GCC visibility push(hidden)
+
 /* Error codes (008 ErrorCode). */
 enum {
 	CM_OK = 0, CM_NOCARD = 1, CM_NOINFO = 2, CM_DISABLED = 3, CM_BADSUB = 4, CM_BADBIT = 5,
@@ -144,4 +147,5 @@ int cm_dio_validate_pattern(int card, const char *file, char *result, int len);
 /* Copies a text into a caller's buffer of len bytes (len < 0: unknown, the text is copied whole). */
 int cm_copy_text(const char *text, char *buf, int len);
 
+#pragma GCC visibility pop
 #endif
