@@ -10,6 +10,7 @@ namespace Examples
     {
         static readonly Dictionary<string, Action<string[]>> examples = new Dictionary<string, Action<string[]>>
         {
+            { "pifglx", PifglxExample.Run },
         };
 
         public static int Main(string[] args)
