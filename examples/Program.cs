@@ -19,6 +19,7 @@ namespace Examples
             { "sequencer", SequencerExample.Run },
             { "lxi", LxiExample.Run },
             { "vxi11", Vxi11Example.Run },
+            { "pifglx", PifglxExample.Run },
         };
 
         public static int Main(string[] args)
