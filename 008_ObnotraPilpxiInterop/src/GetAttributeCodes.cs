@@ -679,5 +679,32 @@ namespace Obnotra.Pilpxi.Interop
         /// <summary>
         ///AC_CMP_TIME_STAMP_RESET</summary>
         CmpTimeStampReset = 4630,
+        
+        /// <summary>
+        /// The names the managed card library (Obnotra.Lxi.Piplx) uses for some of the codes above.
+        /// </summary>
+        CurrentInMilliamps = CurrentMiliamps,
+        VoltageInVolts = VoltageVolts,
+        GetPot = GetPotVal,
+        SetPot = SetPotVal,
+        SavePot = SavePotVal,
+        LowRangeMinimum = LowRangeMin,
+        LowRangeMedium = LowRangeMed,
+        LowRangeMaximum = LowRangeMax,
+        LowRangeMaximumDeviation = LowRangeMaxDev,
+        LowRangePrecisionPercentage = LowRangePrecPc,
+        LowRangePrecisionDelta = LowRangePrecDel,
+        MediumRangeMinimum = MedRangeMin,
+        MediumRangeMedium = MedRangeMed,
+        MediumRangeMaximum = MedRangeMax,
+        MediumRangeMaximumDeviation = MedRangeMaxDev,
+        MediumRangePrecisionPercentage = MedRangePrecPc,
+        MediumRangePrecisionDelta = MedRangePrecDel,
+        HighRangeMinimum = HighRangeMin,
+        HighRangeMedium = HighRangeHigh,
+        HighRangeMaximum = HighRangeMax,
+        HighRangeMaximumDeviation = HighRangeMaxDev,
+        HighRangePrecisionPercentage = HighRangePrecPc,
+        HighRangePrecisionDelta = HighRangePrecDel,
     }
 }

@@ -1,3 +1,5 @@
+using FaultInsertionRestriction = Obnotra.Pilpxi.Interop.FaultInsertionRestrinctions;
+
 namespace Obnotra.Lxi.Piplx
 {
 	/// <summary>

@@ -1,4 +1,5 @@
 using System.Collections;
+using Obnotra.Pilpxi.Interop;
 
 namespace Obnotra.Lxi.Piplx
 {

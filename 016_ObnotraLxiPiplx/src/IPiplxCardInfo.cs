@@ -1,5 +1,7 @@
 using System;
 
+using CardStatuses = Obnotra.Lxi.Piplx.SubStatus;
+
 namespace Obnotra.Lxi.Piplx
 {
     /// <summary>

@@ -1,3 +1,5 @@
+using Obnotra.Pilpxi.Interop;
+
 namespace Obnotra.Lxi.Piplx
 {
     /// <summary>

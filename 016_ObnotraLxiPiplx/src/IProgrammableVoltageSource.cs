@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using Obnotra.Pilpxi.Interop;
 
 namespace Obnotra.Lxi.Piplx
 {

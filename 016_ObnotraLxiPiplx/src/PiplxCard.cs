@@ -6,6 +6,8 @@ using System.Linq;
 
 using Obnotra.Lxi.Communication;
 using Obnotra.Lxi.Piplx.Birst;
+using Obnotra.Pilpxi.Interop;
+using AttributeCode = Obnotra.Pilpxi.Interop.GetAttributeCodes;
 
 namespace Obnotra.Lxi.Piplx
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Obnotra.Lxi.Piplx.Info;
-using Obnotra.Lxi.Piplx.Interfaces;
 using Obnotra.Lxi.Piplx.Interop;
-using Obnotra.Lxi.Piplx.Interop.Types;
 using Obnotra.Lxi.Piplx.Properties;
 
 namespace Obnotra.Lxi.Piplx

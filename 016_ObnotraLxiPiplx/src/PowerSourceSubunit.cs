@@ -1,5 +1,5 @@
-using Obnotra.Lxi.Piplx.Info;
-using Obnotra.Lxi.Piplx.Interfaces;
+
+using AttributeCode = Obnotra.Pilpxi.Interop.GetAttributeCodes;
 
 namespace Obnotra.Lxi.Piplx
 {

@@ -1,8 +1,5 @@
 using System;
-using Obnotra.Lxi.Piplx.Info;
-using Obnotra.Lxi.Piplx.Interfaces;
 using Obnotra.Lxi.Piplx.Interop;
-using Obnotra.Lxi.Piplx.Interop.Types;
 using Obnotra.Lxi.Piplx.Properties;
 
 namespace Obnotra.Lxi.Piplx

@@ -1,8 +1,6 @@
 using System;
-using Obnotra.Lxi.Piplx.Info;
-using Obnotra.Lxi.Piplx.Interfaces;
 using Obnotra.Lxi.Piplx.Interop;
-using Obnotra.Lxi.Piplx.Interop.Types;
+using Obnotra.Pilpxi.Interop;
 
 namespace Obnotra.Lxi.Piplx
 {

@@ -1,11 +1,9 @@
 using System;
 using System.Text;
-using Obnotra.Lxi.Piplx.Info;
-using Obnotra.Lxi.Piplx.Interfaces;
 using Obnotra.Lxi.Piplx.Interop;
-using Obnotra.Lxi.Piplx.Interop.Types;
 using Obnotra.Lxi.Piplx.Properties;
-using Obnotra.Resources.PirmlInterop;
+using Obnotra.Pilpxi.Interop;
+using AttributeCode = Obnotra.Pilpxi.Interop.GetAttributeCodes;
 
 namespace Obnotra.Lxi.Piplx
 {

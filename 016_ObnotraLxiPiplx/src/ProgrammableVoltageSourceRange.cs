@@ -1,10 +1,7 @@
 using System;
-using Obnotra.Lxi.Piplx.Info;
-using Obnotra.Lxi.Piplx.Interfaces;
 using Obnotra.Lxi.Piplx.Interop;
-using Obnotra.Lxi.Piplx.Interop.Types;
 using Obnotra.Lxi.Piplx.Properties;
-using Obnotra.Resources.PirmlInterop;
+using AttributeCode = Obnotra.Pilpxi.Interop.GetAttributeCodes;
 
 namespace Obnotra.Lxi.Piplx
 {

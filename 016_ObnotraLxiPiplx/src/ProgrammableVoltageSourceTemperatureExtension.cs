@@ -1,7 +1,6 @@
 using System;
-using Obnotra.Lxi.Piplx.Info;
-using Obnotra.Lxi.Piplx.Interfaces;
 using Obnotra.Lxi.Piplx.Properties;
+using AttributeCode = Obnotra.Pilpxi.Interop.GetAttributeCodes;
 
 namespace Obnotra.Lxi.Piplx
 {

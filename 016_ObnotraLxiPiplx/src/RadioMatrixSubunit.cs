@@ -2,8 +2,6 @@ namespace Obnotra.Lxi.Piplx
 {
     using System;
     using Obnotra.Lxi.Communication;
-    using Obnotra.Lxi.Piplx.Info;
-    using Obnotra.Lxi.Piplx.Interfaces;
     using Obnotra.Lxi.Piplx.Interop;
     using Obnotra.Lxi.Piplx.Properties;
 

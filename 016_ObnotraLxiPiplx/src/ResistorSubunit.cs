@@ -1,7 +1,4 @@
 using System;
-using Obnotra.Lxi.Piplx.Info;
-using Obnotra.Lxi.Piplx.Interfaces;
-using Obnotra.Resources.PirmlInterop;
 
 namespace Obnotra.Lxi.Piplx
 {

@@ -1,6 +1,4 @@
 using System;
-using Obnotra.Lxi.Piplx.Info;
-using Obnotra.Lxi.Piplx.Interfaces;
 
 namespace Obnotra.Lxi.Piplx
 {

@@ -3,6 +3,7 @@ namespace Obnotra.Lxi.Piplx
     using System;
     using System.Linq;
     using System.Net.Sockets;
+    using AttributeCode = Obnotra.Pilpxi.Interop.GetAttributeCodes;
 
     /// <summary>
     /// Class contains object model for PIP Lx subunit.

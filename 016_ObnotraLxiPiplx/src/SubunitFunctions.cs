@@ -3,6 +3,7 @@ namespace Obnotra.Lxi.Piplx
     using System;
     using System.Collections.Generic;
     using System.Runtime.InteropServices;
+    using AttributeCode = Obnotra.Pilpxi.Interop.GetAttributeCodes;
 
     /// <summary>
     /// Class contains all functions which are commonly used by subunits.
@@ -615,14 +616,14 @@ namespace Obnotra.Lxi.Piplx
 
         internal static void BitToCrosspoint(PiplxCard card, int subunitNumber, int bitNumber, ref int column, ref int row, int columnsCount, int rowsCount)
         {
-            // Example: with 8 columns, bit 10 maps to row 2, column 2. Row is 1-based, while
-            // column is bitNumber mod columnsCount, so it can be 0.
-            row = bitNumber / columnsCount + 1;
+            // Example: with 8 columns, bit 10 maps to row 2, column 2, and bit 16 to row 2,
+            // column 8. Bit, row and column are all 1-based.
+            row = (bitNumber - 1) / columnsCount + 1;
             if (row > rowsCount)
             {
                 throw new ArgumentOutOfRangeException("bitNumber", "Bit number out of bounds!");
             }
-            column = bitNumber % columnsCount;
+            column = (bitNumber - 1) % columnsCount + 1;
         }
 
         internal static int CrosspointToBit(PiplxCard card, int subunitNumber, int column, int row, int columnsCount, int rowsCount)

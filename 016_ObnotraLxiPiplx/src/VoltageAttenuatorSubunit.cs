@@ -5,6 +5,7 @@ namespace Obnotra.Lxi.Piplx
     using System.Linq;
     using System.Net.Sockets;
     using System.Runtime.InteropServices;
+    using AttributeCode = Obnotra.Pilpxi.Interop.GetAttributeCodes;
 
     [Serializable]
     [ComVisible(false)]

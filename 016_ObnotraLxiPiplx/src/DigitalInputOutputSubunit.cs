@@ -1,0 +1,123 @@
+namespace Obnotra.Lxi.Piplx
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+
+    using AttributeCode = Obnotra.Pilpxi.Interop.GetAttributeCodes;
+
+    /// <summary>
+    /// Represents a digital input/output port: its channels, their directions and states, and
+    /// its pattern memory.
+    /// </summary>
+    [Serializable]
+    public sealed class DigitalInputOutputSubunit : Subunit, IDigitalInputOutputSubunit
+    {
+        private int bitsCount;
+        private ReadOnlyCollection<IDigitalInputOutputChannel> channels;
+
+        internal DigitalInputOutputSubunit(PiplxCard card, int subunitNumber)
+            : base(card, subunitNumber, SubunitType.DigitalInputOutput, true)
+        {
+            // The channel count is the subunit's width, read while the card is being loaded.
+            SubunitType type = SubunitType.None;
+            int rows = 0;
+            card.PiplxManager.SubInfo(card.Info.Id, subunitNumber, true, ref type, ref rows, ref bitsCount);
+
+            List<IDigitalInputOutputChannel> list = new List<IDigitalInputOutputChannel>(bitsCount);
+            for (int channel = 1; channel <= bitsCount; channel++)
+                list.Add(new DigitalInputOutputChannel(this, channel));
+            this.channels = new ReadOnlyCollection<IDigitalInputOutputChannel>(list);
+        }
+
+        public ReadOnlyCollection<IDigitalInputOutputChannel> Channels
+        {
+            get { return this.channels; }
+        }
+
+        public ClockPinMode ClockPinMode
+        {
+            get { return (ClockPinMode)SubunitFunctions.GetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioExtClockMode); }
+            set { SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioExtClockMode, (int)value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the directions of all channels as a mask: bit n set is channel n + 1 as
+        /// an output.
+        /// </summary>
+        public int Direction
+        {
+            get { return SubunitFunctions.DioGetPortDirection(this.Card, this.SubunitNumber); }
+            set { SubunitFunctions.DioSetPortDirection(this.Card, this.SubunitNumber, value); }
+        }
+
+        /// <summary>
+        /// Gets whether the port is enabled, or re-enables it when set to true. A port is
+        /// disabled by the card (for example on an overload), not by software.
+        /// </summary>
+        public bool IsEnabled
+        {
+            get { return !SubunitFunctions.DioCheckPortDisabled(this.Card, this.SubunitNumber); }
+            set
+            {
+                if (value)
+                    ReEnable();
+            }
+        }
+
+        public int PatternCount
+        {
+            get { return SubunitFunctions.GetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternTotalCount); }
+        }
+
+        public PatternMode PatternMode
+        {
+            get { return (PatternMode)SubunitFunctions.GetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternMode); }
+            set { SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternMode, (int)value); }
+        }
+
+        public int State
+        {
+            get { return GetState(); }
+            set { SubunitFunctions.WriteSubunit(this.Card, this.SubunitNumber, new int[] { value }); }
+        }
+
+        public void ClearSubunit()
+        {
+            SubunitFunctions.ClearSubunit(this.Card, this.SubunitNumber);
+        }
+
+        public byte GetPattern(int position)
+        {
+            // The position is selected first; the pattern attribute then reads that position.
+            SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternOffset, position);
+            return SubunitFunctions.GetAttribute<byte>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern);
+        }
+
+        public int GetState()
+        {
+            return SubunitFunctions.ViewSubunit(this.Card, this.SubunitNumber, this.IsOutput, this.bitsCount)[0];
+        }
+
+        public void ReEnable()
+        {
+            SubunitFunctions.DioPortReEnable(this.Card, this.SubunitNumber);
+        }
+
+        public void SetDirection(bool[] channelsDirection)
+        {
+            this.Direction = SubunitFunctions.BooleanArrayToBits(channelsDirection)[0];
+        }
+
+        public void SetPattern(int position, byte data)
+        {
+            SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternOffset, position);
+            SubunitFunctions.SetAttribute<byte>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern, data);
+        }
+
+        public void SetState(bool[] channelStates)
+        {
+            SubunitFunctions.WriteSubunit(this.Card, this.SubunitNumber, SubunitFunctions.BooleanArrayToBits(channelStates));
+        }
+    }
+}
