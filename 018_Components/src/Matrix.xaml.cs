@@ -258,7 +258,7 @@ namespace Components {
                 topTicks[x] = tick;
                 Grid.SetRow(tick, 1);
                 if (ReversedColumns)
-                    Grid.SetColumn(tick, displayedColumnsCount - x + pointColLoc - 1);
+                    Grid.SetColumn(tick, displayedColumnsCount - x + pointColLoc - 2);
                 else
                     Grid.SetColumn(tick, x + pointColLoc - 1);
                 matrix.Children.Add(tick);
@@ -271,7 +271,7 @@ namespace Components {
                 bottomTicks[x] = tick;
                 Grid.SetRow(tick, displayedRowsCount + pointRowLoc);
                 if (ReversedColumns)
-                    Grid.SetColumn(tick, displayedColumnsCount - x + pointColLoc - 1);
+                    Grid.SetColumn(tick, displayedColumnsCount - x + pointColLoc - 2);
                 else
                     Grid.SetColumn(tick, x + pointColLoc - 1);
                 matrix.Children.Add(tick);
@@ -287,7 +287,7 @@ namespace Components {
                 }
                 leftTicks[y] = tick;
                 if (ReversedRows)
-                    Grid.SetRow(tick, displayedRowsCount - y + pointRowLoc - 1);
+                    Grid.SetRow(tick, displayedRowsCount - y + pointRowLoc - 2);
                 else
                     Grid.SetRow(tick, y + pointRowLoc - 1);
                 Grid.SetColumn(tick, pointColLoc - 2);
@@ -300,7 +300,7 @@ namespace Components {
                 }
                 rightTicks[y] = tick;
                 if (ReversedRows)
-                    Grid.SetRow(tick, displayedRowsCount - y + pointRowLoc - 1);
+                    Grid.SetRow(tick, displayedRowsCount - y + pointRowLoc - 2);
                 else
                     Grid.SetRow(tick, y + pointRowLoc - 1);
                 Grid.SetColumn(tick, displayedColumnsCount + pointColLoc);
@@ -317,7 +317,7 @@ namespace Components {
             // indexed [visible row, visible column], so x here runs over rows and y over columns.
             for (y = 0; y < displayedColumnsCount; y++) {
                 for (x = 0; x < displayedRowsCount; x++) {
-                    MSwitch sw = new MSwitch(x + 1, y + 1);
+                    MSwitch sw = new MSwitch(x + 1, y + 1) { ColorOn = SwitchColorOn, ColorOff = SwitchColorOff };
                     sw.MouseEnterClickableAreaEvent += MSwitch_MouseEnterClickableAreaEvent;
                     sw.MouseLeaveClickableAreaEvent += MSwitch_MouseLeaveClickableAreaEvent;
                     sw.ActualViewStatusRequest += Switch_ActualShiftRequest;
@@ -327,11 +327,11 @@ namespace Components {
                     DependencyPropertyDescriptor.FromProperty(MSwitch.SwitchStateDP, typeof(MSwitch)).AddValueChanged(sw, RaiseDisplayedSwitch_Clicked);
                     displayedSwitches[x, y] = sw;
                     if (ReversedRows)
-                        Grid.SetRow(sw, displayedRowsCount - x + pointRowLoc - 1);
+                        Grid.SetRow(sw, displayedRowsCount - x + pointRowLoc - 2);
                     else
                         Grid.SetRow(sw, x + pointRowLoc - 1);
                     if (ReversedColumns)
-                        Grid.SetColumn(sw, displayedColumnsCount - y + pointColLoc - 1);
+                        Grid.SetColumn(sw, displayedColumnsCount - y + pointColLoc - 2);
                     else
                         Grid.SetColumn(sw, y + pointColLoc - 1);
                     matrix.Children.Add(sw);
@@ -1113,7 +1113,7 @@ namespace Components {
             }
             if (location == LabelLocation.Top || location == LabelLocation.Bottom) {
                 if (ReversedColumns)
-                    Grid.SetColumn(labelUC, displayedColumnsCount - row + 4);
+                    Grid.SetColumn(labelUC, displayedColumnsCount - row + 1);
                 else
                     Grid.SetColumn(labelUC, row + 2);
                 if (row < displayedColumnsCount)
@@ -1121,7 +1121,7 @@ namespace Components {
             }
             else {
                 if (ReversedRows)
-                    Grid.SetRow(labelUC, displayedRowsCount - row + 4);
+                    Grid.SetRow(labelUC, displayedRowsCount - row + 1);
                 else
                     Grid.SetRow(labelUC, row + 2);
                 if (row < displayedRowsCount)
