@@ -1378,11 +1378,11 @@ namespace Components {
                 matrix.Children.Remove(uc);
             }
 
-            // The visible window of labels is added back in order, starting at grid column 2. The
+            // The visible window of labels is added back in order, starting at grid column 2 (at the last switch column when reversed). The
             // label lists must cover every column, which UpdateLabelsByDefault ensures.
             for (int x = 0; x < displayedColumnsCount; x++) {
-                Grid.SetColumn(topLabels[x + ActualViewColumnShift], x + 2);
-                Grid.SetColumn(bottomLabels[x + ActualViewColumnShift], x + 2);
+                Grid.SetColumn(topLabels[x + ActualViewColumnShift], ReversedColumns ? displayedColumnsCount - x + 1 : x + 2);
+                Grid.SetColumn(bottomLabels[x + ActualViewColumnShift], ReversedColumns ? displayedColumnsCount - x + 1 : x + 2);
                 matrix.Children.Add(topLabels[x + ActualViewColumnShift]);
                 matrix.Children.Add(bottomLabels[x + ActualViewColumnShift]);
             }
@@ -1460,8 +1460,8 @@ namespace Components {
             }
 
             for (int x = 0; x < displayedRowsCount; x++) {
-                Grid.SetRow(leftLabels[x + ActualViewRowShift], x + 2);
-                Grid.SetRow(rightLabels[x + ActualViewRowShift], x + 2);
+                Grid.SetRow(leftLabels[x + ActualViewRowShift], ReversedRows ? displayedRowsCount - x + 1 : x + 2);
+                Grid.SetRow(rightLabels[x + ActualViewRowShift], ReversedRows ? displayedRowsCount - x + 1 : x + 2);
                 matrix.Children.Add(leftLabels[x + ActualViewRowShift]);
                 matrix.Children.Add(rightLabels[x + ActualViewRowShift]);
             }
