@@ -1378,8 +1378,9 @@ namespace Components {
                 matrix.Children.Remove(uc);
             }
 
-            // The visible window of labels is added back in order, starting at grid column 2 (at the last switch column when reversed). The
-            // label lists must cover every column, which UpdateLabelsByDefault ensures.
+            // The visible window of labels is added back in order, starting at grid column 2 (at the
+            // last switch column when reversed). The label lists must cover every column, which
+            // UpdateLabelsByDefault ensures.
             for (int x = 0; x < displayedColumnsCount; x++) {
                 Grid.SetColumn(topLabels[x + ActualViewColumnShift], ReversedColumns ? displayedColumnsCount - x + 1 : x + 2);
                 Grid.SetColumn(bottomLabels[x + ActualViewColumnShift], ReversedColumns ? displayedColumnsCount - x + 1 : x + 2);
