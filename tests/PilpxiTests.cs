@@ -339,10 +339,11 @@ namespace Obnotra.Tests
         {
             int card = Open(9), dir = 0, disabled = 0;
             Assert.Equal(0, PilpxiModule.DioPortReEnable(card, 1));
-            Assert.Equal(0, PilpxiModule.DioSetPortDirection(card, 1, 0x0F));
+            Assert.Equal(0, PilpxiModule.DioSetPortDirection(card, 1, 0));
+            Assert.Equal(0, PilpxiModule.DioSetChannelDirection(card, 1, 1, 1));
             Assert.Equal(0, PilpxiModule.DioSetChannelDirection(card, 1, 8, 1));
             Assert.Equal(0, PilpxiModule.DioGetPortDirection(card, 1, ref dir));
-            Assert.Equal(0x8F, dir);
+            Assert.Equal(2, dir);
             Assert.Equal(0, PilpxiModule.DioGetChannelDirection(card, 1, 5, ref dir));
             Assert.Equal(0, dir);
             Assert.Equal(0, PilpxiModule.WriteSub(card, 1, new[] { 0x81 }));

@@ -208,10 +208,10 @@ namespace Obnotra.Tests
             Assert.Equal(0, Pipx40Module.GetAttribute(vi, 1, 1, GetAttributeCodes.DataDump, ref dump));
             Assert.StartsWith("PSUDC", dump.ToString());
             Assert.Equal(0, Pipx40Module.DioPortReEnable(dio, 2));
-            Assert.Equal(0, Pipx40Module.DioSetPortDirection(dio, 2, 0xF0));
-            Assert.Equal(0, Pipx40Module.DioSetChannelDirection(dio, 2, 1, 1));
+            Assert.Equal(0, Pipx40Module.DioSetPortDirection(dio, 2, 1));
             Assert.Equal(0, Pipx40Module.DioGetPortDirection(dio, 2, ref dir));
-            Assert.Equal(0xF1, dir);
+            Assert.Equal(1, dir);
+            Assert.Equal(0, Pipx40Module.DioSetChannelDirection(dio, 2, 2, 0));
             Assert.Equal(0, Pipx40Module.DioGetChannelDirection(dio, 2, 2, ref dir));
             Assert.Equal(0, dir);
             Assert.Equal(0, Pipx40Module.DioCheckPortDisabled(dio, 2, ref disabled));

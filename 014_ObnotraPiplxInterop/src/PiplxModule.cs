@@ -556,11 +556,11 @@ namespace Obnotra.Piplx.Interop
                         case "System.Boolean":
                             AttrValue = (T)(object)BitConverter.ToBoolean(bAttrValue, 0);
                             break;
-                        // The whole Capacity-sized buffer is decoded as ASCII and appended. The
+                        // The text up to its terminating null is decoded as ASCII and appended. The
                         // builder is not cleared first, so any text already in it stays in front
                         // of the result.
                         case "System.Text.StringBuilder":
-                            ((StringBuilder)(object)AttrValue).Append(Encoding.ASCII.GetString(bAttrValue));
+                            ((StringBuilder)(object)AttrValue).Append(Encoding.ASCII.GetString(bAttrValue).Split('\0')[0]);
                             break;                       
                     }
                 }
@@ -692,7 +692,7 @@ namespace Obnotra.Piplx.Interop
                             Marshal.Copy(BitConverter.GetBytes((double)(object)AttrValue), 0, pAttrValue, size);
                             break;
                         case "System.Boolean":
-                            Marshal.Copy(BitConverter.GetBytes((bool)(object)AttrValue), 0, pAttrValue, size);
+                            Marshal.Copy(BitConverter.GetBytes((bool)(object)AttrValue ? 1 : 0), 0, pAttrValue, size);
                             break;                                       
                     }
                 }

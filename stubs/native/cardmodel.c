@@ -1437,7 +1437,8 @@ int cm_birst_get_attribute(int card, int sub, int out, unsigned code, unsigned *
 	return CM_OK;
 }
 
-/* ---- DIO: each DIO subunit is one port of 8 channels; direction bit set = output ---- */
+/* ---- DIO: each DIO subunit is one port of 8 channels, each an input (0) or an output (1); the
+ *      port direction is 0 (all inputs), 1 (all outputs) or, read back, 2 (mixed) ---- */
 
 static int dio_sub(int card, int sub, card_t **k, sub_t **s)
 {
@@ -1494,8 +1495,8 @@ int cm_dio_set_port_dir(int card, int sub, int dir)
 	sub_t *s;
 	int e = dio_sub(card, sub, &k, &s);
 	if (e) return e;
-	if ((unsigned)dir >> s->bits) return CM_BADATTRVALUE;
-	s->dirs = (unsigned)dir;
+	if (dir != 0 && dir != 1) return CM_BADATTRVALUE;
+	s->dirs = dir ? (1u << s->bits) - 1 : 0;
 	s->state[0] &= s->dirs;
 	return CM_OK;
 }
@@ -1506,7 +1507,7 @@ int cm_dio_get_port_dir(int card, int sub, int *dir)
 	sub_t *s;
 	int e = dio_sub(card, sub, &k, &s);
 	if (e) return e;
-	*dir = (int)s->dirs;
+	*dir = s->dirs == 0 ? 0 : s->dirs == (1u << s->bits) - 1 ? 1 : 2;
 	return CM_OK;
 }
 
