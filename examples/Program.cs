@@ -10,6 +10,9 @@ namespace Examples
     {
         static readonly Dictionary<string, Action<string[]>> examples = new Dictionary<string, Action<string[]>>
         {
+            { "pilpxi", PilpxiExample.Run },
+            { "pipx40", Pipx40Example.Run },
+            { "piplx", PiplxExample.Run },
         };
 
         public static int Main(string[] args)
