@@ -1080,7 +1080,7 @@ int cm_batt_interlock(int card, int sub, int *state)
 	int e;
 	if (!k) return CM_NOCARD;
 	if (sub != 0 && (e = get_typed(card, sub, CM_BATT, NULL, &s))) return e;
-	if (!(k->spec->caps & CAP_HWIL)) return 69;   /* hardware interlock not supported */
+	if (!(k->spec->caps & CAP_HWIL)) return CM_HWILNOTSUPPORTED;
 	*state = 1;
 	return CM_OK;
 }
@@ -1117,7 +1117,7 @@ static int kind_size(int kind, const sub_t *s)
 	case 'd': return 8;
 	case 'b': return 1;
 	case 's': return ATTRLEN;
-	case 'D': return 8 * (s ? s->bits : 2);
+	case 'D': return 8 * (s ? (s->bits < ATTRLEN / 8 ? s->bits : ATTRLEN / 8) : 2);
 	default: return 4;
 	}
 }
@@ -1211,6 +1211,7 @@ int cm_get_attribute(int card, int sub, int out, int code, void *value, int len)
 	if (sub != 0 && (e = get_sub(card, sub, out, NULL, &s))) return e;
 	if (!(kind = attr_kind(code))) return CM_BADATTRCODE;
 	if (!value) return CM_INVALIDPOINTER;
+	if (code == 1029 && !(k->spec->caps & CAP_HWIL)) return CM_HWILNOTSUPPORTED;
 	size = kind_size(kind, s);
 	memset(tmp, 0, sizeof tmp);
 	if (code == 1070 || code == 1071) {
@@ -1247,7 +1248,6 @@ int cm_get_attribute(int card, int sub, int out, int code, void *value, int len)
 	} else {
 		attr_default(k, s, code, tmp);
 		if (kind == 's') size = (int)strlen((char *)tmp) + 1;
-		if (kind == 'D' && code == 1157) size = 8 * s->bits;
 	}
 	if (len >= 0 && len < size) {
 		if (kind != 's') return CM_BUFFERUNDERSIZE;
@@ -1280,7 +1280,7 @@ int cm_set_attribute(int card, int sub, int out, int code, const void *value, in
 	if (kind == 'd') memcpy(&d, value, 8);
 	switch (code) {
 	case 1034:                                  /* voltage source range: auto, low, medium, high */
-		if (!s || s->type != CM_VSOURCE) return CM_ATTRUNSUPPORTED;
+		if (!s || s->type != CM_VSOURCE) break;
 		if (v < 0 || v > 3) return CM_BADRANGE;
 		s->val[0] = vs_range[v];
 		break;
@@ -1553,13 +1553,13 @@ static int parse_pattern(const char *file, unsigned *pat, char *msg)
 	while (fgets(line, sizeof line, f)) {
 		ln++;
 		if (sscanf(line, "%d %X", &idx, &v) != 2 || idx < 0 || idx >= NPAT) {
-			fclose(f); sprintf(msg, "line %d: bad entry", ln); return 67;   /* DIO file entry error */
+			fclose(f); sprintf(msg, "line %d: bad entry", ln); return CM_DIOFILEENTRY;
 		}
 		if (pat) pat[idx] = v;
 		n++;
 	}
 	fclose(f);
-	if (n != count) { sprintf(msg, "%d entries, header says %d", n, count); return 67; }
+	if (n != count) { sprintf(msg, "%d entries, header says %d", n, count); return CM_DIOFILEENTRY; }
 	sprintf(msg, "OK: %d entries", n);
 	return CM_OK;
 }
