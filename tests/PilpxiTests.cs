@@ -41,6 +41,10 @@ namespace Obnotra.Tests
             Assert.Equal((int)CardStatus.NoCard, PilpxiModule.Status(card));
             Assert.Equal((int)ErrorCode.NoCard, PilpxiModule.CardId(card, id));
             Assert.Equal((int)ErrorCode.BadLocation, PilpxiModule.OpenSpecifiedCard(9, 99, ref card));
+            Assert.Equal(0, PilpxiModule.Init("PXI1::4", "", AccessTypesEnum.Exclusive, ref card));
+            Assert.Equal(0, PilpxiModule.Diagnostic(card, id.Clear()));
+            Assert.StartsWith("40-884-001", id.ToString());
+            Assert.Equal(DriverMode.NoWait, PilpxiModule.SetMode(PilpxiModule.SetMode(DriverMode.NoWait)));
         }
 
         [Fact]

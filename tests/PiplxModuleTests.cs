@@ -181,7 +181,7 @@ namespace Obnotra.Tests
             StringBuilder dump = new StringBuilder(200);
             Assert.Equal(0, PiplxModule.GetAttribute(S, psu, 1, true, AttributeCodesEnum.DataDump, ref dump));
             Assert.StartsWith("PSUDC", dump.ToString());
-            Assert.DoesNotContain("\0", dump.ToString());
+            Assert.Equal(-1, dump.ToString().IndexOf('\0'));
             short small = 0;
             Assert.Equal((int)LXIErrorCode.BufferUndersize, PiplxModule.GetAttribute(S, psu, 2, true, AttributeCodesEnum.CurrentMiliamps, ref small));
             // a thermocouple temperature sets the source's voltage, which reads back as that temperature

@@ -932,7 +932,7 @@ int cm_res_set(int card, int sub, int mode_, double r)
 	double min, max, step;
 	int e = get_typed(card, sub, CM_RES, &k, &s);
 	if (e) return e;
-	if (mode_ != 0 && mode_ != 1 && mode_ != 2 && mode_ != 4 && mode_ != 999) return CM_BADMODE;
+	if ((mode_ < 0 || mode_ > 7) && mode_ != 999) return CM_BADMODE;
 	min = s->bits > 16 ? 10.0 : 0.0; max = s->bits > 16 ? 1e6 : 65535.0; step = s->bits > 16 ? 0.01 : 1.0;
 	if (r < min || r > max) return CM_BADRESISTANCE;
 	if (mode_ == 999) return CM_OK;
