@@ -255,6 +255,7 @@ namespace Obnotra.Tests
             Assert.Equal((int)PiplxErrorCode.InvalidSession, PiplxModule.ClearCard(0, card));
             Assert.True(PiplxModule.Version(S) - 5160000 > 435);
             Assert.Equal(PiplxModule.GetVersion(), PiplxModule.Version(S));
+            Assert.Equal(DriverMode.NoWait, PiplxModule.SetMode(S, PiplxModule.SetMode(S, DriverMode.NoWait)));
             foreach (int c in System.Enum.GetValues(typeof(LXIErrorCode)))
             {
                 Assert.Equal(0, PiplxModule.ErrorCodeToMessage(c, text.Clear(), text.Capacity));
