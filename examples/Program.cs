@@ -20,6 +20,9 @@ namespace Examples
             { "lxi", LxiExample.Run },
             { "vxi11", Vxi11Example.Run },
             { "pifglx", PifglxExample.Run },
+            { "pilpxi", PilpxiExample.Run },
+            { "pipx40", Pipx40Example.Run },
+            { "piplx", PiplxExample.Run },
         };
 
         public static int Main(string[] args)
