@@ -142,7 +142,7 @@ namespace Obnotra.Tests
             Assert.Equal(0, PifglxModule.ErrorCodeToMessage((int)PicmlxErrorCode.CliInvalidSession, text, text.Capacity));
             Assert.Equal("Invalid session.", text.ToString());
 
-            Assert.Equal((int)LXIErrorCode.BadSub, PifglxModule.SetAmplitude(sid, Card, 3, 1.0));
+            Assert.Equal((int)LXIErrorCode.BadSub, PifglxModule.SetAmplitude(sid, Card, 4, 1.0));
             Assert.True(PifglxModule.IsError(sid));
             Assert.Equal(0, PifglxModule.GetLastErrorCode(sid, ref code));
             Assert.Equal((int)LXIErrorCode.BadSub, code);

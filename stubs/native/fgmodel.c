@@ -36,6 +36,10 @@ static const struct { double min, max; int code; } limits[FG_NPARAMS] = {
 	{ 1e-9, 1000, FG_BADRANGE },   /* pulse width, s */
 };
 
+int cm_card_is_open(int card) __attribute__((weak, visibility("hidden")));
+int cm_sub_info(int card, int sub, int out, int *type, int *rows, int *cols) __attribute__((weak, visibility("hidden")));
+#define CM_FG 21 /* the card model's function-generator subunit type (008 SubunitType.FunctionGenerator) */
+
 static fg_card **cards;
 static int ncards;
 
@@ -62,12 +66,25 @@ fg_card *fg_card_for(int ns, int card)
 	return c;
 }
 
+/* Without the card model linked in, any card number from 1 stands for an open function-generator card. */
+fg_card *fg_cm_card(int card, int sub, int *code)
+{
+	int type = CM_FG, rows, cols;
+	*code = FG_OK;
+	if (cm_card_is_open ? !cm_card_is_open(card) : card < 1)
+		*code = FG_NOCARD;
+	else if (cm_sub_info && (*code = cm_sub_info(card, sub, 1, &type, &rows, &cols)) == FG_OK && type != CM_FG)
+		*code = FG_SUBTYPE;
+	return *code ? NULL : fg_card_for(0, card);
+}
+
 const char *fg_message(int code)
 {
 	switch (code) {
 	case FG_OK: return "No error.";
 	case FG_NOCARD: return "The specified card is not open or does not exist.";
 	case FG_BADSUB: return "Illegal subunit number for this card.";
+	case FG_SUBTYPE: return "The subunit is not a function generator.";
 	case FG_BADARRAY: return "Illegal array size passed to the function.";
 	case FG_BADVOLTAGE: return "The voltage is outside the limits of the function generator.";
 	case FG_BADATTRCODE: return "Unknown parameter code.";
