@@ -11,6 +11,8 @@ namespace Examples
         static readonly Dictionary<string, Action<string[]>> examples = new Dictionary<string, Action<string[]>>
         {
             { "pifglx", PifglxExample.Run },
+            { "pilfg", PilfgExample.Run },
+            { "pipxfg", PipxfgExample.Run },
             { "pilpxi", PilpxiExample.Run },
             { "pipx40", Pipx40Example.Run },
             { "piplx", PiplxExample.Run },
