@@ -273,8 +273,8 @@ int fg_create_arbitrary(fg_card *c, int sub, const char *sampleSource)
 		fseek(f, 0, SEEK_END);
 		len = ftell(f);
 		rewind(f);
-		text = calloc(1, len + 1);
-		len = fread(text, 1, len, f);
+		if (len >= 0 && len < 1 << 24 && (text = calloc(1, len + 1)))
+			len = fread(text, 1, len, f);
 		fclose(f);
 	}
 	for (p = text ? text : (char *)sampleSource; !e; p = end) {
