@@ -8,15 +8,17 @@
 #ifndef FGMODEL_H
 #define FGMODEL_H
 
+#pragma GCC visibility push(hidden) /* the model stays inside each library */
+
 /* The codes the model answers with, numbered as the drivers' error codes (008 ErrorCode,
  * 014 LXIErrorCode); pipxfg_ turns them into its own (015 ErrorCode). */
 enum {
 	FG_OK = 0, FG_NOCARD = 1, FG_BADSUB = 4, FG_BADARRAY = 7, FG_BADVOLTAGE = 21, FG_BADATTRCODE = 28,
 	FG_ILLEGALOP = 30, FG_BADFPFORMAT = 35, FG_BADMODE = 39, FG_BADRANGE = 48, FG_BUFFERUNDERSIZE = 52,
-	FG_INVALIDPOINTER = 56
+	FG_INVALIDPOINTER = 56, FG_SUBTYPE = 17
 };
 
-#define FG_SUBUNITS 2   /* function-generator subunits (channels) per card */
+#define FG_SUBUNITS 3   /* function-generator subunits (channels) per card, as the card model's 41-620 */
 #define FG_TRIGLINES 8  /* trigger lines routed by the trigger enables and seen by the monitor */
 
 /* Double parameters of a subunit, in the order of ConfigureWaveform. */
@@ -28,6 +30,9 @@ typedef struct fg_card fg_card;
 /* The card (ns, card) of the model, made on first use: ns tells one LXI session's cards from another's. */
 fg_card *fg_card_for(int ns, int card);
 const char *fg_message(int code);
+/* For PILFG_ and pipxfg_: the model's card for subunit sub of an open card of the card model
+ * (cardmodel.c), or NULL with *code set when the card is not open or sub is no function generator. */
+fg_card *fg_cm_card(int card, int sub, int *code);
 
 int fg_set(fg_card *c, int sub, int param, double value);
 int fg_get(fg_card *c, int sub, int param, double *value);
@@ -54,6 +59,8 @@ int fg_set_clock(fg_card *c, int source);
 int fg_get_clock(fg_card *c, int *source);
 int fg_limits_dword(fg_card *c, int param, int *min, int *max);
 int fg_limits_double(fg_card *c, int param, double *min, double *max);
+
+#pragma GCC visibility pop
 
 /* The 36 calls every front end exports, each as X(Name, name, model call, (parameters), (arguments)):
  * SUB for the calls on a subunit (handle, subunit, parameters...), CARD for those on the whole card
