@@ -20,7 +20,6 @@ namespace Examples
             { "lxi", LxiExample.Run },
             { "vxi11", Vxi11Example.Run },
             { "pifglx", PifglxExample.Run },
-            { "pifglx", PifglxExample.Run },
             { "pilfg", PilfgExample.Run },
             { "pipxfg", PipxfgExample.Run },
             { "pilpxi", PilpxiExample.Run },
