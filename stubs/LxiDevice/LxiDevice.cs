@@ -58,6 +58,7 @@ namespace Obnotra.LxiStandIn
         private void RegisterHandlers()
         {
             Register(new ServerBridgeHandler());     // 0x000F00xx, server bridge
+            Register(new PiplxHandler());            // 0x0001xxxx, piplx (016)
         }
 
         /// <summary>Adds a handler after those registered already.</summary>
