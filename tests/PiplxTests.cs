@@ -7,7 +7,10 @@ using Obnotra.Lxi.Piplx;
 using Obnotra.LxiStandIn;
 using Obnotra.Pilpxi.Interop;
 using Xunit;
+using OutputSubunitCapabilities = Obnotra.Lxi.Piplx.OutputSubunitCapabilities;
 using SubunitType = Obnotra.Lxi.Piplx.SubunitType;
+using SwitchAction = Obnotra.Lxi.Piplx.SwitchAction;
+using SwitchFunction = Obnotra.Lxi.Piplx.SwitchFunction;
 
 namespace Obnotra.Tests
 {
@@ -84,6 +87,157 @@ namespace Obnotra.Tests
             Assert.Throws<PiplxException>(() => psu.FlushSyncRelayCountingData());
             psu.Close();
             Assert.True(manager.Version() > 0);
+        }
+
+        [Fact]
+        public void SwitchingSubunitsOperateViewAndMaskTheirBits()
+        {
+            PiplxCard card = Open("40-100-001");
+            SwitchSubunit sw = (SwitchSubunit)card.OutputSubunits[0];
+            sw.OperateBits(new[] { 1, 16 }, true);
+            Assert.Equal(new[] { 1, 16 }, sw.ViewSubunitByBits());
+            Assert.Equal(new[] { 1 | 1 << 15 }, sw.ViewSubunit());
+            sw.WriteSubunit(new[] { 6 });
+            Assert.Equal(new[] { true, true, false }, new[] { sw.ViewBit(2), sw.ViewBit(3), sw.ViewBit(1) });
+            sw.MaskBits(new[] { 5, 6 }, true);
+            sw.MaskBit(6, false);
+            Assert.Equal(new[] { 5 }, sw.ViewMaskByBits());
+            Assert.True(sw.ViewMaskBit(5));
+            sw.WriteMask(new[] { 1 << 9 });
+            Assert.Equal(new[] { 1 << 9 }, sw.ViewMask());
+            sw.ClearMask();
+            Assert.Empty(sw.ViewMaskByBits());
+            Assert.True(sw.ClosureLimit > 0 && sw.SettleTime >= 0);
+            sw.ClearSubunit();
+            Assert.Empty(sw.ViewSubunitByBits());
+
+            MultiplexerSubunit mux = (MultiplexerSubunit)card.OutputSubunits[1];
+            Assert.Equal(-1, mux.GetSelectedBit());
+            mux.OperateBit(3, true);
+            Assert.Equal(3, mux.GetSelectedBit());
+            MultichannelMultiplexerSubunit muxm = (MultichannelMultiplexerSubunit)card.OutputSubunits[2];
+            muxm.OperateBits(new[] { 2, 4 }, true);
+            Assert.Equal(new[] { 2, 4 }, muxm.ViewSubunitByBits());
+            DigitalSubunit digital = (DigitalSubunit)card.OutputSubunits[3];
+            digital.OperateBits(new[] { 8, 9 }, true);
+            Assert.Equal(new[] { 8, 9 }, digital.ViewSubunitByBits());
+            Assert.IsType<MultiplexerSubunit>(card.OutputSubunits[4]);
+            FaultInsertionSubunit fault = (FaultInsertionSubunit)card.OutputSubunits[5];
+            fault.OperateBits(new[] { 7 }, true);
+            Assert.Equal(new[] { 7 }, fault.ViewSubunitByBits());
+            FaultInsertionRestrinctions restriction = FaultInsertionRestrinctions.Unrestricted;
+            fault.SetRestriction(FaultInsertionRestrinctions.Restricted);
+            fault.GetRestriction(ref restriction);
+            Assert.Equal(FaultInsertionRestrinctions.Restricted, restriction);
+            card.Close();
+
+            PiplxCard attenuatorCard = Open("41-650-001");
+            VoltageAttenuatorSubunit attenuator = (VoltageAttenuatorSubunit)attenuatorCard.OutputSubunits[0];
+            attenuator.OperateBit(2, true);
+            Assert.Equal(2, attenuator.GetSelectedBit());
+            attenuatorCard.Close();
+        }
+
+        [Fact]
+        public void MatricesOperateCrosspointsAndSwitches()
+        {
+            PiplxCard card = Open("40-500-001");
+            MatrixSubunit matrix = (MatrixSubunit)card.OutputSubunits[0];
+            Assert.Equal(new[] { 8, 16, 128 }, new[] { matrix.Rows, matrix.Columns, matrix.BitsCount });
+            matrix.OperateCrosspoint(2, 16, true);
+            Assert.True(matrix.ViewCrosspoint(2, 16));
+            int bit = matrix.CrosspointToBit(16, 2), column = 0, row = 0;
+            Assert.Equal(new[] { 32 }, matrix.ViewSubunitByBits());
+            Assert.Equal(32, bit);
+            // The last column of a row maps back to that row and column.
+            matrix.BitToCrosspoint(bit, ref column, ref row);
+            Assert.Equal(new[] { 2, 16 }, new[] { row, column });
+            matrix.BitToCrosspoint(33, ref column, ref row);
+            Assert.Equal(new[] { 3, 1 }, new[] { row, column });
+            matrix.MaskCrosspoint(1, 1, true);
+            Assert.True(matrix.ViewMaskCrosspoint(1, 1));
+            Assert.Equal(1, matrix.SubAttribute(SubAttributeCode.ChannelSubswitches));
+            Assert.Equal(16, matrix.SubAttribute(SubAttributeCode.XSegment01Size));
+
+            Assert.IsType<RadioMatrixSubunit>(card.OutputSubunits[1]);
+            MatrixPSubunit matrixP = (MatrixPSubunit)card.OutputSubunits[2];
+            Assert.Equal((int)MatrixPInfo.RestrictiveX, matrixP.SubAttribute(SubAttributeCode.MatrixPTopology));
+            Assert.True(matrixP.OperateSwitch(SwitchFunction.Channel, 1, 3, 1, SwitchAction.Close));
+            Assert.True(matrixP.OperateSwitch(SwitchFunction.Channel, 1, 3, 1, SwitchAction.None));
+            Assert.False(matrixP.OperateSwitch(SwitchFunction.Channel, 1, 3, 1, SwitchAction.Open));
+            SelfAligningMatrixSubunit aligning = (SelfAligningMatrixSubunit)card.OutputSubunits[3];
+            aligning.OperateBits(new[] { 1, 9 }, true);
+            Assert.True(aligning.ViewCrosspoint(2, 1));
+            Assert.Contains(matrix, card.BirstSubunits);
+            card.Close();
+        }
+
+        [Fact]
+        public void InputsAndComparatorsAreReadAndErrorsExplained()
+        {
+            PiplxCard card = Open("40-100-001");
+            InputSubunit input = (InputSubunit)card.InputSubunits[0];
+            Assert.False(input.IsOutput);
+            Assert.Equal(input.ViewSubunitByBits().Length > 0, input.ViewBit(input.ViewSubunitByBits().DefaultIfEmpty(1).First()));
+            Assert.Equal(1, input.ViewSubunit().Length);
+            ComparatorSubunit comparator = (ComparatorSubunit)card.InputSubunits[1];
+            Assert.Equal(SubunitType.InputComparator, comparator.SubunitType);
+            Assert.Equal(8, comparator.BitsCount);
+            Assert.Equal(OutputSubunitCapabilities.ProgrammableThreshold, comparator.Capabilities);
+            card.Close();
+
+            Assert.Equal("Bit-number out-of-range for target sub-unit", PiplxErrors.GetMessage(PiplxErrorCode.BadBit));
+            Assert.True(PiplxErrors.IsError(1000) && !PiplxErrors.IsError(12345));
+            Assert.Equal(1000, new PiplxException(1000).ErrorCode);
+            Assert.Equal(PiplxErrors.GetMessage(1000), new PiplxException(1000).Message);
+            Assert.False(string.IsNullOrEmpty(manager.ErrorMesage(5)));
+            PiplxErrors.UpdateErrors(manager);
+            Assert.Equal(manager.ErrorMesage(5), PiplxErrors.GetMessage(5));
+        }
+
+        [Fact]
+        public void ErrorPathsOfTheSwitchingSubunits()
+        {
+            PiplxCard card = Open("40-100-001");
+            SwitchSubunit sw = (SwitchSubunit)card.OutputSubunits[0];
+            PiplxException bad = Assert.Throws<PiplxException>(() => sw.OperateBit(17, true));
+            Assert.Equal((int)PiplxErrorCode.BadBit, bad.ErrorCode);
+            Assert.Equal(manager.ErrorMesage(5), bad.Message);
+            sw.MaskBit(4, true);
+            Assert.ThrowsAny<DeviceException>(() => sw.OperateBit(4, true));
+            Assert.False(sw.ViewBit(4));
+            MultiplexerSubunit mux = (MultiplexerSubunit)card.OutputSubunits[1];
+            mux.OperateBit(1, true);
+            mux.OperateBit(6, true);
+            Assert.Equal(new[] { 6 }, mux.ViewSubunitByBits());
+            card.Close();
+
+            Assert.Equal(1000, Assert.Throws<PiplxException>(() => sw.ViewBit(1)).ErrorCode);
+            Assert.Equal(1000, Assert.Throws<PiplxException>(() => card.ClearCard()).ErrorCode);
+            Assert.Equal(1000, Assert.Throws<PiplxException>(() => card.SensorsTemperatures).ErrorCode);
+        }
+
+        [Fact]
+        public void LocalPxiCardsAreLoadedAndSwitched()
+        {
+            PiplxManager local = new PiplxManager(string.Empty);
+            Assert.True(local.IsPxiDevice());
+            Assert.Equal(PxiAccessType.PilpxiAccess, local.GetPXIAccessMethod());
+            Assert.Equal(manager.CardsCount, local.CardsCount);
+            PiplxCard card = (PiplxCard)local[1];
+            Assert.Equal("40-500-001@1:2", card.ToString());
+            card.Open();
+            card.ClearCard();
+            MatrixSubunit matrix = (MatrixSubunit)card.OutputSubunits[0];
+            matrix.OperateCrosspoint(3, 4, true);
+            Assert.Equal(new[] { 36 }, matrix.ViewSubunitByBits());
+            Assert.Equal("40-500-001", card.InfoEx.TypeCode);
+            card.Close();
+            local.Disconnect();
+
+            PiplxManager single = new PiplxManager("PXI1::9");
+            Assert.Equal("40-412-001@1:9", single[0].ToString());
+            single.Disconnect();
         }
     }
 }

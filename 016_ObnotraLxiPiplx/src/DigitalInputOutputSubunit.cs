@@ -89,9 +89,9 @@ namespace Obnotra.Lxi.Piplx
 
         public byte GetPattern(int position)
         {
-            // The position is selected first; the pattern attribute then reads that position.
+            // The position is selected first; the pattern attribute, an int, then reads that position.
             SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternOffset, position);
-            return SubunitFunctions.GetAttribute<byte>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern);
+            return (byte)SubunitFunctions.GetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern);
         }
 
         public int GetState()
@@ -112,7 +112,7 @@ namespace Obnotra.Lxi.Piplx
         public void SetPattern(int position, byte data)
         {
             SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternOffset, position);
-            SubunitFunctions.SetAttribute<byte>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern, data);
+            SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern, data);
         }
 
         public void SetState(bool[] channelStates)
