@@ -156,6 +156,7 @@ namespace Obnotra.Tests
             Assert.Equal(new[] { 3, 1 }, new[] { row, column });
             matrix.MaskCrosspoint(1, 1, true);
             Assert.True(matrix.ViewMaskCrosspoint(1, 1));
+            matrix.ClearMask();
             Assert.Equal(1, matrix.SubAttribute(SubAttributeCode.ChannelSubswitches));
             Assert.Equal(16, matrix.SubAttribute(SubAttributeCode.XSegment01Size));
 
@@ -206,6 +207,7 @@ namespace Obnotra.Tests
             sw.MaskBit(4, true);
             Assert.ThrowsAny<DeviceException>(() => sw.OperateBit(4, true));
             Assert.False(sw.ViewBit(4));
+            sw.ClearMask();
             MultiplexerSubunit mux = (MultiplexerSubunit)card.OutputSubunits[1];
             mux.OperateBit(1, true);
             mux.OperateBit(6, true);
