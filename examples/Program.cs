@@ -10,6 +10,7 @@ namespace Examples
     {
         static readonly Dictionary<string, Action<string[]>> examples = new Dictionary<string, Action<string[]>>
         {
+            { "piplx-lxi", PiplxLxiExample.Run },
         };
 
         public static int Main(string[] args)
