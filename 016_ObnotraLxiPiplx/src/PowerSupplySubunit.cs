@@ -104,9 +104,9 @@ namespace Obnotra.Lxi.Piplx
         {
             get
             {
-                // Any status other than PowerSupplyInhibited counts as enabled, including error
-                // statuses.
-                return (Status() != SubStatus.PowerSupplyInhibited);
+                // The status is a set of flags: the supply is enabled unless the
+                // PowerSupplyInhibited flag is among them.
+                return (Status() & SubStatus.PowerSupplyInhibited) == 0;
             }
         }
 

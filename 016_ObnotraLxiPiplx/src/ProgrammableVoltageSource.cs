@@ -154,11 +154,10 @@ namespace Obnotra.Lxi.Piplx
         {
             get
             {
-                // The builder has length zero here, so zero is the buffer size passed; what comes
-                // back depends on how GetAttribute fills a ref StringBuilder.
-                StringBuilder dump = new StringBuilder();
+                // The builder's capacity is the buffer size passed for the text to come back in.
+                StringBuilder dump = new StringBuilder(1024);
                 Card.PiplxManager.GetAttribute(Card.Info.Id, SubunitNumber, true,
-                    AttributeCode.DataDump, ref dump, dump.Length);
+                    AttributeCode.DataDump, ref dump, dump.Capacity);
                 return dump.ToString();
             }
         }

@@ -74,21 +74,21 @@ namespace Obnotra.Lxi.Piplx.Birst {
         /// </summary>
         /// <param name="subunit">Instance of the subunit</param>
         public static Int32 GetBirstLine1(this MatrixSubunit subunit) {
-            return GetBirstInfoItem<Int32>(subunit, BirstInfoItem.Line1);
+            return (Int32)GetBirstInfoItem<UInt32>(subunit, BirstInfoItem.Line1);
         }
         /// <summary>
         /// This extension method returns Line2 parameter of the BIRST capabilities register.
         /// </summary>
         /// <param name="subunit">Instance of the subunit</param>
         public static Int32 GetBirstLine2(this MatrixSubunit subunit) {
-            return GetBirstInfoItem<Int32>(subunit, BirstInfoItem.Line2);
+            return (Int32)GetBirstInfoItem<UInt32>(subunit, BirstInfoItem.Line2);
         }
         /// <summary>
         /// This extension method returns Poles parameter of the BIRST capabilities register.
         /// </summary>
         /// <param name="subunit">Instance of the subunit</param>
         public static Int32 GetBirstPoles(this MatrixSubunit subunit) {
-            return GetBirstInfoItem<Int32>(subunit, BirstInfoItem.Poles);
+            return (Int32)GetBirstInfoItem<UInt32>(subunit, BirstInfoItem.Poles);
         }
         /// <summary>
         /// Method checks whether the subunit supports BIRST.
@@ -158,9 +158,8 @@ namespace Obnotra.Lxi.Piplx.Birst {
             // the returned value is correct only for the single subunit cards 
             // routines for multisubunit cards are unknown
             UInt32 tmp = BirstUtils.BirstGetAttribute(card, 1, true, attribute); 
-            // The unsigned value is boxed and then unboxed to T, so T must match the boxed runtime
-            // type or an InvalidCastException is thrown.
-            return (T)(Object)tmp;
+            // The unsigned value is converted to T, so any numeric T can be asked for.
+            return (T)Convert.ChangeType(tmp, typeof(T));
         }
         /// <summary>
         ///  This method returns capabilities register.
@@ -227,8 +226,8 @@ namespace Obnotra.Lxi.Piplx.Birst {
         /// </summary>
         /// <param name="card">Instance of the card</param>
         public static Int32 GetBisrtReferenceResistance(this PiplxCard card) {
-            // The unsigned milliohm value is boxed and unboxed as Int32 here.
-            return card.GetBirstCapabilities<Int32>(BirstCapabilitiesItem.ReferenceResistance);
+            // The unsigned milliohm value is unboxed as the UInt32 it is, then converted.
+            return (Int32)card.GetBirstCapabilities<UInt32>(BirstCapabilitiesItem.ReferenceResistance);
         }
         /// <summary>
         /// This method returns topology type.
