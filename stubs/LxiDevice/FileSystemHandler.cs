@@ -48,6 +48,13 @@ namespace Obnotra.LxiStandIn
             {
                 request.Reply((int)ServerBridgeErrorCode.AccessDenied);
             }
+            catch (IOException e) when (!request.Replied && !(e is EndOfStreamException))
+            {
+                request.Reply((int)(id == FsCreateDirectory ? ServerBridgeErrorCode.CreateDirectoryFailed
+                    : id == FsDeleteDirectory ? ServerBridgeErrorCode.DeleteDirectoryFailed
+                    : id == FsDeleteFile ? ServerBridgeErrorCode.DeleteFileFailed
+                    : ServerBridgeErrorCode.SetAttributesFailed));
+            }
             return true;
         }
 

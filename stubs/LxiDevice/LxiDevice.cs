@@ -220,12 +220,14 @@ namespace Obnotra.LxiStandIn
                     request.Reply((int)ServerBridgeErrorCode.Success);
                 }
             }
-            catch (EndOfStreamException)
+            catch (EndOfStreamException) when (!request.Replied)
             {
-                if (!request.Replied)
-                {
-                    request.Reply((int)ServerBridgeErrorCode.DataLength);
-                }
+                request.Reply((int)ServerBridgeErrorCode.DataLength);
+            }
+            catch (Exception) when (!request.Replied)
+            {
+                // A fault of the chassis itself; the connection stays up.
+                request.Reply((int)ServerBridgeErrorCode.Fatal01);
             }
         }
 
