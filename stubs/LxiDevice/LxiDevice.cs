@@ -58,6 +58,7 @@ namespace Obnotra.LxiStandIn
         private void RegisterHandlers()
         {
             Register(new ServerBridgeHandler());     // 0x000F00xx, server bridge
+            Register(new FileSystemHandler());       // 0x000F0029-0x000F003B, device file system
             Register(new PiplxHandler());            // 0x0001xxxx, piplx (016)
         }
 
@@ -220,12 +221,14 @@ namespace Obnotra.LxiStandIn
                     request.Reply((int)ServerBridgeErrorCode.Success);
                 }
             }
-            catch (EndOfStreamException)
+            catch (EndOfStreamException) when (!request.Replied)
             {
-                if (!request.Replied)
-                {
-                    request.Reply((int)ServerBridgeErrorCode.DataLength);
-                }
+                request.Reply((int)ServerBridgeErrorCode.DataLength);
+            }
+            catch (Exception) when (!request.Replied)
+            {
+                // A fault of the chassis itself; the connection stays up.
+                request.Reply((int)ServerBridgeErrorCode.Fatal01);
             }
         }
 
