@@ -67,7 +67,7 @@ namespace Obnotra.Tests
             Assert.Equal(device.Model, direct.Model);
             Assert.Equal(device.RpcPort, direct.RpcPort);
             Assert.Equal(LxiClass.C, direct.LxiClass);
-            Assert.Equal(3, direct.CardsCount);
+            Assert.Equal(device.TotalCardCount, direct.CardsCount);
 
             Assert.Equal(direct, discovery.BroadcastEcho("127.0.0.1", device.EchoPort, 0, 500).Single());
             Assert.Equal(direct, discovery.BroadcastMessage(false, 1000, 1000, 100, 1000, 0, device.EchoPort, 2000).Single());
@@ -122,7 +122,7 @@ namespace Obnotra.Tests
                 int firstId = one.GetActiveSession(out token);
                 int secondId = two.GetActiveSession(out token);
                 Assert.Equal(3, one.GetCountCardType(CardType.Pxa72xx));
-                Assert.Equal(3, one.TotalCardsCount);
+                Assert.Equal(device.TotalCardCount, one.TotalCardsCount);
                 Assert.Equal(1, one.GetTotalSessionsCount());
                 Assert.Equal(new[] { secondId }, one.GetForeignSessions());
 
@@ -135,7 +135,7 @@ namespace Obnotra.Tests
                 Assert.Equal(new[] { 1, 3 }, two.GetUsableCards(CardType.Pxa72xx));
                 Assert.Equal(1, two.GetCardSessionsCount(CardType.Pxa72xx, 2));
                 Assert.Equal(1, one.GetTotalOpenedCards());
-                Assert.Equal(2, one.TotalModulesCount);
+                Assert.Equal(device.TotalCardCount - 1, one.TotalModulesCount);
                 Assert.Equal(firstId, two.GetConnectedCardClients(CardType.Pxa72xx, 2).Single().Id);
                 Assert.Equal(new[] { "127.0.0.1", "127.0.0.1" }, one.GetConnectedClients().Select(c => c.Address));
 
@@ -218,9 +218,9 @@ namespace Obnotra.Tests
                 logger.NextFilter = stream;
                 transfer.NextFilter = logger;
                 stream.PreviousFilter = logger;
-                Assert.Equal(3, manager.LxiManagement.TotalCardsCount);
+                Assert.Equal(device.TotalCardCount, manager.LxiManagement.TotalCardsCount);
                 Assert.Contains("W->|0xF0007,0x00-", log.ToString());
-                Assert.Contains("R<-|0x00,0x04-0x03 0x00 0x00 0x00", log.ToString());
+                Assert.Contains("R<-|0x00,0x04-0x" + device.TotalCardCount.ToString("X2") + " 0x00 0x00 0x00", log.ToString());
             }
             Assert.Equal("Connection failed.", new ClientBridgeException(ipcs_ClientBridgeSeverityType.CBRG_E_CONNECTIONFAILED).Message.Substring(9));
         }
