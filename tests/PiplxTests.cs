@@ -8,6 +8,7 @@ using Obnotra.LxiStandIn;
 using Obnotra.Pilpxi.Interop;
 using Xunit;
 using OutputSubunitCapabilities = Obnotra.Lxi.Piplx.OutputSubunitCapabilities;
+using BatterySimulatorSubunit = Obnotra.Lxi.Piplx.BatterySimulatorSubunit;
 using SubunitType = Obnotra.Lxi.Piplx.SubunitType;
 using SwitchAction = Obnotra.Lxi.Piplx.SwitchAction;
 using SwitchFunction = Obnotra.Lxi.Piplx.SwitchFunction;
@@ -203,7 +204,7 @@ namespace Obnotra.Tests
             SwitchSubunit sw = (SwitchSubunit)card.OutputSubunits[0];
             PiplxException bad = Assert.Throws<PiplxException>(() => sw.OperateBit(17, true));
             Assert.Equal((int)PiplxErrorCode.BadBit, bad.ErrorCode);
-            Assert.Equal(manager.ErrorMesage(5), bad.Message);
+            Assert.Equal(PiplxErrors.GetMessage(5), bad.Message);
             sw.MaskBit(4, true);
             Assert.ThrowsAny<DeviceException>(() => sw.OperateBit(4, true));
             Assert.False(sw.ViewBit(4));
@@ -240,6 +241,143 @@ namespace Obnotra.Tests
             PiplxManager single = new PiplxManager("PXI1::9");
             Assert.Equal("40-412-001@1:9", single[0].ToString());
             single.Disconnect();
+        }
+
+        [Fact]
+        public void ResistorsAreSetReadAndCalibrated()
+        {
+            PiplxCard card = Open("40-297-001");
+            PrecisionResistorSubunit precision = (PrecisionResistorSubunit)card.OutputSubunits[0];
+            Assert.Equal(new[] { 10.0, 1e6, 1000.0, 0.1, 0.01 }, new[] { precision.MinimumResistance, precision.MaximumResistance,
+                precision.ReferenceResistance, precision.PrecisionPercentage, precision.PrecisionDelta });
+            Assert.True(precision.Capabilities.HasFlag(ResistorCapabilities.PrecisionResistor));
+            foreach (ResistanceSettingMode mode in new[] { ResistanceSettingMode.SpecifiedValue, ResistanceSettingMode.MakeBeforeBreak,
+                ResistanceSettingMode.ApplyPattern, ResistanceSettingMode.NoSettling })
+            {
+                precision.SetValue(mode, 1000 + (int)mode + 0.25);
+                Assert.Equal(1000 + (int)mode + 0.25, precision.GetValue(), 6);
+            }
+            precision.SetValue(ResistanceSettingMode.CalculateOnly, 500);
+            Assert.Equal(1004.25, precision.GetValue(), 6);
+            PiplxException bad = Assert.Throws<PiplxException>(() => precision.SetValue(ResistanceSettingMode.SpecifiedValue, 5));
+            Assert.Equal((int)PiplxErrorCode.BadResistance, bad.ErrorCode);
+            Assert.Equal(PiplxErrors.GetMessage(bad.ErrorCode.Value), bad.Message);
+
+            precision.WriteFloatingPointCalibration(CalibrationStore.User, 2, new[] { 1500.5, 2500.5 });
+            Assert.Equal(new[] { 1500.5, 2500.5 }, precision.ReadFloatingPointCalibration(CalibrationStore.User, 2, 2));
+            precision.SetCalibrationPoint(3);
+            Assert.Equal(2500.5, precision.GetValue());
+            precision.WriteCalibrationDate(CalibrationStore.User, 365);
+            CalibrationDate date = precision.ReadCalibrationDate(CalibrationStore.User);
+            Assert.Equal(new[] { DateTime.UtcNow.Year, DateTime.UtcNow.DayOfYear, 365 }, new[] { date.Year, date.Day, date.Interval });
+            Assert.Equal(24, precision.GetResistorSubunitObject().BitsCount);
+
+            ResistorSubunit resistor = (ResistorSubunit)card.OutputSubunits[1];
+            resistor.OperateBits(new[] { 1, 3 }, true);
+            Assert.Equal(new[] { 5 }, resistor.ViewSubunit());
+            Assert.True(resistor.ViewBit(3));
+            resistor.WriteCalibration(2, 77);
+            Assert.Equal(77, resistor.ReadCalibration(2));
+            Assert.True(resistor.ClosureLimit > 0 && resistor.SettleTime >= 0);
+            Assert.Equal(CardCapabilities.None, card.Capabilities);
+            card.Close();
+        }
+
+        [Fact]
+        public void AttenuatorPowerSupplyAndPowerSource()
+        {
+            PiplxCard card = Open("40-884-001");
+            PowerAttenuatorSubunit attenuator = (PowerAttenuatorSubunit)card.OutputSubunits[0];
+            Assert.Equal(new[] { 64f, 1f, 6f }, new[] { attenuator.StepsCount, attenuator.StepSize, attenuator.PadsCount });
+            Assert.False(string.IsNullOrEmpty(attenuator.AttenuatorType));
+            attenuator.SetValue(5);
+            Assert.Equal(5f, attenuator.GetValue());
+            Assert.Equal(new[] { true, false, true }, new[] { attenuator.ViewBit(1), attenuator.ViewBit(2), attenuator.ViewBit(3) });
+            Assert.Equal(4f, attenuator.PadValue(3));
+            Assert.Equal((int)PiplxErrorCode.BadAttenuation, Assert.Throws<PiplxException>(() => attenuator.SetValue(64)).ErrorCode);
+            card.Close();
+
+            card = Open("41-750-001");
+            PowerSupplySubunit psu = (PowerSupplySubunit)card.OutputSubunits[0];
+            Assert.True(psu.RatedVoltage > 0 && psu.RatedCurrent > 0);
+            Assert.False(string.IsNullOrEmpty(psu.PowerSupplyType));
+            psu.SetValue(12.5);
+            Assert.Equal(12.5, psu.GetValue());
+            psu.Enable(true);
+            Assert.True(psu.IsEnable);
+            psu.Enable(false);
+            Assert.False(psu.IsEnable);
+            Assert.Equal((int)PiplxErrorCode.BadVoltage, Assert.Throws<PiplxException>(() => psu.SetValue(31)).ErrorCode);
+
+            PowerSourceSubunit source = (PowerSourceSubunit)card.OutputSubunits[1];
+            source.SetVoltage(3.3);
+            source.SetCurrent(250);
+            source.SetMode(PowerSourceModes.Mode0to24mA);
+            source.SetSlewRate(7);
+            Assert.Equal(3.3, source.GetVoltage());
+            Assert.Equal(250, source.GetCurrent());
+            Assert.Equal(PowerSourceModes.Mode0to24mA, source.GetMode());
+            Assert.Equal(7, source.GetSlewRate());
+            card.Close();
+        }
+
+        [Fact]
+        public void BatterySimulatorChannels()
+        {
+            PiplxCard card = Open("41-752-001");
+            BatterySimulatorSubunit battery = (BatterySimulatorSubunit)card.OutputSubunits[1];
+            battery.Voltage = 4.2;
+            battery.Current = 0.5;
+            Assert.Equal(new[] { 4.2, 0.5 }, new[] { battery.Voltage, battery.Current });
+            BatterySimulatorExtension all = card.GetBatterySimulatorExtension();
+            all.SetEnable(new[] { false, true });
+            Assert.Equal(new[] { false, true }, all.GetEnable());
+            Assert.True(battery.Enabled);
+            battery.Enabled = false;
+            Assert.Equal(new[] { false, false }, all.GetEnable());
+            Assert.True(all.IsInterlockUp && card.IsInterlockUp);
+            Assert.Equal((int)PiplxErrorCode.BadVoltage, Assert.Throws<PiplxException>(() => battery.Voltage = 25).ErrorCode);
+            Assert.Null(Open("40-884-001").GetBatterySimulatorExtension());
+            card.Close();
+        }
+
+        [Fact]
+        public void VoltageSourceRangesAndThermocouple()
+        {
+            PiplxCard card = Open("41-610-001");
+            ProgrammableVoltageSource source = (ProgrammableVoltageSource)card.OutputSubunits[0];
+            source.Range = ProgrammableVoltageSourceRange.Medium;
+            Assert.Equal(ProgrammableVoltageSourceRange.Medium, source.Range);
+            source.Voltage = 1.25;
+            Assert.Equal(1.25, source.Voltage);
+            ProgrammableVoltageSourceRangeInfo low = source.Ranges[ProgrammableVoltageSourceRange.Low];
+            Assert.True(low.Minimum < low.Medium && low.Medium < low.Maximum);
+            Assert.True(source.Ranges.High.Maximum > low.Maximum);
+            source.Pot = 42;
+            Assert.Equal(42, source.Pot);
+            Assert.False(string.IsNullOrEmpty(source.Type));
+            Assert.Same(source, source.ColdJunctionCompensationBlock.Subunit);
+
+            ProgrammableVoltageSourceTemperatureExtension thermocouple = source.TemperatureConverter;
+            thermocouple.Type = ThermocoupleTemperatureTypes.K;
+            thermocouple.Scale = ThermocoupleTemperatureScales.Celsius;
+            Assert.Equal(new object[] { ThermocoupleTemperatureTypes.K, ThermocoupleTemperatureScales.Celsius }, new object[] { thermocouple.Type, thermocouple.Scale });
+            thermocouple.Temperature = 100;
+            Assert.Equal(100, thermocouple.Temperature, 6);
+            double voltage = source.Voltage;
+            thermocouple.Scale = ThermocoupleTemperatureScales.Fahrenheit;
+            Assert.Equal(212, thermocouple.Temperature, 6);
+            Assert.Equal(voltage, source.Voltage);
+
+            source.WriteFloatingPointCalibration(CalibrationStore.User, 0, new[] { 0.5, -0.25 });
+            Assert.Equal(new[] { 0.5, -0.25 }, source.ReadFloatingPointCalibration(CalibrationStore.User, 0, 2));
+            source.WriteCalibrationDate(CalibrationStore.User, 90);
+            Assert.Equal(90, source.ReadCalibrationDate(CalibrationStore.User).Interval);
+            ProgrammableVoltageSource second = (ProgrammableVoltageSource)card.OutputSubunits[1];
+            Assert.Equal((int)PiplxErrorCode.NoCalibrationData,
+                Assert.Throws<PiplxException>(() => second.ReadCalibrationDate(CalibrationStore.User)).ErrorCode);
+            Assert.Equal((int)PiplxErrorCode.BadVoltage, Assert.Throws<PiplxException>(() => second.Voltage = 500).ErrorCode);
+            card.Close();
         }
     }
 }

@@ -108,13 +108,22 @@ namespace Obnotra.Lxi.Piplx
         }
 
         /// <summary>
-        /// Checks the file without loading it; GetPatternFileValidationResults tells what is
-        /// wrong when this returns false.
+        /// Checks the file without loading it. The card refuses a faulty file with
+        /// DioInvalidFile or DioFileEntryErr, and GetPatternFileValidationResults tells what is
+        /// wrong.
         /// </summary>
         public bool ValidatePatternFile(string fileName)
         {
-            SubunitFunctions.DioUploadPatternFile(this.card, fileName, true);
-            return GetPatternFileValidationResults().Length == 0;
+            try
+            {
+                SubunitFunctions.DioUploadPatternFile(this.card, fileName, true);
+                return true;
+            }
+            catch (PiplxException ex) when (ex.ErrorCode == (int)PiplxErrorCode.DioInvalidFile
+                || ex.ErrorCode == (int)PiplxErrorCode.DioFileEntryErr)
+            {
+                return false;
+            }
         }
 
         private int GetInt(AttributeCode code)

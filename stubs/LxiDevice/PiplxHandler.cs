@@ -1,6 +1,7 @@
 // Stand-in for an LXI chassis (see LxiDevice.cs): the piplx functions (016 FunctionId, 0x0001xxxx),
 // answered by the chassis's own card driver, 008's PilpxiModule (the libpilpxi.so stand-in).
 using System;
+using System.IO;
 using System.Text;
 using Obnotra.Lxi.Communication;
 using Obnotra.Pilpxi.Interop;
@@ -48,6 +49,8 @@ namespace Obnotra.LxiStandIn
         private const GetAttributeCodes SensorCount = GetAttributeCodes.TemperatureSensorCount;
         private const GetAttributeCodes TemperaturesCelsius = GetAttributeCodes.TsTemperaturesCelsius;
 
+        private const string PatternFolder = "lxi/pil/sequencer";
+
         private readonly int cardCount;
 
         /// <summary>
@@ -60,6 +63,8 @@ namespace Obnotra.LxiStandIn
 
         public bool Handle(Request r)
         {
+            // The folder the card driver keeps its pattern files in exists on the chassis.
+            Directory.CreateDirectory(Path.Combine(r.Device.RootFolder, PatternFolder));
             int status, i = 0, j = 0, k = 0;
             short s = 0;
             double d = 0;
@@ -250,8 +255,16 @@ namespace Obnotra.LxiStandIn
                         break;
                     }
                 case SetAttribute:
-                    Answer(r, PilpxiModule.SetAttribute(Int(r), Int(r), (short)(r.Read<bool>() ? 1 : 0), (GetAttributeCodes)Int(r), r.Read<byte[]>()));
-                    break;
+                    {
+                        i = Int(r); j = Int(r);
+                        short output = (short)(r.Read<bool>() ? 1 : 0);
+                        GetAttributeCodes code = (GetAttributeCodes)Int(r);
+                        byte[] data = r.Read<byte[]>();
+                        if (code == GetAttributeCodes.DioLoadPatternFile || code == GetAttributeCodes.DioSavePatternFile || code == GetAttributeCodes.DioValidatePatternFile)
+                            data = DevicePath(r, data);
+                        Answer(r, PilpxiModule.SetAttribute(i, j, output, code, data));
+                        break;
+                    }
                 case GetCardTemperature:
                     {
                         i = Int(r); j = Int(r);
@@ -298,6 +311,17 @@ namespace Obnotra.LxiStandIn
         private static void Answer(Request request, int status, params object[] values)
         {
             request.Reply(status, status == 0 ? values : new object[0]);
+        }
+
+        /// <summary>
+        /// Turns a path of the chassis's file system, sent as a zero-ended text, into the path of
+        /// the file in the folder that roots it.
+        /// </summary>
+        private static byte[] DevicePath(Request request, byte[] text)
+        {
+            int end = Array.IndexOf(text, (byte)0);
+            string path = Encoding.ASCII.GetString(text, 0, end < 0 ? text.Length : end);
+            return Encoding.ASCII.GetBytes(Path.Combine(request.Device.RootFolder, path.TrimStart('/', '\\')) + "\0");
         }
 
         /// <summary>Reads a subunit's words: card, subunit and word count in, the words out.</summary>

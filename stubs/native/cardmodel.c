@@ -366,6 +366,7 @@ int cm_sub_status(int card, int sub)
 	card_t *k = get_card(card);
 	if (!k) return (int)0x80000000u;
 	if (sub < 1 || sub > k->spec->nout) return 0x08000000;
+	if (k->out[sub - 1].type == CM_PSUDC && !k->out[sub - 1].enable) return 0x00800000;   /* PSU inhibited */
 	return 0;
 }
 
