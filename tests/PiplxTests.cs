@@ -4,6 +4,7 @@ using System.Linq;
 using Obnotra.Lxi;
 using Obnotra.Lxi.Communication;
 using Obnotra.Lxi.Piplx;
+using Obnotra.Lxi.Piplx.Birst;
 using Obnotra.LxiStandIn;
 using Obnotra.Pilpxi.Interop;
 using Xunit;
@@ -377,6 +378,112 @@ namespace Obnotra.Tests
             Assert.Equal((int)PiplxErrorCode.NoCalibrationData,
                 Assert.Throws<PiplxException>(() => second.ReadCalibrationDate(CalibrationStore.User)).ErrorCode);
             Assert.Equal((int)PiplxErrorCode.BadVoltage, Assert.Throws<PiplxException>(() => second.Voltage = 500).ErrorCode);
+            card.Close();
+        }
+
+        [Fact]
+        public void DigitalInputOutputPortsAndPatternFiles()
+        {
+            PiplxCard card = Open("40-412-001");
+            DigitalInputOutputSubunit port = (DigitalInputOutputSubunit)card.OutputSubunits[0];
+            Assert.Equal(8, port.Channels.Count);
+            port.SetDirection(new[] { true, true, false, true });
+            Assert.Equal(0x0B, port.Direction);
+            Assert.False(port.Channels[2].Direction);
+            port.Channels[2].Direction = true;
+            port.SetState(new[] { true, false, true });
+            Assert.Equal(5, port.State);
+            Assert.True(port.Channels[2].State);
+            port.Channels[4].Direction = false;
+            Assert.Equal((int)PiplxErrorCode.DioPortDisabled, Assert.Throws<PiplxException>(() => port.Channels[4].State = true).ErrorCode);
+            Assert.False(port.IsEnabled);
+            port.ReEnable();
+            Assert.True(port.IsEnabled);
+
+            for (int position = 0; position < 4; position++)
+                port.SetPattern(position, (byte)(0x10 + position));
+            Assert.Equal(0x12, port.GetPattern(2));
+            DigitalInputOutputExtension patterns = card.GetDigitalInputOutputExtension();
+            string local = Path.Combine(root, "local.pattern");
+            patterns.DownloadPatternFile(0, 3, local);
+            string[] lines = File.ReadAllLines(local);
+            Assert.Contains("2 12", lines);
+            File.WriteAllLines(local, lines.Select(line => line == "2 12" ? "2 5A" : line));
+            Assert.True(patterns.ValidatePatternFile(local));
+            patterns.UploadPatternFile(local);
+            Assert.Equal(0x5A, port.GetPattern(2));
+            File.WriteAllText(local, "DIO PATTERN 1\nnot a pattern\n");
+            Assert.False(patterns.ValidatePatternFile(local));
+            Assert.Contains("bad entry", patterns.GetPatternFileValidationResults());
+            card.Close();
+        }
+
+        [Fact]
+        public void ConverterAndDisplacementModule()
+        {
+            PiplxCard card = Open("40-412-001");
+            DigitalAnalogConverterSubunit converter = (DigitalAnalogConverterSubunit)card.OutputSubunits[2];
+            converter.Mode = DigitalAnalogConverterMode.Current;
+            converter.Current = 12.5;
+            converter.Voltage = 2.5;
+            converter.IsEnabled = true;
+            Assert.Equal(DigitalAnalogConverterMode.Current, converter.Mode);
+            Assert.Equal(new[] { 12.5, 2.5 }, new[] { converter.Current, converter.Voltage });
+            Assert.True(converter.IsChannelEnabled());
+            card.Close();
+
+            card = Open("40-265-001");
+            DisplacementModuleSubunit module = (DisplacementModuleSubunit)card.OutputSubunits[0];
+            module.ChannelMode = DisplacementModuleMode.Resolver;
+            module.ChannelPercentPosition = 37.5;
+            module.ChannelVoltageSum = 1.5;
+            module.PhaseDelayA = 0.25;
+            module.IsChannelInvertedA = true;
+            module.AutoInputGain = 3;
+            Assert.Equal(DisplacementModuleMode.Resolver, module.GetChannelMode());
+            Assert.Equal(new[] { 37.5, 1.5, 0.25 }, new[] { module.ChannelPercentPosition, module.ChannelVoltageSum, module.PhaseDelayA });
+            Assert.True(module.GetChannelInvertedA());
+            Assert.Equal(3, module.GetAutoInputGain());
+            card.Close();
+        }
+
+        [Fact]
+        public void BirstSelfTest()
+        {
+            PiplxCard card = Open("40-500-001");
+            MatrixSubunit matrix = (MatrixSubunit)card.BirstSubunits.Single();
+            Assert.True(matrix.HasBirst());
+            Assert.Equal(new[] { 'X', 16, 'Y', 8, 1 }, new[] { matrix.GetBirstAxis1(), matrix.GetBirstLine1(), matrix.GetBirstAxis2(), matrix.GetBirstLine2(), matrix.GetBirstPoles() });
+            Assert.Equal(1000, card.GetBisrtReferenceResistance());
+            Assert.Equal(BirstTopology.Topology001, card.GetBirstTopology());
+            Assert.Equal((BirstControls1)0x0F, card.GetBirstCapabilities());
+            Assert.Equal(1000, card.GetBirstAttribute<int>(BirstAttributes.CardRefRes1));
+            Assert.Equal(1000u, card.GetBirstAttribute<uint>(BirstAttributes.CardRefRes1));
+            card.SetBirstControlRegister(BirstControls2.AnalogSw1 | BirstControls2.AnalogSw4);
+            Assert.Equal(BirstControls2.AnalogSw1 | BirstControls2.AnalogSw4, card.GetBirstControlRegister<BirstControls2>());
+            matrix.OperateCrosspoint(1, 1, true);
+            matrix.OperateCrosspoint(2, 2, true);
+            Assert.Equal(500, matrix.DoBirstMeasuremnt());
+
+            using (BirstFeature feature = new BirstFeature(card))
+            {
+                Assert.Equal(new[] { 16, 8, 1 }, new[] { feature.Line1, feature.Line2, feature.Poles });
+                Assert.Equal(1.0, feature.ReferenceResistance[0]);
+                feature.MeasurementMode = BirstFeature.BirstConnectionMode.Matrix;
+                Assert.Equal(BirstControls1.Connect, card.GetBirstControlRegister<BirstControls1>());
+            }
+            Assert.Equal(BirstControls1.None, card.GetBirstControlRegister<BirstControls1>());
+
+#pragma warning disable 618
+            BirstCardInfo info = new BirstCardInfo(card, card.OutputSubunits.Count);
+            Assert.Equal(4, info.Subunits.Count);
+            info.WriteCal(1, 0, 1, new uint[] { 7, 8 });
+            Assert.Equal(new uint[] { 7, 8 }, info.ReadCal(1, 0, 1, 2));
+            info.WriteCalDate(1);
+            Assert.Equal(DateTime.UtcNow.Date, info.ReadCalDate(1));
+            Assert.Equal(500u, info.Subunits[0].Measurement());
+#pragma warning restore 618
+            Assert.False(BirstCardInfo.IsBirstCard(Open("40-297-001")));
             card.Close();
         }
     }

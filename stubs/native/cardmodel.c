@@ -1432,9 +1432,9 @@ int cm_birst_get_attribute(int card, int sub, int out, unsigned code, unsigned *
 	int e = birst_card(card, &k);
 	if (e) return e;
 	if (code >= 1 && code <= 6) { *value = card_attr[code]; return CM_OK; }
-	if (code < 7 || code > 10) return CM_BADATTRCODE;
+	if (code < 7 || code > 12) return CM_BADATTRCODE;
 	if ((e = get_sub(card, sub, out != 0, NULL, &s))) return e;
-	*value = code == 7 ? (is_matrix(s->type) ? 1 : 0) : code == 8 ? 1 : NBCAL;
+	*value = code == 7 ? (is_matrix(s->type) ? 1 : 0) : code == 8 || code >= 11 ? 1 : NBCAL;   /* 11, 12: default current and gain index */
 	return CM_OK;
 }
 
