@@ -14,27 +14,8 @@ namespace Examples
     {
         public static void Run(string[] args)
         {
-            LxiDevice chassis = null;
-            string root = Path.Combine(Path.GetTempPath(), "piplx-example");
-            string host = "127.0.0.1";
-            int echoPort, rpcPort;
-            if (args.Length >= 3)
-            {
-                host = args[0];
-                echoPort = int.Parse(args[1]);
-                rpcPort = int.Parse(args[2]);
-            }
-            else
-            {
-                chassis = new LxiDevice(0, 0, root);
-                chassis.Start();
-                echoPort = chassis.EchoPort;
-                rpcPort = chassis.RpcPort;
-            }
-
-            PiplxManager manager = new PiplxManager("TCPIP::" + host + "::INSTR", echoPort, rpcPort, false);
-            manager.LoadCardsException += (s, e) => Console.WriteLine("card not loaded: " + e.Exception.Message);
-            manager.Connect();
+            LxiDevice chassis;
+            PiplxManager manager = Connect(args, out chassis);
             foreach (PiplxCard card in manager.Cards)
                 Console.WriteLine("{0}  serial {1}, {2} output subunits", card, card.InfoEx.SerialNumber, card.InfoEx.OutputSubunitsCount);
 
@@ -59,12 +40,48 @@ namespace Examples
                 break;
             }
 
+            Disconnect(manager, chassis);
+        }
+
+        /// <summary>
+        /// Connects to the chassis the arguments name (host echoPort rpcPort), or to a stand-in
+        /// chassis started here, and loads its cards; a card that cannot be loaded is reported.
+        /// </summary>
+        internal static PiplxManager Connect(string[] args, out LxiDevice chassis)
+        {
+            chassis = null;
+            string host = "127.0.0.1";
+            int echoPort, rpcPort;
+            if (args.Length >= 3)
+            {
+                host = args[0];
+                echoPort = int.Parse(args[1]);
+                rpcPort = int.Parse(args[2]);
+            }
+            else
+            {
+                chassis = new LxiDevice(0, 0, Root);
+                chassis.Start();
+                echoPort = chassis.EchoPort;
+                rpcPort = chassis.RpcPort;
+            }
+
+            PiplxManager manager = new PiplxManager("TCPIP::" + host + "::INSTR", echoPort, rpcPort, false);
+            manager.LoadCardsException += (s, e) => Console.WriteLine("card not loaded: " + e.Exception.Message);
+            manager.Connect();
+            return manager;
+        }
+
+        internal static void Disconnect(PiplxManager manager, LxiDevice chassis)
+        {
             manager.Disconnect();
             if (chassis != null)
             {
                 chassis.Dispose();
-                Directory.Delete(root, true);
+                Directory.Delete(Root, true);
             }
         }
+
+        private static readonly string Root = Path.Combine(Path.GetTempPath(), "piplx-example");
     }
 }

@@ -13,6 +13,7 @@ namespace Examples
             { "lxi", LxiExample.Run },
             { "vxi11", Vxi11Example.Run },
             { "piplx-lxi", PiplxLxiExample.Run },
+            { "piplx-instruments", PiplxInstrumentsExample.Run },
         };
 
         public static int Main(string[] args)
