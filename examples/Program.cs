@@ -14,6 +14,9 @@ namespace Examples
             { "vxi11", Vxi11Example.Run },
             { "piplx-lxi", PiplxLxiExample.Run },
             { "piplx-instruments", PiplxInstrumentsExample.Run },
+            { "pilpxi", PilpxiExample.Run },
+            { "pipx40", Pipx40Example.Run },
+            { "piplx", PiplxExample.Run },
         };
 
         public static int Main(string[] args)

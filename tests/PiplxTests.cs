@@ -387,9 +387,10 @@ namespace Obnotra.Tests
             PiplxCard card = Open("40-412-001");
             DigitalInputOutputSubunit port = (DigitalInputOutputSubunit)card.OutputSubunits[0];
             Assert.Equal(8, port.Channels.Count);
+            port.Direction = 0;
             port.SetDirection(new[] { true, true, false, true });
-            Assert.Equal(0x0B, port.Direction);
-            Assert.False(port.Channels[2].Direction);
+            Assert.Equal(2, port.Direction);
+            Assert.Equal(new[] { true, true, false, true, false }, port.Channels.Take(5).Select(c => c.Direction));
             port.Channels[2].Direction = true;
             port.SetState(new[] { true, false, true });
             Assert.Equal(5, port.State);

@@ -42,8 +42,8 @@ namespace Obnotra.Lxi.Piplx
         }
 
         /// <summary>
-        /// Gets or sets the directions of all channels as a mask: bit n set is channel n + 1 as
-        /// an output.
+        /// Gets or sets the direction of the port: 0 all inputs, 1 all outputs; read back, 2 when
+        /// the channels differ.
         /// </summary>
         public int Direction
         {
@@ -106,7 +106,8 @@ namespace Obnotra.Lxi.Piplx
 
         public void SetDirection(bool[] channelsDirection)
         {
-            this.Direction = SubunitFunctions.BooleanArrayToBits(channelsDirection)[0];
+            for (int channel = 0; channel < channelsDirection.Length; channel++)
+                this.channels[channel].Direction = channelsDirection[channel];
         }
 
         public void SetPattern(int position, byte data)

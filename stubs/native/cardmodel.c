@@ -933,7 +933,7 @@ int cm_res_set(int card, int sub, int mode_, double r)
 	double min, max, step;
 	int e = get_typed(card, sub, CM_RES, &k, &s);
 	if (e) return e;
-	if (mode_ != 0 && mode_ != 1 && mode_ != 2 && mode_ != 4 && mode_ != 999) return CM_BADMODE;
+	if ((mode_ < 0 || mode_ > 7) && mode_ != 999) return CM_BADMODE;
 	min = s->bits > 16 ? 10.0 : 0.0; max = s->bits > 16 ? 1e6 : 65535.0; step = s->bits > 16 ? 0.01 : 1.0;
 	if (r < min || r > max) return CM_BADRESISTANCE;
 	if (mode_ == 999) return CM_OK;
@@ -1081,7 +1081,7 @@ int cm_batt_interlock(int card, int sub, int *state)
 	int e;
 	if (!k) return CM_NOCARD;
 	if (sub != 0 && (e = get_typed(card, sub, CM_BATT, NULL, &s))) return e;
-	if (!(k->spec->caps & CAP_HWIL)) return 69;   /* hardware interlock not supported */
+	if (!(k->spec->caps & CAP_HWIL)) return CM_HWILNOTSUPPORTED;
 	*state = 1;
 	return CM_OK;
 }
@@ -1118,7 +1118,7 @@ static int kind_size(int kind, const sub_t *s)
 	case 'd': return 8;
 	case 'b': return 1;
 	case 's': return ATTRLEN;
-	case 'D': return 8 * (s ? s->bits : 2);
+	case 'D': return 8 * (s ? (s->bits < ATTRLEN / 8 ? s->bits : ATTRLEN / 8) : 2);
 	default: return 4;
 	}
 }
@@ -1212,6 +1212,7 @@ int cm_get_attribute(int card, int sub, int out, int code, void *value, int len)
 	if (sub != 0 && (e = get_sub(card, sub, out, NULL, &s))) return e;
 	if (!(kind = attr_kind(code))) return CM_BADATTRCODE;
 	if (!value) return CM_INVALIDPOINTER;
+	if (code == 1029 && !(k->spec->caps & CAP_HWIL)) return CM_HWILNOTSUPPORTED;
 	size = kind_size(kind, s);
 	memset(tmp, 0, sizeof tmp);
 	if (code == 1070 || code == 1071) {
@@ -1248,7 +1249,6 @@ int cm_get_attribute(int card, int sub, int out, int code, void *value, int len)
 	} else {
 		attr_default(k, s, code, tmp);
 		if (kind == 's') size = (int)strlen((char *)tmp) + 1;
-		if (kind == 'D' && code == 1157) size = 8 * s->bits;
 	}
 	if (len >= 0 && len < size) {
 		if (kind != 's') return CM_BUFFERUNDERSIZE;
@@ -1281,7 +1281,7 @@ int cm_set_attribute(int card, int sub, int out, int code, const void *value, in
 	if (kind == 'd') memcpy(&d, value, 8);
 	switch (code) {
 	case 1034:                                  /* voltage source range: auto, low, medium, high */
-		if (!s || s->type != CM_VSOURCE) return CM_ATTRUNSUPPORTED;
+		if (!s || s->type != CM_VSOURCE) break;
 		if (v < 0 || v > 3) return CM_BADRANGE;
 		s->val[0] = vs_range[v];
 		break;
@@ -1438,7 +1438,8 @@ int cm_birst_get_attribute(int card, int sub, int out, unsigned code, unsigned *
 	return CM_OK;
 }
 
-/* ---- DIO: each DIO subunit is one port of 8 channels; direction bit set = output ---- */
+/* ---- DIO: each DIO subunit is one port of 8 channels, each an input (0) or an output (1); the
+ *      port direction is 0 (all inputs), 1 (all outputs) or, read back, 2 (mixed) ---- */
 
 static int dio_sub(int card, int sub, card_t **k, sub_t **s)
 {
@@ -1495,8 +1496,8 @@ int cm_dio_set_port_dir(int card, int sub, int dir)
 	sub_t *s;
 	int e = dio_sub(card, sub, &k, &s);
 	if (e) return e;
-	if ((unsigned)dir >> s->bits) return CM_BADATTRVALUE;
-	s->dirs = (unsigned)dir;
+	if (dir != 0 && dir != 1) return CM_BADATTRVALUE;
+	s->dirs = dir ? (1u << s->bits) - 1 : 0;
 	s->state[0] &= s->dirs;
 	return CM_OK;
 }
@@ -1507,7 +1508,7 @@ int cm_dio_get_port_dir(int card, int sub, int *dir)
 	sub_t *s;
 	int e = dio_sub(card, sub, &k, &s);
 	if (e) return e;
-	*dir = (int)s->dirs;
+	*dir = s->dirs == 0 ? 0 : s->dirs == (1u << s->bits) - 1 ? 1 : 2;
 	return CM_OK;
 }
 
@@ -1553,13 +1554,13 @@ static int parse_pattern(const char *file, unsigned *pat, char *msg)
 	while (fgets(line, sizeof line, f)) {
 		ln++;
 		if (sscanf(line, "%d %X", &idx, &v) != 2 || idx < 0 || idx >= NPAT) {
-			fclose(f); sprintf(msg, "line %d: bad entry", ln); return 67;   /* DIO file entry error */
+			fclose(f); sprintf(msg, "line %d: bad entry", ln); return CM_DIOFILEENTRY;
 		}
 		if (pat) pat[idx] = v;
 		n++;
 	}
 	fclose(f);
-	if (n != count) { sprintf(msg, "%d entries, header says %d", n, count); return 67; }
+	if (n != count) { sprintf(msg, "%d entries, header says %d", n, count); return CM_DIOFILEENTRY; }
 	sprintf(msg, "OK: %d entries", n);
 	return CM_OK;
 }
