@@ -123,6 +123,8 @@ namespace Obnotra.Tests
             DigitalSubunit digital = (DigitalSubunit)card.OutputSubunits[3];
             digital.OperateBits(new[] { 8, 9 }, true);
             Assert.Equal(new[] { 8, 9 }, digital.ViewSubunitByBits());
+            digital.ThresholdVoltage = 1.8;
+            Assert.Equal(1.8, digital.ThresholdVoltage);
             Assert.IsType<MultiplexerSubunit>(card.OutputSubunits[4]);
             FaultInsertionSubunit fault = (FaultInsertionSubunit)card.OutputSubunits[5];
             fault.OperateBits(new[] { 7 }, true);
@@ -137,6 +139,8 @@ namespace Obnotra.Tests
             VoltageAttenuatorSubunit attenuator = (VoltageAttenuatorSubunit)attenuatorCard.OutputSubunits[0];
             attenuator.OperateBit(2, true);
             Assert.Equal(2, attenuator.GetSelectedBit());
+            attenuator.SetOffset(-3);
+            Assert.Equal(-3, attenuator.GetOffset());
             attenuatorCard.Close();
         }
 
@@ -431,6 +435,8 @@ namespace Obnotra.Tests
             Assert.Equal(DigitalAnalogConverterMode.Current, converter.Mode);
             Assert.Equal(new[] { 12.5, 2.5 }, new[] { converter.Current, converter.Voltage });
             Assert.True(converter.IsChannelEnabled());
+            converter.CurrentRange = DigitalAnalogConverterCurrentRange.Range4To20mA;
+            Assert.Equal(DigitalAnalogConverterCurrentRange.Range4To20mA, converter.CurrentRange);
             card.Close();
 
             card = Open("40-265-001");
@@ -441,10 +447,13 @@ namespace Obnotra.Tests
             module.PhaseDelayA = 0.25;
             module.IsChannelInvertedA = true;
             module.AutoInputGain = 3;
+            module.ChannelPosition = -1200;
+            module.ChannelDelayA = 15;
+            module.ChannelLosTreshold = 40;
             Assert.Equal(DisplacementModuleMode.Resolver, module.GetChannelMode());
             Assert.Equal(new[] { 37.5, 1.5, 0.25 }, new[] { module.ChannelPercentPosition, module.ChannelVoltageSum, module.PhaseDelayA });
             Assert.True(module.GetChannelInvertedA());
-            Assert.Equal(3, module.GetAutoInputGain());
+            Assert.Equal(new[] { 3, -1200, 15, 40 }, new[] { module.GetAutoInputGain(), module.ChannelPosition, module.ChannelDelayA, module.ChannelLosTreshold });
             card.Close();
         }
 
