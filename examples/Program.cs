@@ -22,6 +22,8 @@ namespace Examples
             { "pifglx", PifglxExample.Run },
             { "pilfg", PilfgExample.Run },
             { "pipxfg", PipxfgExample.Run },
+            { "piplx-lxi", PiplxLxiExample.Run },
+            { "piplx-instruments", PiplxInstrumentsExample.Run },
             { "pilpxi", PilpxiExample.Run },
             { "pipx40", Pipx40Example.Run },
             { "piplx", PiplxExample.Run },

@@ -42,8 +42,8 @@ namespace Obnotra.Lxi.Piplx
         }
 
         /// <summary>
-        /// Gets or sets the directions of all channels as a mask: bit n set is channel n + 1 as
-        /// an output.
+        /// Gets or sets the direction of the port: 0 all inputs, 1 all outputs; read back, 2 when
+        /// the channels differ.
         /// </summary>
         public int Direction
         {
@@ -89,9 +89,9 @@ namespace Obnotra.Lxi.Piplx
 
         public byte GetPattern(int position)
         {
-            // The position is selected first; the pattern attribute then reads that position.
+            // The position is selected first; the pattern attribute, an int, then reads that position.
             SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternOffset, position);
-            return SubunitFunctions.GetAttribute<byte>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern);
+            return (byte)SubunitFunctions.GetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern);
         }
 
         public int GetState()
@@ -106,13 +106,14 @@ namespace Obnotra.Lxi.Piplx
 
         public void SetDirection(bool[] channelsDirection)
         {
-            this.Direction = SubunitFunctions.BooleanArrayToBits(channelsDirection)[0];
+            for (int channel = 0; channel < channelsDirection.Length; channel++)
+                this.channels[channel].Direction = channelsDirection[channel];
         }
 
         public void SetPattern(int position, byte data)
         {
             SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternOffset, position);
-            SubunitFunctions.SetAttribute<byte>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern, data);
+            SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern, data);
         }
 
         public void SetState(bool[] channelStates)

@@ -60,6 +60,7 @@ namespace Obnotra.LxiStandIn
             Register(new ServerBridgeHandler());     // 0x000F00xx, server bridge
             Register(new PowerSequencerHandler());   // 0x0002xxxx, power sequencer (001 PipslxModule)
             Register(new FileSystemHandler());       // 0x000F0029-0x000F003B, device file system
+            Register(new PiplxHandler());            // 0x0001xxxx, piplx (016)
         }
 
         /// <summary>Adds a handler after those registered already.</summary>
@@ -221,12 +222,14 @@ namespace Obnotra.LxiStandIn
                     request.Reply((int)ServerBridgeErrorCode.Success);
                 }
             }
-            catch (EndOfStreamException)
+            catch (EndOfStreamException) when (!request.Replied)
             {
-                if (!request.Replied)
-                {
-                    request.Reply((int)ServerBridgeErrorCode.DataLength);
-                }
+                request.Reply((int)ServerBridgeErrorCode.DataLength);
+            }
+            catch (Exception) when (!request.Replied)
+            {
+                // A fault of the chassis itself; the connection stays up.
+                request.Reply((int)ServerBridgeErrorCode.Fatal01);
             }
         }
 

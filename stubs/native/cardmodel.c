@@ -366,6 +366,7 @@ int cm_sub_status(int card, int sub)
 	card_t *k = get_card(card);
 	if (!k) return (int)0x80000000u;
 	if (sub < 1 || sub > k->spec->nout) return 0x08000000;
+	if (k->out[sub - 1].type == CM_PSUDC && !k->out[sub - 1].enable) return 0x00800000;   /* PSU inhibited */
 	return 0;
 }
 
@@ -1098,11 +1099,11 @@ static int attr_kind(int code)
 {
 	static const int valid[] = { 1024, 1057, 1070, 1073, 1085, 1091, 1104, 1134, 1136, 1142, 1152, 1158,
 		1168, 1174, 1184, 1184, 1200, 1217, 1232, 1234, 4096, 4101, 4103, 4114, 4352, 4358, 4608, 4630, 0 };
-	static const int dbl[] = { 1028, 1028, 1035, 1052, 1088, 1089, 1105, 1110, 1114, 1118, 1124, 1125,
-		1127, 1127, 1129, 1134, 1138, 1140, 1184, 1184, 1200, 1200, 1203, 1206, 1209, 1216, 4097, 4097,
-		4613, 4613, 0 };
+	static const int dbl[] = { 1028, 1028, 1035, 1052, 1088, 1089, 1107, 1110, 1124, 1124, 1129, 1134,
+		1138, 1140, 1142, 1142, 1155, 1155, 1200, 1200, 1203, 1206, 1209, 1216, 4097, 4097,
+		4613, 4613, 0 };                          /* VDT positions, delays, levels, offsets: int, as 016 reads them */
 	static const int byt[] = { 1053, 1055, 1090, 1090, 0 };
-	static const int str[] = { 1056, 1056, 4103, 4103, 4110, 4112, 4358, 4358, 0 };
+	static const int str[] = { 1056, 1056, 1119, 1119, 4103, 4103, 4110, 4112, 4358, 4358, 0 };
 	if (!in_ranges(code, valid)) return 0;
 	if (code == 1070 || code == 1071 || code == 1157) return 'D';
 	if (in_ranges(code, dbl)) return 'd';
@@ -1431,9 +1432,9 @@ int cm_birst_get_attribute(int card, int sub, int out, unsigned code, unsigned *
 	int e = birst_card(card, &k);
 	if (e) return e;
 	if (code >= 1 && code <= 6) { *value = card_attr[code]; return CM_OK; }
-	if (code < 7 || code > 10) return CM_BADATTRCODE;
+	if (code < 7 || code > 12) return CM_BADATTRCODE;
 	if ((e = get_sub(card, sub, out != 0, NULL, &s))) return e;
-	*value = code == 7 ? (is_matrix(s->type) ? 1 : 0) : code == 8 ? 1 : NBCAL;
+	*value = code == 7 ? (is_matrix(s->type) ? 1 : 0) : code == 8 || code >= 11 ? 1 : NBCAL;   /* 11, 12: default current and gain index */
 	return CM_OK;
 }
 
