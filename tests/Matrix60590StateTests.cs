@@ -5,13 +5,31 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
+using GSFPCommon;
 using Matrix_60_590;
+using Obnotra.Lxi.Piplx;
 using Xunit;
 
 namespace Obnotra.Tests
 {
+    [Collection("pilpxi")]
     public class Matrix60590StateTests
     {
+        // The host describes a card through the plug-in before it asks for the panel, which takes
+        // the card's subunits as the matrix followed by its switch rows.
+        [Fact]
+        public void CardIsDescribedToTheHost()
+        {
+            PiplxManager manager = new PiplxManager("PXI1::12");
+            PiplxCard card = (PiplxCard)manager[0];
+            ControlBaseInfo info = new CardInfo().GetControlInfo(card, new SupportedCardBase());
+            Assert.Same(card, info.Card);
+            Assert.Equal("60-590-002 Modular Matrix", info.Caption);
+            Assert.IsType<MatrixSubunit>(card.Subunits[0]);
+            Assert.All(card.Subunits.Skip(1), s => Assert.IsType<SwitchSubunit>(s));
+            manager.Disconnect();
+        }
+
         // The host saves a panel's GetState() and gives it back to SetState through an
         // XmlSerializer of the plug-in's StateTypes; the names are the saved-file format.
         [Fact]

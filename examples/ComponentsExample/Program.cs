@@ -14,12 +14,12 @@ namespace ComponentsExample
         {
             TextBlock status = new TextBlock { Margin = new Thickness(4) };
 
-            Matrix matrix = new Matrix { Height = 320, HorMarksLocation = Matrix.HorizontalMarksLocation.UpAndDown };
+            Matrix matrix = new Matrix { Height = 320 };
             matrix.DisplayedSwitchClicked += (row, column, state) => status.Text = "Switch " + row + ", " + column + (state ? " closed" : " opened");
 
             WireSwitch wireSwitch = new WireSwitch { Width = 80, Height = 40, WireWidth = 3 };
 
-            Knob knob = new Knob { Minimum = 0, Maximum = 100, MajorTicksCount = 11, Value = 50 };
+            Knob knob = new Knob { Minimum = 0, Maximum = 100, MajorTicksCount = 11 };
             DelayedSendProgressBar progressBar = new DelayedSendProgressBar { Height = 12, Width = 200 };
             progressBar.AttachKnob(knob);
             progressBar.SendRequest += value => status.Text = "Value sent: " + value;
@@ -40,6 +40,8 @@ namespace ComponentsExample
                 matrix.CreateMatrix(16, 32);
                 matrix.SetOneSwitch(1, 1, true);
                 matrix.SetOneSwitch(16, 32, true);
+                // The knob's value goes through its two-way binding to the bar, which sends it.
+                knob.Value = 50;
             };
             new Application().Run(window);
         }
