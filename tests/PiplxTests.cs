@@ -473,14 +473,18 @@ namespace Obnotra.Tests
             Assert.Equal(BirstControls2.AnalogSw1 | BirstControls2.AnalogSw4, card.GetBirstControlRegister<BirstControls2>());
             matrix.OperateCrosspoint(1, 1, true);
             matrix.OperateCrosspoint(2, 2, true);
-            Assert.Equal(500, matrix.DoBirstMeasuremnt());
+            card.SetBirstControlRegister(BirstControls1.Connect);
+            Assert.Equal(100, matrix.DoBirstMeasuremnt());
 
             using (BirstFeature feature = new BirstFeature(card))
             {
                 Assert.Equal(new[] { 16, 8, 1 }, new[] { feature.Line1, feature.Line2, feature.Poles });
                 Assert.Equal(1.0, feature.ReferenceResistance[0]);
+                Assert.Equal(2000.0, feature.GetMeasuredReferenceResistance(feature.DefaultCurrent, feature.DefaultGain));
+                Assert.Equal(200.0, feature.Measure(BirstFeature.BirstConnectType.Toggle));
+                Assert.False(feature.IsConnected);
                 feature.MeasurementMode = BirstFeature.BirstConnectionMode.Matrix;
-                Assert.Equal(BirstControls1.Connect, card.GetBirstControlRegister<BirstControls1>());
+                Assert.Equal(BirstControls1.Connect | BirstControls1.PolarityReverser, card.GetBirstControlRegister<BirstControls1>());
             }
             Assert.Equal(BirstControls1.None, card.GetBirstControlRegister<BirstControls1>());
 
@@ -491,7 +495,12 @@ namespace Obnotra.Tests
             Assert.Equal(new uint[] { 7, 8 }, info.ReadCal(1, 0, 1, 2));
             info.WriteCalDate(1);
             Assert.Equal(DateTime.UtcNow.Date, info.ReadCalDate(1));
-            Assert.Equal(500u, info.Subunits[0].Measurement());
+            info.WriteCal(1, new uint[] { 5 });
+            Assert.Equal(new uint[] { 5, 7 }, new[] { info.ReadCal(1, 1)[0], info.ReadCal(1, 0, 1, 1)[0] });
+            info.WriteCalDate();
+            Assert.Equal(DateTime.UtcNow.Date, info.ReadCalDate());
+            Assert.Equal(new[] { 1000u, unchecked((uint)-1000) }, info.Subunits[0].BipolarMeasurement());
+            info.Controls = BirstControls1.None;
 #pragma warning restore 618
             Assert.False(BirstCardInfo.IsBirstCard(Open("40-297-001")));
             card.Close();

@@ -75,6 +75,7 @@ typedef struct {
 	sub_t in[2], out[MAXSUB];
 	attr_t *attrs; int nattr;
 	unsigned birst[3];
+	sub_t birstcard;          /* BIRST calibration values and date of the card as a whole (subunit 0) */
 	char validation[ATTRLEN];
 } card_t;
 
@@ -1364,15 +1365,18 @@ int cm_birst_get_controls(int card, unsigned reg, unsigned *data)
 	return CM_OK;
 }
 
-/* Measured loop resistance in milliohms: the reference resistance through each closed crosspoint. */
+/* Measured loop resistance in milliohms, signed by the current's polarity (register 1 bit 0 reverses
+ * it), so the two polarities differ by twice the resistance. With Connect (bit 1) the loop runs through
+ * the subunit's closed crosspoints, 50 milliohms each (none closed: open loop, full scale), else
+ * through the 1000 milliohm reference resistor. */
 int cm_birst_measurement(int card, int sub, unsigned *value)
 {
 	card_t *k;
 	sub_t *s;
 	int n, e = birst_card(card, &k);
 	if (e || (e = get_sub(card, sub, 1, NULL, &s))) return e;
-	n = count_bits(s->state, s->words);
-	*value = n ? 1000u / n : 0xFFFFFFFFu;
+	n = (k->birst[1] & 2) ? 50 * count_bits(s->state, s->words) : 1000;
+	*value = !n ? 0xFFFFFFFFu : (k->birst[1] & 1) ? (unsigned)-n : (unsigned)n;
 	return CM_OK;
 }
 
@@ -1380,7 +1384,8 @@ static int birst_cal(int card, int sub, unsigned pole, unsigned offset, unsigned
 {
 	card_t *k;
 	int e = birst_card(card, &k);
-	if (e || (e = get_sub(card, sub, 1, NULL, s))) return e;
+	if (!e && sub == 0) *s = &k->birstcard;   /* subunit 0: the card-level area */
+	else if (e || (e = get_sub(card, sub, 1, NULL, s))) return e;
 	if (pole > 1) return CM_BADPOLE;
 	if (offset > NBCAL || n > NBCAL - offset) return CM_BADCALINDEX;
 	return CM_OK;
