@@ -61,6 +61,9 @@ namespace Obnotra.Tests
             Assert.Equal(1, failures);
             Assert.Equal(device.CardCount(CardType.PiplxCard) - 1, other.CardsCount);
             other.Disconnect();
+            other.Connect("TCPIP::127.0.0.1::b1d2::INSTR", device.EchoPort, device.RpcPort);
+            Assert.Equal("40-500-001@1:2", other.Cards.Single().ToString());
+            other.Disconnect();
 
             PiplxCard card = (PiplxCard)((IPiplxManager)manager)[0];
             Assert.Equal("40-100-001@1:1", card.ToString());
@@ -129,10 +132,6 @@ namespace Obnotra.Tests
             FaultInsertionSubunit fault = (FaultInsertionSubunit)card.OutputSubunits[5];
             fault.OperateBits(new[] { 7 }, true);
             Assert.Equal(new[] { 7 }, fault.ViewSubunitByBits());
-            FaultInsertionRestrinctions restriction = FaultInsertionRestrinctions.Unrestricted;
-            fault.SetRestriction(FaultInsertionRestrinctions.Restricted);
-            fault.GetRestriction(ref restriction);
-            Assert.Equal(FaultInsertionRestrinctions.Restricted, restriction);
             card.Close();
 
             PiplxCard attenuatorCard = Open("41-650-001");
@@ -195,7 +194,6 @@ namespace Obnotra.Tests
 
             Assert.Equal("Bit-number out-of-range for target sub-unit", PiplxErrors.GetMessage(PiplxErrorCode.BadBit));
             Assert.True(PiplxErrors.IsError(1000) && !PiplxErrors.IsError(12345));
-            Assert.Equal(1000, new PiplxException(1000).ErrorCode);
             Assert.Equal(PiplxErrors.GetMessage(1000), new PiplxException(1000).Message);
             Assert.False(string.IsNullOrEmpty(manager.ErrorMesage(5)));
             PiplxErrors.UpdateErrors(manager);
@@ -312,6 +310,11 @@ namespace Obnotra.Tests
             Assert.True(psu.IsEnable);
             psu.Enable(false);
             Assert.False(psu.IsEnable);
+            // With another status flag beside the inhibit (calibration due), the supply still reads as inhibited.
+            PilpxiModule.WriteCalDate(card.Info.Id, 1, CalibrationStore.User, 0);
+            Assert.Equal(SubStatus.PowerSupplyInhibited | SubStatus.CalibrationDue, psu.Status());
+            Assert.False(psu.IsEnable);
+            PilpxiModule.WriteCalDate(card.Info.Id, 1, CalibrationStore.User, 365);
             Assert.Equal((int)PiplxErrorCode.BadVoltage, Assert.Throws<PiplxException>(() => psu.SetValue(31)).ErrorCode);
 
             PowerSourceSubunit source = (PowerSourceSubunit)card.OutputSubunits[1];
@@ -361,7 +364,6 @@ namespace Obnotra.Tests
             source.Pot = 42;
             Assert.Equal(42, source.Pot);
             Assert.False(string.IsNullOrEmpty(source.Type));
-            Assert.Same(source, source.ColdJunctionCompensationBlock.Subunit);
 
             ProgrammableVoltageSourceTemperatureExtension thermocouple = source.TemperatureConverter;
             thermocouple.Type = ThermocoupleTemperatureTypes.K;

@@ -362,13 +362,25 @@ int cm_status(int card)
 	return (card == BIRSTCARD && (k->birst[1] & 1)) ? 0x00010000 : 0;
 }
 
+/* The user store's calibration is due once its interval (days) from the date written has run out. */
+static int cal_due(const sub_t *s)
+{
+	struct tm tm;
+	if (!s->calset[0]) return 0;
+	memset(&tm, 0, sizeof tm);
+	tm.tm_year = s->caldate[0][0] - 1900; tm.tm_mday = s->caldate[0][1];
+	return time(NULL) >= timegm(&tm) + (time_t)s->caldate[0][2] * 86400;
+}
+
 int cm_sub_status(int card, int sub)
 {
 	card_t *k = get_card(card);
+	int st;
 	if (!k) return (int)0x80000000u;
 	if (sub < 1 || sub > k->spec->nout) return 0x08000000;
-	if (k->out[sub - 1].type == CM_PSUDC && !k->out[sub - 1].enable) return 0x00800000;   /* PSU inhibited */
-	return 0;
+	st = cal_due(&k->out[sub - 1]) ? 0x00020000 : 0;                           /* calibration due */
+	if (k->out[sub - 1].type == CM_PSUDC && !k->out[sub - 1].enable) st |= 0x00800000;   /* PSU inhibited */
+	return st;
 }
 
 int cm_sub_info(int card, int sub, int out, int *type, int *rows, int *cols)
