@@ -75,6 +75,7 @@ typedef struct {
 	sub_t in[2], out[MAXSUB];
 	attr_t *attrs; int nattr;
 	unsigned birst[3];
+	sub_t birstcard;          /* BIRST calibration values and date of the card as a whole (subunit 0) */
 	char validation[ATTRLEN];
 } card_t;
 
@@ -361,13 +362,25 @@ int cm_status(int card)
 	return (card == BIRSTCARD && (k->birst[1] & 1)) ? 0x00010000 : 0;
 }
 
+/* The user store's calibration is due once its interval (days) from the date written has run out. */
+static int cal_due(const sub_t *s)
+{
+	struct tm tm;
+	if (!s->calset[0]) return 0;
+	memset(&tm, 0, sizeof tm);
+	tm.tm_year = s->caldate[0][0] - 1900; tm.tm_mday = s->caldate[0][1];
+	return time(NULL) >= timegm(&tm) + (time_t)s->caldate[0][2] * 86400;
+}
+
 int cm_sub_status(int card, int sub)
 {
 	card_t *k = get_card(card);
+	int st;
 	if (!k) return (int)0x80000000u;
 	if (sub < 1 || sub > k->spec->nout) return 0x08000000;
-	if (k->out[sub - 1].type == CM_PSUDC && !k->out[sub - 1].enable) return 0x00800000;   /* PSU inhibited */
-	return 0;
+	st = cal_due(&k->out[sub - 1]) ? 0x00020000 : 0;                           /* calibration due */
+	if (k->out[sub - 1].type == CM_PSUDC && !k->out[sub - 1].enable) st |= 0x00800000;   /* PSU inhibited */
+	return st;
 }
 
 int cm_sub_info(int card, int sub, int out, int *type, int *rows, int *cols)
@@ -1364,15 +1377,18 @@ int cm_birst_get_controls(int card, unsigned reg, unsigned *data)
 	return CM_OK;
 }
 
-/* Measured loop resistance in milliohms: the reference resistance through each closed crosspoint. */
+/* Measured loop resistance in milliohms, signed by the current's polarity (register 1 bit 0 reverses
+ * it), so the two polarities differ by twice the resistance. With Connect (bit 1) the loop runs through
+ * the subunit's closed crosspoints, 50 milliohms each (none closed: open loop, full scale), else
+ * through the 1000 milliohm reference resistor. */
 int cm_birst_measurement(int card, int sub, unsigned *value)
 {
 	card_t *k;
 	sub_t *s;
 	int n, e = birst_card(card, &k);
 	if (e || (e = get_sub(card, sub, 1, NULL, &s))) return e;
-	n = count_bits(s->state, s->words);
-	*value = n ? 1000u / n : 0xFFFFFFFFu;
+	n = (k->birst[1] & 2) ? 50 * count_bits(s->state, s->words) : 1000;
+	*value = !n ? 0xFFFFFFFFu : (k->birst[1] & 1) ? (unsigned)-n : (unsigned)n;
 	return CM_OK;
 }
 
@@ -1380,7 +1396,8 @@ static int birst_cal(int card, int sub, unsigned pole, unsigned offset, unsigned
 {
 	card_t *k;
 	int e = birst_card(card, &k);
-	if (e || (e = get_sub(card, sub, 1, NULL, s))) return e;
+	if (!e && sub == 0) *s = &k->birstcard;   /* subunit 0: the card-level area */
+	else if (e || (e = get_sub(card, sub, 1, NULL, s))) return e;
 	if (pole > 1) return CM_BADPOLE;
 	if (offset > NBCAL || n > NBCAL - offset) return CM_BADCALINDEX;
 	return CM_OK;
