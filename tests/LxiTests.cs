@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Lxi.Vxi11Discovery;
 using Obnotra.Lxi.Communication;
@@ -222,8 +223,11 @@ namespace Obnotra.Tests
                 Assert.Equal(device.TotalCardCount, manager.LxiManagement.TotalCardsCount);
                 Assert.Contains("W->|0xF0007,0x00-", log.ToString());
                 Assert.Contains("R<-|0x00,0x04-0x" + device.TotalCardCount.ToString("X2") + " 0x00 0x00 0x00", log.ToString());
+
+                // The device is asked once for a message; its own error in that reply is not sent back to it.
+                Assert.Equal("Unknown error.", new ServerBridgeException(0x010000FF, manager).Message);
+                Assert.Single(Regex.Matches(log.ToString(), @"W->\|0xF001A,"));
             }
-            Assert.Equal("Connection failed.", new ClientBridgeException(ipcs_ClientBridgeSeverityType.CBRG_E_CONNECTIONFAILED).Message.Substring(9));
         }
 
         [Fact]
@@ -234,7 +238,9 @@ namespace Obnotra.Tests
             int closedPort = ((IPEndPoint)unused.LocalEndpoint).Port;
             unused.Stop();
             DeviceManager refused = new DeviceManager();
-            Assert.Equal((int)Lxi.ClientBridgeErrorCode.ConnectionFailed, Code(() => refused.Connect("127.0.0.1", device.EchoPort, closedPort)));
+            ClientBridgeException failed = Assert.Throws<ClientBridgeException>(() => refused.Connect("127.0.0.1", device.EchoPort, closedPort));
+            Assert.Equal((int)Lxi.ClientBridgeErrorCode.ConnectionFailed, failed.ErrorCode);
+            Assert.EndsWith("Connection failed.", failed.Message);
             Assert.False(refused.Connected);
 
             using (DeviceManager pxi = new DeviceManager("PXI0::3-5::INSTR"))

@@ -67,6 +67,7 @@ namespace Obnotra.Tests
                     Assert.Equal(25, subunit.SettleTime);
                     card.Open();
                     Assert.True(card.IsOpen());
+                    Assert.True(manager.LxiManagement.IsCardUsed(card, CardOwnerType.ClientSession));
                     Assert.Single(manager.OpenedCards);
                     card.Close();
                     Assert.False(card.IsOpen());

@@ -59,6 +59,11 @@ namespace Obnotra.LxiStandIn
                         int code = request.Read<int>();
                         string message = ServerErrors.GetMessage(code);
                         int max = request.Read<int>();
+                        if (!Enum.IsDefined(typeof(ServerBridgeErrorCode), code))
+                        {
+                            request.Reply((int)ServerBridgeErrorCode.InvalidErrorCode);
+                            return true;
+                        }
                         request.Reply(Success, message.Length < max ? message : message.Substring(0, Math.Max(max - 1, 0)));
                         return true;
                     }
