@@ -17,6 +17,15 @@ using DeviceInfo = Obnotra.Lxi.Communication.DeviceInfo;
 namespace Obnotra.Tests
 {
     /// <summary>
+    /// Runs alone: ConnectHoldsTheSession sets the process-wide connection-lost switch, which any
+    /// manager connecting meanwhile in another collection would read.
+    /// </summary>
+    [CollectionDefinition("LxiDevice", DisableParallelization = true)]
+    public class LxiDeviceCollection
+    {
+    }
+
+    /// <summary>
     /// 006 and 010 against the stand-in chassis (stubs/LxiDevice, on free loopback ports) and the
     /// libpivxi11.so stand-in.
     /// </summary>
