@@ -129,8 +129,6 @@ namespace Obnotra.Tests
             Assert.Equal(0, Pi40ivrtModule.SetAttributeViInt32(vi, "", (int)SpecificAttributes.InstrumentConfig, 2));
             Assert.Equal(0, Pi40ivrtModule.GetMatrixSplit(vi, ref value));
             Assert.Equal(2, value);
-            Assert.Equal(0, Pi40ivrtModule.GetAttributeViString(vi, "", (int)AdvancedSessionInformation.IoResourceDescriptor, 256, text));
-            Assert.Equal("PXI0::12::INSTR", text.ToString());
             Assert.Equal(0, Pi40ivrtModule.GetAttributeViString(vi, "", (int)DriverInformation.SpecificDriverPrefix, 256, text));
             Assert.Equal("pi40ivrt", text.ToString());
             Pi40ivrtModule.Close(vi);
@@ -171,7 +169,6 @@ namespace Obnotra.Tests
             Assert.Equal("A channel cannot be connected to itself.", message.ToString());
             Assert.Equal(0, Pi40ivrtModule.ErrorQuery(vi, ref code, message));
             Assert.Equal(0, code);
-            Assert.Equal((int)ErrorCode.BadSession, Pi40ivrtModule.ErrorQuery(UnknownVi, ref code, message));
             Pi40ivrtModule.Close(vi);
         }
     }

@@ -300,6 +300,15 @@ namespace Obnotra.Tests
             Assert.Equal(0, PilpxiModule.SetAttribute(card, 0, 1, GetAttributeCodes.AliasMode, 3));
             Assert.Equal(0, PilpxiModule.GetAttribute(card, 0, 1, GetAttributeCodes.AliasMode, ref number));
             Assert.Equal(3, number);
+            Assert.Equal(0, PilpxiModule.SetAttribute(card, 0, 1, GetAttributeCodes.AliasRealCardId, new StringBuilder("41-750-002")));
+            dump.Clear();
+            Assert.Equal(0, PilpxiModule.GetAttribute(card, 0, 1, GetAttributeCodes.AliasRealCardId, ref dump));
+            Assert.Equal("41-750-002", dump.ToString());
+            int cmp = Open(1);
+            double[] thresholds = { 0.5, 1, 1.5, 2, 2.5, 3, 3.5, 4 }, back = new double[8];
+            Assert.Equal(0, PilpxiModule.SetAttribute(cmp, 2, 0, GetAttributeCodes.ProgThresholdArray, thresholds));
+            Assert.Equal(0, PilpxiModule.GetAttribute(cmp, 2, 0, GetAttributeCodes.ProgThresholdArray, ref back));
+            Assert.Equal(thresholds, back);
             Assert.Equal((int)ErrorCode.AttributeReadOnly, PilpxiModule.SetAttribute(card, 0, 1, GetAttributeCodes.CardCapabilities, 1));
             Assert.Equal((int)ErrorCode.BadAttrCode, PilpxiModule.GetAttribute(card, 1, 1, (GetAttributeCodes)999, ref number));
             Assert.True(PilpxiModule.Version() - 5160000 > 435);

@@ -207,6 +207,9 @@ namespace Obnotra.Tests
             StringBuilder dump = new StringBuilder(256);
             Assert.Equal(0, Pipx40Module.GetAttribute(vi, 1, 1, GetAttributeCodes.DataDump, ref dump));
             Assert.StartsWith("PSUDC", dump.ToString());
+            double[] temperatures = new double[2];
+            Assert.Equal(0, Pipx40Module.GetAttribute(vi, 0, 1, GetAttributeCodes.TsTemperaturesCelsius, ref temperatures));
+            Assert.True(temperatures[1] > 0);
             Assert.Equal(0, Pipx40Module.DioPortReEnable(dio, 2));
             Assert.Equal(0, Pipx40Module.DioSetPortDirection(dio, 2, 1));
             Assert.Equal(0, Pipx40Module.DioGetPortDirection(dio, 2, ref dir));
