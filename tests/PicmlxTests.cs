@@ -31,6 +31,9 @@ namespace Obnotra.Tests
             Assert.Equal("127.0.0.1", entry.IP);
             Assert.Equal(6, entry.CardCount);
             Assert.Equal((int)PicmlxErrorCode.CliInvalidIndex, PicmlxModule.GetAvailableLXIEntry(1, ref entry));
+            count = 0;
+            Assert.Equal(0, PicmlxModule.EchoBroadcastEx("127.255.255.255", 0, 100, ref count));
+            Assert.Equal(1, count);
             Assert.Equal(0, PicmlxModule.EchoDirect("127.0.0.1", 0, 100, ref entry));
             Assert.True(entry.ClientCount >= 2);
             Assert.Equal((int)PicmlxErrorCode.CliDirectechoFailed, PicmlxModule.EchoDirect("chassis.invalid", 0, 100, ref entry));

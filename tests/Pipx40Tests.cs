@@ -207,9 +207,12 @@ namespace Obnotra.Tests
             StringBuilder dump = new StringBuilder(256);
             Assert.Equal(0, Pipx40Module.GetAttribute(vi, 1, 1, GetAttributeCodes.DataDump, ref dump));
             Assert.StartsWith("PSUDC", dump.ToString());
-            double[] temperatures = new double[2];
-            Assert.Equal(0, Pipx40Module.GetAttribute(vi, 0, 1, GetAttributeCodes.TsTemperaturesCelsius, ref temperatures));
-            Assert.True(temperatures[1] > 0);
+            int cmp = Open(1);
+            double[] thresholds = { 0.5, 1, 1.5, 2, 2.5, 3, 3.5, 4 }, back = new double[8];
+            Assert.Equal(0, Pipx40Module.SetAttribute(cmp, 2, 0, GetAttributeCodes.ProgThresholdArray, thresholds));
+            Assert.Equal(0, Pipx40Module.GetAttribute(cmp, 2, 0, GetAttributeCodes.ProgThresholdArray, ref back));
+            Assert.Equal(thresholds, back);
+            Assert.Equal(0, Pipx40Module.Close(cmp));
             Assert.Equal(0, Pipx40Module.DioPortReEnable(dio, 2));
             Assert.Equal(0, Pipx40Module.DioSetPortDirection(dio, 2, 1));
             Assert.Equal(0, Pipx40Module.DioGetPortDirection(dio, 2, ref dir));
@@ -220,6 +223,13 @@ namespace Obnotra.Tests
             Assert.Equal(0, Pipx40Module.DioCheckPortDisabled(dio, 2, ref disabled));
             Assert.Equal(0, disabled);
             Assert.Equal((int)ErrorCode.BadChannel, Pipx40Module.DioSetChannelDirection(dio, 2, 9, 1));
+            // pattern files go through the string attributes
+            string file = System.IO.Path.GetTempFileName();
+            Assert.Equal(0, Pipx40Module.SetAttribute(dio, 1, 1, GetAttributeCodes.DioSavePatternFile, file));
+            Assert.Equal(0, Pipx40Module.SetAttribute(dio, 1, 1, GetAttributeCodes.DioLoadPatternFile, new StringBuilder(file)));
+            System.IO.File.AppendAllText(file, "x\n");
+            Assert.Equal((int)ErrorCode.DioFileEntryErr, Pipx40Module.SetAttribute(dio, 1, 1, GetAttributeCodes.DioValidatePatternFile, file));
+            System.IO.File.Delete(file);
             Assert.Equal(0, Pipx40Module.Close(vi));
             Assert.Equal(0, Pipx40Module.Close(dio));
         }
