@@ -1,3 +1,4 @@
+using System;
 using System.Text;
 using Obnotra.Pilfg.Interop;
 using Obnotra.Pilpxi.Interop;
@@ -11,8 +12,14 @@ namespace Obnotra.Tests
     /// function-generator subunits) opened with 008's calls.
     /// </summary>
     [Collection("pilpxi")]
-    public class PilfgTests
+    public class PilfgTests : IDisposable
     {
+        // The cards a test opened are closed, so the chassis of another test finds them free.
+        public void Dispose()
+        {
+            PilpxiModule.CloseCards();
+        }
+
         static int Open()
         {
             int card = 0, rows = 0, cols = 0;

@@ -1,3 +1,4 @@
+using System;
 using System.Text;
 using Obnotra.Pilpxi.Interop;
 using Xunit;
@@ -9,8 +10,14 @@ namespace Obnotra.Tests
     /// 3 resistors, 4 attenuator, 6 PSU, 7 battery simulator, 8 voltage source, 9 DIO).
     /// </summary>
     [Collection("pilpxi")]
-    public class PilpxiTests
+    public class PilpxiTests : IDisposable
     {
+        // The cards a test opened are closed, so the chassis of another test finds them free.
+        public void Dispose()
+        {
+            PilpxiModule.CloseCards();
+        }
+
         static int Open(int slot)
         {
             int card = 0;
