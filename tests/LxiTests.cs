@@ -86,7 +86,8 @@ namespace Obnotra.Tests
         [Fact]
         public void ConnectHoldsTheSession()
         {
-            // The switch is read at connect time only; it is set just for this connection.
+            // The switch is read at connect time only; it is set just for this connection. The
+            // watched manager makes no calls of its own, as its watcher shares its stream.
             DeviceManager.EnableConnectionLostDetection = true;
             DeviceManager.ConnectionLostDetectionPeriod = 100;
             DeviceManager watched;
@@ -99,26 +100,27 @@ namespace Obnotra.Tests
                 DeviceManager.EnableConnectionLostDetection = false;
                 DeviceManager.ConnectionLostDetectionPeriod = 2000;
             }
-            using (DeviceManager manager = watched)
+            using (watched)
+            using (DeviceManager manager = Connect())
             using (DeviceManager bare = new DeviceManager("127.0.0.1", device.EchoPort))
             {
                 Assert.True(bare.Connected);
                 manager.Lock(1000);
                 Assert.True(manager.HasLock);
                 Assert.Equal((int)Lxi.ServerBridgeErrorCode.DeviceLocked, Code(() => bare.Lock(100)));
-                Assert.Equal(2, manager.Information.ClientsCount);
+                Assert.Equal(3, manager.Information.ClientsCount);
                 manager.Unlock();
                 Assert.False(manager.HasLock);
                 bare.Lock(100);
                 Assert.Equal("TCPIP[127.0.0.1]::INST0::INSTR", manager.ToString());
 
                 ManualResetEvent lost = new ManualResetEvent(false);
-                manager.ConnectionLost += (s, e) => lost.Set();
+                watched.ConnectionLost += (s, e) => lost.Set();
                 device.Dispose();
                 Assert.True(lost.WaitOne(5000));
                 // The event is raised just before the manager disconnects itself.
-                Assert.True(SpinWait.SpinUntil(() => !manager.Connected, 5000));
-                Assert.Equal("TCPIP[{1}]::INST0::INSTR", manager.ToString());
+                Assert.True(SpinWait.SpinUntil(() => !watched.Connected, 5000));
+                Assert.Equal("TCPIP[{1}]::INST0::INSTR", watched.ToString());
             }
         }
 
