@@ -9,11 +9,8 @@ namespace Obnotra.Lxi.Piplx
     [Serializable]
     public sealed class BatterySimulatorSubunit : Subunit
     {
-        private int bitsCount;
-
         internal BatterySimulatorSubunit(PiplxCard card, int subunitNumber, int bitsCount) : base(card, subunitNumber, SubunitType.BatterySimulator, true)
         {
-            this.bitsCount = bitsCount;
         }
 
         public double Voltage
@@ -33,24 +30,6 @@ namespace Obnotra.Lxi.Piplx
             // Any nonzero value reported by the card counts as enabled.
             get { return SubunitFunctions.BattGetEnable(this.Card, this.SubunitNumber) != 0; }
             set { SubunitFunctions.BattSetEnable(this.Card, this.SubunitNumber, value ? 1 : 0); }
-        }
-
-        /// <summary>
-        /// Gets whether the hardware interlock of this channel is up.
-        /// </summary>
-        public bool IsInterlockUp
-        {
-            get { return SubunitFunctions.BattReadInterlockState(this.Card, this.SubunitNumber); }
-        }
-
-        public void ClearSubunit()
-        {
-            SubunitFunctions.ClearSubunit(this.Card, this.SubunitNumber);
-        }
-
-        public int[] ViewSubunit()
-        {
-            return SubunitFunctions.ViewSubunit(this.Card, this.SubunitNumber, this.IsOutput, bitsCount);
         }
     }
 }
