@@ -773,10 +773,6 @@ namespace Obnotra.Lxi.Piplx
             switch (Type.GetTypeCode(type))
             {
                 case TypeCode.Byte: return data[0];
-                case TypeCode.Boolean: return BitConverter.ToInt32(data, 0) != 0;
-                case TypeCode.Int16: return BitConverter.ToInt16(data, 0);
-                case TypeCode.UInt32: return BitConverter.ToUInt32(data, 0);
-                case TypeCode.Single: return BitConverter.ToSingle(data, 0);
                 case TypeCode.Double: return BitConverter.ToDouble(data, 0);
                 default: return BitConverter.ToInt32(data, 0);
             }
@@ -787,10 +783,6 @@ namespace Obnotra.Lxi.Piplx
             switch (Type.GetTypeCode(value.GetType()))
             {
                 case TypeCode.Byte: return new byte[] { (byte)value };
-                case TypeCode.Boolean: return BitConverter.GetBytes((bool)value ? 1 : 0);
-                case TypeCode.Int16: return BitConverter.GetBytes((short)value);
-                case TypeCode.UInt32: return BitConverter.GetBytes((uint)value);
-                case TypeCode.Single: return BitConverter.GetBytes((float)value);
                 case TypeCode.Double: return BitConverter.GetBytes((double)value);
                 default: return BitConverter.GetBytes(Convert.ToInt32(value));
             }
