@@ -62,15 +62,9 @@ namespace Obnotra.LxiStandIn
             switch (Type.GetTypeCode(type))
             {
                 case TypeCode.Byte: return reader.ReadByte();
-                case TypeCode.SByte: return reader.ReadSByte();
                 case TypeCode.Boolean: return reader.ReadByte() != 0;
-                case TypeCode.Char: return (char)reader.ReadUInt16();
-                case TypeCode.Int16: return reader.ReadInt16();
-                case TypeCode.UInt16: return reader.ReadUInt16();
                 case TypeCode.Int32: return reader.ReadInt32();
                 case TypeCode.UInt32: return reader.ReadUInt32();
-                case TypeCode.Int64: return reader.ReadInt64();
-                case TypeCode.UInt64: return reader.ReadUInt64();
                 case TypeCode.Single: return reader.ReadSingle();
                 case TypeCode.Double: return reader.ReadDouble();
                 case TypeCode.String:
