@@ -24,21 +24,40 @@ namespace Obnotra.Lxi.Piplx
             this.bitsCount = bitsCount;
         }
 
+        /// <summary>
+        /// Gets the number of input bits.
+        /// </summary>
         public int BitsCount
         {
             get { return this.bitsCount; }
         }
 
+        /// <summary>
+        /// Reads one input bit.
+        /// </summary>
+        /// <param name="bitNumber">The bit number to read.</param>
+        /// <returns>True if the input is set, otherwise false.</returns>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public bool ViewBit(int bitNumber)
         {
             return SubunitFunctions.ViewBit(this.Card, this.SubunitNumber, this.IsOutput, bitNumber);
         }
 
+        /// <summary>
+        /// Reads all inputs, packed in local bytes, words or doublewords.
+        /// </summary>
+        /// <returns>The input data.</returns>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public int[] ViewSubunit()
         {
             return SubunitFunctions.ViewSubunit(this.Card, this.SubunitNumber, this.IsOutput, this.bitsCount);
         }
 
+        /// <summary>
+        /// Reads all inputs packed into 32-bit words.
+        /// </summary>
+        /// <returns>The input bits in 32-bit words.</returns>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public int[] ViewSubunitByBits()
         {
             return SubunitFunctions.ViewSubunitByBits(this.Card, this.SubunitNumber, this.IsOutput, this.bitsCount);
