@@ -44,6 +44,11 @@ namespace Obnotra.Lxi.Piplx
             SubunitFunctions.BattSetEnable(this.card, 0, patternValue);
         }
 
+        /// <summary>
+        /// Gets which channels are enabled; entry n is channel n + 1.
+        /// </summary>
+        /// <returns>One entry a channel, true where the channel is enabled.</returns>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public bool[] GetEnable()
         {
             uint patternValue = SubunitFunctions.BattGetEnable(this.card, 0);

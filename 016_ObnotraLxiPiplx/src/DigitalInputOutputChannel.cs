@@ -26,11 +26,17 @@ namespace Obnotra.Lxi.Piplx
             set { SubunitFunctions.DioSetChannelDirection(this.subunit.Card, this.subunit.SubunitNumber, this.number, value); }
         }
 
+        /// <summary>
+        /// Gets the channel number.
+        /// </summary>
         public int Number
         {
             get { return this.number; }
         }
 
+        /// <summary>
+        /// Gets or sets the state of the channel.
+        /// </summary>
         public bool State
         {
             get { return SubunitFunctions.ViewBit(this.subunit.Card, this.subunit.SubunitNumber, true, this.number); }

@@ -30,11 +30,17 @@ namespace Obnotra.Lxi.Piplx
             this.channels = new ReadOnlyCollection<IDigitalInputOutputChannel>(list);
         }
 
+        /// <summary>
+        /// Gets the channels of the port, numbered from 1.
+        /// </summary>
         public ReadOnlyCollection<IDigitalInputOutputChannel> Channels
         {
             get { return this.channels; }
         }
 
+        /// <summary>
+        /// Gets or sets the clock pin mode.
+        /// </summary>
         public ClockPinMode ClockPinMode
         {
             get { return (ClockPinMode)SubunitFunctions.GetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioExtClockMode); }
@@ -65,28 +71,47 @@ namespace Obnotra.Lxi.Piplx
             }
         }
 
+        /// <summary>
+        /// Gets the number of pattern positions available.
+        /// </summary>
         public int PatternCount
         {
             get { return SubunitFunctions.GetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternTotalCount); }
         }
 
+        /// <summary>
+        /// Gets or sets the pattern mode.
+        /// </summary>
         public PatternMode PatternMode
         {
             get { return (PatternMode)SubunitFunctions.GetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternMode); }
             set { SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternMode, (int)value); }
         }
 
+        /// <summary>
+        /// Gets or sets the state of the port's channels, one bit a channel.
+        /// </summary>
         public int State
         {
             get { return GetState(); }
             set { SubunitFunctions.WriteSubunit(this.Card, this.SubunitNumber, new int[] { value }); }
         }
 
+        /// <summary>
+        /// Clears the outputs of the port.
+        /// </summary>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public void ClearSubunit()
         {
             SubunitFunctions.ClearSubunit(this.Card, this.SubunitNumber);
         }
 
+        /// <summary>
+        /// Gets the contents of a pattern position.
+        /// </summary>
+        /// <param name="position">The position within the pattern buffer.</param>
+        /// <returns>The pattern at that position.</returns>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public byte GetPattern(int position)
         {
             // The position is selected first; the pattern attribute, an int, then reads that position.
@@ -94,28 +119,53 @@ namespace Obnotra.Lxi.Piplx
             return (byte)SubunitFunctions.GetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern);
         }
 
+        /// <summary>
+        /// Gets the state of the port's channels, one bit a channel.
+        /// </summary>
+        /// <returns>The channel states as bits.</returns>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public int GetState()
         {
             return SubunitFunctions.ViewSubunit(this.Card, this.SubunitNumber, this.IsOutput, this.bitsCount)[0];
         }
 
+        /// <summary>
+        /// Re-enables the port after the card has disabled it.
+        /// </summary>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public void ReEnable()
         {
             SubunitFunctions.DioPortReEnable(this.Card, this.SubunitNumber);
         }
 
+        /// <summary>
+        /// Sets the direction of each channel, in channel order.
+        /// </summary>
+        /// <param name="channelsDirection">One direction a channel: true for output, false for input.</param>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public void SetDirection(bool[] channelsDirection)
         {
             for (int channel = 0; channel < channelsDirection.Length; channel++)
                 this.channels[channel].Direction = channelsDirection[channel];
         }
 
+        /// <summary>
+        /// Writes a pattern into a pattern position.
+        /// </summary>
+        /// <param name="position">The position within the pattern buffer.</param>
+        /// <param name="data">The pattern.</param>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public void SetPattern(int position, byte data)
         {
             SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPatternOffset, position);
             SubunitFunctions.SetAttribute<int>(this.Card, this.SubunitNumber, this.IsOutput, AttributeCode.DioPattern, data);
         }
 
+        /// <summary>
+        /// Sets the state of each channel, in channel order.
+        /// </summary>
+        /// <param name="channelStates">One state a channel.</param>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public void SetState(bool[] channelStates)
         {
             SubunitFunctions.WriteSubunit(this.Card, this.SubunitNumber, SubunitFunctions.BooleanArrayToBits(channelStates));

@@ -26,7 +26,12 @@ namespace Obnotra.Lxi.Piplx
         /// Initializes the information of a card from its location, its id string and its
         /// subunit counts.
         /// </summary>
+        /// <param name="card">The card the information belongs to.</param>
+        /// <param name="bus">The bus number.</param>
+        /// <param name="device">The device number.</param>
         /// <param name="cardId">The id string of the card: type code, serial number and revision code, separated by commas.</param>
+        /// <param name="inputSubunitsCount">The number of input subunits.</param>
+        /// <param name="outputSubunitsCount">The number of output subunits.</param>
         internal PiplxCardInfo(PiplxCard card, int bus, int device, string cardId, int inputSubunitsCount, int outputSubunitsCount)
             : base(card, CardType.PiplxCard)
         {
@@ -43,51 +48,85 @@ namespace Obnotra.Lxi.Piplx
             this.revisionCode = parts.Length > 2 ? parts[2].Trim() : string.Empty;
         }
 
+        /// <summary>
+        /// Gets the bus number.
+        /// </summary>
         public int Bus
         {
             get { return this.bus; }
         }
 
+        /// <summary>
+        /// Gets the device number.
+        /// </summary>
         public int Device
         {
             get { return this.device; }
         }
 
+        /// <summary>
+        /// Gets the global address slot number of the card within the chassis.
+        /// </summary>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public int GlobalAddressSlotNumber
         {
             get { return SubunitFunctions.GetAttribute<int>(this.card, 0, true, AttributeCode.GlobalAddressSlotNumber); }
         }
 
+        /// <summary>
+        /// Gets the number of input subunits of the card.
+        /// </summary>
         public int InputSubunitsCount
         {
             get { return this.inputSubunitsCount; }
         }
 
+        /// <summary>
+        /// Gets the number of output subunits of the card.
+        /// </summary>
         public int OutputSubunitsCount
         {
             get { return this.outputSubunitsCount; }
         }
 
+        /// <summary>
+        /// Gets the revision code.
+        /// </summary>
         public string RevisionCode
         {
             get { return this.revisionCode; }
         }
 
+        /// <summary>
+        /// Gets the serial number.
+        /// </summary>
         public string SerialNumber
         {
             get { return this.serialNumber; }
         }
 
+        /// <summary>
+        /// Gets the number of temperature sensors on the card.
+        /// </summary>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public int TemperatureSensorCount
         {
             get { return SubunitFunctions.GetAttribute<int>(this.card, 0, true, AttributeCode.TemperatureSensorCount); }
         }
 
+        /// <summary>
+        /// Gets the type code.
+        /// </summary>
         public string TypeCode
         {
             get { return this.typeCode; }
         }
 
+        /// <summary>
+        /// Gets the diagnostic information of the card.
+        /// </summary>
+        /// <returns>The diagnostic text.</returns>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public string Diagnostic()
         {
             if (this.card.IsOpen())
@@ -96,6 +135,11 @@ namespace Obnotra.Lxi.Piplx
             throw new PiplxException(PiplxErrorCodes.CardNotOpen);
         }
 
+        /// <summary>
+        /// Gets the status of the card.
+        /// </summary>
+        /// <returns>The card status.</returns>
+        /// <exception cref="PiplxException">The card is not open.</exception>
         public CardStatuses Status()
         {
             if (this.card.IsOpen())
