@@ -5,7 +5,8 @@ namespace Components {
     public class MatrixException : Exception
     {
         public MatrixException(string message)
-            : base(message) {
+            : base(message)
+        {
         }
     }
 }
