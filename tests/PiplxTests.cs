@@ -10,6 +10,7 @@ using Obnotra.Pilpxi.Interop;
 using Xunit;
 using OutputSubunitCapabilities = Obnotra.Lxi.Piplx.OutputSubunitCapabilities;
 using BatterySimulatorSubunit = Obnotra.Lxi.Piplx.BatterySimulatorSubunit;
+using DisplacementModuleMode = Obnotra.Pilpxi.Interop.LvdtInputModes;
 using SubunitType = Obnotra.Lxi.Piplx.SubunitType;
 using SwitchAction = Obnotra.Lxi.Piplx.SwitchAction;
 using SwitchFunction = Obnotra.Lxi.Piplx.SwitchFunction;
@@ -469,7 +470,7 @@ namespace Obnotra.Tests
             Assert.Equal(1000, card.GetBisrtReferenceResistance());
             Assert.Equal(BirstTopology.Topology001, card.GetBirstTopology());
             Assert.Equal((BirstControls1)0x0F, card.GetBirstCapabilities());
-            Assert.Equal(1000, card.GetBirstAttribute<int>(BirstAttributes.CardRefRes1));
+            Assert.Equal(1000, card.GetBirstAttribute(BirstAttributes.CardRefRes1));
             Assert.Equal(1000u, card.GetBirstAttribute<uint>(BirstAttributes.CardRefRes1));
             card.SetBirstControlRegister(BirstControls2.AnalogSw1 | BirstControls2.AnalogSw4);
             Assert.Equal(BirstControls2.AnalogSw1 | BirstControls2.AnalogSw4, card.GetBirstControlRegister<BirstControls2>());

@@ -4,6 +4,7 @@ namespace Obnotra.Lxi.Piplx
     using System.Text;
 
     using AttributeCode = Obnotra.Pilpxi.Interop.GetAttributeCodes;
+    using DisplacementModuleMode = Obnotra.Pilpxi.Interop.LvdtInputModes;
 
     /// <summary>
     /// Represents a displacement module (LVDT/resolver simulator) channel; each value is one of

@@ -1,3 +1,5 @@
+using DisplacementModuleMode = Obnotra.Pilpxi.Interop.LvdtInputModes;
+
 namespace Obnotra.Lxi.Piplx
 {
 	/// <summary>

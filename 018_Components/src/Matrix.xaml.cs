@@ -939,6 +939,7 @@ namespace Components {
         private void UpdateHorTicksGridDefinitions() {
             // Row 1 and row Count-2 are the top and bottom tick rows. Setting their height to 0
             // hides the ticks, but the tick elements stay in the grid.
+            if (matrix.RowDefinitions.Count == 0) return;
             if (HorTicksVisibility) {
                 switch (HorMarksLocation) {
                     case HorizontalMarksLocation.Up:
@@ -967,6 +968,7 @@ namespace Components {
 
         //метод обновления линеек вертикальыных
         private void UpdateVerTicksGridDefinitions() {
+            if (matrix.ColumnDefinitions.Count == 0) return;
             if (VerTicksVisibility) {
                 switch (VerMarksLocation) {
                     case VerticalMarksLocation.Left:
@@ -1033,8 +1035,8 @@ namespace Components {
             CreateLabel(LabelLocation.Right, Rows - 1, lastRowEmpty);
 
             //пересоздаём коллекцию
-            horLabels = new ObservableCollection<UserControl>(leftLabels);
-            verLabels = new ObservableCollection<UserControl>(topLabels);
+            horLabels = new ObservableCollection<UserControl>(topLabels);
+            verLabels = new ObservableCollection<UserControl>(leftLabels);
 
             //повесим обработчики
             horLabels.CollectionChanged += HorLabelCollectionChanged;
@@ -1112,7 +1114,7 @@ namespace Components {
                     break;
             }
             if (location == LabelLocation.Top || location == LabelLocation.Bottom) {
-                if (ReversedColumns)
+                if (ReversedColumns && row < displayedColumnsCount)
                     Grid.SetColumn(labelUC, displayedColumnsCount - row + 1);
                 else
                     Grid.SetColumn(labelUC, row + 2);
@@ -1120,7 +1122,7 @@ namespace Components {
                     matrix.Children.Add(labelUC);
             }
             else {
-                if (ReversedRows)
+                if (ReversedRows && row < displayedRowsCount)
                     Grid.SetRow(labelUC, displayedRowsCount - row + 1);
                 else
                     Grid.SetRow(labelUC, row + 2);
@@ -1164,6 +1166,7 @@ namespace Components {
 
         //метод обновления горизонтальных меток
         private void UpdateHorLabelsGridDefinitions() {
+            if (matrix.RowDefinitions.Count == 0) return;
             if (HorLabelVisibility) {
                 switch (HorMarksLocation) {
                     case HorizontalMarksLocation.Up:
@@ -1192,6 +1195,7 @@ namespace Components {
 
         //метод обновления вертикальных меток
         private void UpdateVerLabelsGridDefinitions() {
+            if (matrix.ColumnDefinitions.Count == 0) return;
             if (VerLabelVisibility) {
                 switch (VerMarksLocation) {
                     case VerticalMarksLocation.Left:
@@ -1224,8 +1228,7 @@ namespace Components {
         /// Handles items put into HorLabels. Only the first new item is used, and it replaces both
         /// the top and the bottom label at that index, taking over their grid cells. Removal and
         /// reset events carry no new items and are ignored. UpdateLabelsByDefault builds this
-        /// collection from the left labels, while the placement here follows the top labels, so an
-        /// index is checked against topLabels.
+        /// collection from the top labels, so an index is checked against topLabels.
         /// </summary>
         private void HorLabelCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
             // NewStartingIndex is -1 for events without a position, so it passes this check and is
@@ -1261,7 +1264,7 @@ namespace Components {
         private void VerLabelCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
             // Handles items put into VerLabels. Only the first new item is used, and it replaces
             // both the left and the right label at that index. UpdateLabelsByDefault builds this
-            // collection from the top labels, while the placement here follows the left labels.
+            // collection from the left labels.
             if (e.NewStartingIndex > leftLabels.Count)
                 throw new MatrixException("Index of inserted horizontal label item is bigger than collection bounds");
             if (e.NewItems != null && e.NewStartingIndex != -1) {

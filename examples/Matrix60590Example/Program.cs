@@ -1,6 +1,6 @@
 // Example of 011_Matrix60590, doing the soft front panel host's part: connect to an LXI chassis,
 // take its 60-590 card, open it, ask the plug-in for the card's panel and show it, read the relays
-// back into it, and save its state as the host does.
+// back into it, and restore and save its state as the host does.
 //   Matrix60590Example.exe <chassis address> [echo port] [RPC port]
 using System;
 using System.IO;
@@ -38,6 +38,10 @@ namespace Matrix60590Example
             Matrix_60_590.CardInfo plugin = new Matrix_60_590.CardInfo();
             ControlBaseInfo controlInfo = plugin.GetControlInfo(card, new SupportedCardBase());
             IControlBase control = plugin.GetControl(controlInfo);
+            // As the host does, a state saved on closing is given back to the new panel.
+            if (File.Exists(plugin.LabelUnique + ".xml"))
+                using (StreamReader reader = new StreamReader(plugin.LabelUnique + ".xml"))
+                    control.SetState(new XmlSerializer(plugin.StateTypes[0]).Deserialize(reader));
             Window window = new Window { Title = controlInfo.Caption, Content = control, Width = 1000, Height = 800 };
             window.ContentRendered += (sender, e) => control.UpdateSFPState(false);
             window.Closing += (sender, e) =>

@@ -158,8 +158,9 @@ namespace Obnotra.Lxi.Piplx.Birst {
             // the returned value is correct only for the single subunit cards 
             // routines for multisubunit cards are unknown
             UInt32 tmp = BirstUtils.BirstGetAttribute(card, 1, true, attribute); 
-            // The unsigned value is converted to T, so any numeric T can be asked for.
-            return (T)Convert.ChangeType(tmp, typeof(T));
+            // The unsigned value is boxed and then unboxed to T, so T must match the boxed runtime
+            // type or an InvalidCastException is thrown.
+            return (T)(Object)tmp;
         }
         /// <summary>
         ///  This method returns capabilities register.
