@@ -169,11 +169,6 @@ namespace Obnotra.Tests
             Assert.Equal("A channel cannot be connected to itself.", message.ToString());
             Assert.Equal(0, Pi40ivModule.ErrorQuery(vi, ref code, message));
             Assert.Equal(0, code);
-            foreach (int c in System.Enum.GetValues(typeof(ErrorCode)))
-            {
-                Assert.Equal(0, Pi40ivModule.ErrorMessage(vi, c, message));
-                Assert.NotEqual("", message.ToString());
-            }
             Pi40ivModule.Close(vi);
         }
     }

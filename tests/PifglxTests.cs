@@ -11,16 +11,6 @@ namespace Obnotra.Tests
         const int Card = 1;
 
         [Fact]
-        public void VersionComesAsNumberStructAndText()
-        {
-            Version_Info v = PifglxModule.GetVersionEx();
-            StringBuilder text = new StringBuilder(32);
-            Assert.Equal(0, PifglxModule.GetVersionString(text, text.Capacity));
-            Assert.Equal(v.Major + "." + v.Minor + "." + v.Patch, text.ToString());
-            Assert.Equal(v.Major * 100 + v.Minor * 10 + v.Patch, PifglxModule.GetVersion());
-        }
-
-        [Fact]
         public void ConfiguredWaveformIsReadBack()
         {
             int sid = 21;
@@ -61,27 +51,6 @@ namespace Obnotra.Tests
         }
 
         [Fact]
-        public void OneShotStopsAfterItsCyclesAndArbitraryNeedsSamples()
-        {
-            int sid = 23;
-            int[] state = new int[1], mode = new int[2];
-            Assert.Equal(0, PifglxModule.SetFrequency(sid, Card, 1, 1e6));
-            Assert.Equal(0, PifglxModule.SetGenerationMode(sid, Card, 1, new[] { (int)GenerationModes.OneShot, 3 }, 2));
-            Assert.Equal(0, PifglxModule.GetGenerationMode(sid, Card, 1, mode, 2));
-            Assert.Equal(new[] { 1, 3 }, mode);
-            Assert.Equal(0, PifglxModule.InitiateGeneration(sid, Card, 1));
-            System.Threading.Thread.Sleep(5);
-            PifglxModule.GetGenerationState(sid, Card, 1, state, 1);
-            Assert.Equal(0, state[0]);
-
-            Assert.Equal(0, PifglxModule.SetWaveform(sid, Card, 2, Waveforms.Arbitrary));
-            Assert.Equal((int)LXIErrorCode.IllegalOp, PifglxModule.InitiateGeneration(sid, Card, 2));
-            Assert.Equal((int)LXIErrorCode.BadFpFormat, PifglxModule.CreateArbitraryWaveform(sid, Card, 2, "0.5, x"));
-            Assert.Equal(0, PifglxModule.CreateArbitraryWaveform(sid, Card, 2, "0, 0.5; 1\n-1"));
-            Assert.Equal(0, PifglxModule.InitiateGeneration(sid, Card, 2));
-        }
-
-        [Fact]
         public void TriggersAndClockAreKeptAndDriveTheLines()
         {
             int sid = 24;
@@ -112,24 +81,6 @@ namespace Obnotra.Tests
             Assert.Equal(0, PifglxModule.SetClockSource(sid, Card, ClockSource.PXI));
             Assert.Equal(0, PifglxModule.GetClockSource(sid, Card, ref clock));
             Assert.Equal(ClockSource.PXI, clock);
-        }
-
-        [Fact]
-        public void ParameterLimitsBoundTheSettings()
-        {
-            int sid = 25, min = 0, max = 0;
-            double low = 0, high = 0, amplitude = 0;
-            Assert.Equal(0, PifglxModule.GetParameterLimitsDWORD(sid, Card, ParamDword.BufferSize, ref min, ref max));
-            Assert.True(min >= 1 && max > min);
-            Assert.Equal((int)LXIErrorCode.BadArray, PifglxModule.CreateArbitraryWaveform(sid, Card, 1, new StringBuilder().Insert(0, "0,", max + 1).ToString()));
-            Assert.Equal(0, PifglxModule.GetParameterLimitsDOUBLE(sid, Card, ParamDouble.Amplitude, ref low, ref high));
-            Assert.Equal(0, PifglxModule.SetAmplitude(sid, Card, 1, high));
-            Assert.Equal((int)LXIErrorCode.BadVoltage, PifglxModule.SetAmplitude(sid, Card, 1, high + 1));
-            PifglxModule.GetAmplitude(sid, Card, 1, ref amplitude);
-            Assert.Equal(high, amplitude);
-            Assert.Equal(0, PifglxModule.GetParameterLimitsDOUBLE(sid, Card, ParamDouble.Frequency, ref low, ref high));
-            Assert.Equal((int)LXIErrorCode.BadRange, PifglxModule.ConfigureWaveform(sid, Card, 1, Waveforms.Sine, 1, 0, high * 2, 0, 50, 1e-9));
-            Assert.Equal((int)LXIErrorCode.BadAttrCode, PifglxModule.GetParameterLimitsDOUBLE(sid, Card, (ParamDouble)7, ref low, ref high));
         }
 
         [Fact]

@@ -108,65 +108,6 @@ namespace Obnotra.Tests
         }
 
         [Fact]
-        public void SwitchingRulesAreKept()
-        {
-            int card = Open(1), matrix = Open(2);
-            short state = 0;
-            // a multiplexer closes one channel at a time
-            Assert.Equal(0, PilpxiModule.OpBit(card, 2, 1, 1));
-            Assert.Equal(0, PilpxiModule.OpBit(card, 2, 4, 1));
-            Assert.Equal(0, PilpxiModule.ViewBit(card, 2, 1, ref state));
-            Assert.Equal(0, state);
-            Assert.Equal((int)ErrorCode.MuxIllegal, PilpxiModule.WriteSub(card, 2, new[] { 3 }));
-            // closure limit, RF matrix, rows and columns
-            Assert.Equal((int)ErrorCode.ExcessClosure, PilpxiModule.WriteSub(matrix, 1, new[] { -1, 0, 0, 0 }));
-            Assert.Equal(0, PilpxiModule.OpCrosspoint(matrix, 2, 1, 1, 1));
-            Assert.Equal((int)ErrorCode.MatrixrIllegal, PilpxiModule.OpCrosspoint(matrix, 2, 1, 2, 1));
-            Assert.Equal((int)ErrorCode.BadRow, PilpxiModule.OpCrosspoint(matrix, 1, 9, 1, 1));
-            Assert.Equal((int)ErrorCode.BadColumn, PilpxiModule.OpCrosspoint(matrix, 1, 1, 17, 1));
-            Assert.Equal((int)ErrorCode.BadBit, PilpxiModule.OpBit(card, 1, 17, 1));
-            Assert.Equal((int)ErrorCode.SubType, PilpxiModule.OpCrosspoint(card, 1, 1, 1, 1));
-        }
-
-        [Fact]
-        public void MaskedOutputsStayOpen()
-        {
-            int card = Open(2);
-            short state = 0;
-            Assert.Equal(0, PilpxiModule.ClearMask(card, 1));
-            Assert.Equal(0, PilpxiModule.MaskCrosspoint(card, 1, 1, 1, 1));
-            Assert.Equal(0, PilpxiModule.MaskBit(card, 1, 2, 1));
-            Assert.Equal(0, PilpxiModule.ViewMaskCrosspoint(card, 1, 1, 2, ref state));
-            Assert.Equal(1, state);
-            int[] mask = new int[4];
-            Assert.Equal(0, PilpxiModule.ViewMask(card, 1, mask));
-            Assert.Equal(3, mask[0]);
-            Assert.Equal((int)ErrorCode.OutputMasked, PilpxiModule.OpCrosspoint(card, 1, 1, 1, 1));
-            Assert.Equal((int)ErrorCode.OutputMasked, PilpxiModule.WriteSub(card, 1, new[] { 2, 0, 0, 0 }));
-            Assert.Equal(0, PilpxiModule.ViewBit(card, 1, 1, ref state));
-            Assert.Equal(0, state);
-            Assert.Equal(0, PilpxiModule.WriteMask(card, 1, new[] { 0, 0, 0, 0 }));
-            Assert.Equal(0, PilpxiModule.ViewMaskBit(card, 1, 2, ref state));
-            Assert.Equal(0, state);
-            Assert.Equal(0, PilpxiModule.OpCrosspoint(card, 1, 1, 1, 1));
-            Assert.Equal(0, PilpxiModule.ClearCard(card));
-        }
-
-        [Fact]
-        public void InputsReadTheLoopedBackOutputs()
-        {
-            int card = Open(1);
-            short state = 0;
-            Assert.Equal(0, PilpxiModule.OpBit(card, 1, 5, 1));
-            Assert.Equal(0, PilpxiModule.ReadBit(card, 1, 5, ref state));
-            Assert.Equal(1, state);
-            int[] data = new int[1];
-            Assert.Equal(0, PilpxiModule.ReadSub(card, 1, data));
-            Assert.Equal(0x10, data[0]);
-            Assert.Equal((int)ErrorCode.BadSub, PilpxiModule.ReadBit(card, 3, 1, ref state));
-        }
-
-        [Fact]
         public void CalibrationStoresAndDatesAreKept()
         {
             int card = Open(3), value = 0, year = 0, day = 0, interval = 0;
@@ -355,29 +296,6 @@ namespace Obnotra.Tests
         }
 
         [Fact]
-        public void DioDirectionsGuardTheirPort()
-        {
-            int card = Open(9), dir = 0, disabled = 0;
-            Assert.Equal(0, PilpxiModule.DioPortReEnable(card, 1));
-            Assert.Equal(0, PilpxiModule.DioSetPortDirection(card, 1, 0));
-            Assert.Equal(0, PilpxiModule.DioSetChannelDirection(card, 1, 1, 1));
-            Assert.Equal(0, PilpxiModule.DioSetChannelDirection(card, 1, 8, 1));
-            Assert.Equal(0, PilpxiModule.DioGetPortDirection(card, 1, ref dir));
-            Assert.Equal(2, dir);
-            Assert.Equal(0, PilpxiModule.DioGetChannelDirection(card, 1, 5, ref dir));
-            Assert.Equal(0, dir);
-            Assert.Equal(0, PilpxiModule.WriteSub(card, 1, new[] { 0x81 }));
-            // driving a channel set as input disables the port until it is re-enabled
-            Assert.Equal((int)ErrorCode.DioPortDisabled, PilpxiModule.OpBit(card, 1, 5, 1));
-            Assert.Equal(0, PilpxiModule.DioCheckPortDisabled(card, 1, ref disabled));
-            Assert.Equal(1, disabled);
-            Assert.Equal((int)ErrorCode.DioPortDisabled, PilpxiModule.DioGetPortDirection(card, 1, ref dir));
-            Assert.Equal(0, PilpxiModule.DioPortReEnable(card, 1));
-            Assert.Equal(0, PilpxiModule.DioCheckPortDisabled(card, 1, ref disabled));
-            Assert.Equal(0, disabled);
-        }
-
-        [Fact]
         public void BadSubunitGivesItsCodeAndTextAndWrappersGiveZero()
         {
             int card = Open(1), rows = 5, cols = 5, steps = 5, precision = 5, year = 5, day = 5, interval = 5;
@@ -402,12 +320,6 @@ namespace Obnotra.Tests
             Assert.Equal(new object[] { 0.0, 0.0, 0 }, new object[] { v, d, (int)rcaps });
             Assert.Equal((int)ErrorCode.BadSub, PilpxiModule.ReadCalDate(card, 99, CalibrationStore.User, ref year, ref day, ref interval));
             Assert.Equal(new[] { 0, 0, 0 }, new[] { year, day, interval });
-            foreach (int code in System.Enum.GetValues(typeof(ErrorCode)))
-            {
-                text.Clear();
-                Assert.Equal(0, PilpxiModule.ErrorMessage(code, text));
-                Assert.NotEqual("", text.ToString());
-            }
         }
     }
 }

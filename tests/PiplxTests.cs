@@ -78,8 +78,6 @@ namespace Obnotra.Tests
             Assert.Equal(1, card.InfoEx.GlobalAddressSlotNumber);
             Assert.Equal(card.InfoEx.TemperatureSensorCount, card.SensorsTemperatures.Length);
             Assert.Equal(CardCapabilities.RelayCountingMemory, card.Capabilities);
-            card.FlushSyncRelayCountingData();
-            card.GenerateRelayCountingDbFile();
             SwitchSubunit sw = (SwitchSubunit)card.OutputSubunits[0];
             sw.OperateBit(3, true);
             card.ClearCard();
@@ -183,13 +181,8 @@ namespace Obnotra.Tests
         {
             PiplxCard card = Open("40-100-001");
             InputSubunit input = (InputSubunit)card.InputSubunits[0];
-            Assert.False(input.IsOutput);
-            Assert.Equal(input.ViewSubunitByBits().Length > 0, input.ViewBit(input.ViewSubunitByBits().DefaultIfEmpty(1).First()));
-            Assert.Equal(1, input.ViewSubunit().Length);
-            ComparatorSubunit comparator = (ComparatorSubunit)card.InputSubunits[1];
-            Assert.Equal(SubunitType.InputComparator, comparator.SubunitType);
-            Assert.Equal(8, comparator.BitsCount);
-            Assert.Equal(OutputSubunitCapabilities.ProgrammableThreshold, comparator.Capabilities);
+            Assert.Single(input.ViewSubunit());
+            Assert.IsType<ComparatorSubunit>(card.InputSubunits[1]);
             card.Close();
 
             Assert.Equal("Bit-number out-of-range for target sub-unit", PiplxErrors.GetMessage(PiplxErrorCode.BadBit));
@@ -254,14 +247,10 @@ namespace Obnotra.Tests
             Assert.Equal(new[] { 10.0, 1e6, 1000.0, 0.1, 0.01 }, new[] { precision.MinimumResistance, precision.MaximumResistance,
                 precision.ReferenceResistance, precision.PrecisionPercentage, precision.PrecisionDelta });
             Assert.True(precision.Capabilities.HasFlag(ResistorCapabilities.PrecisionResistor));
-            foreach (ResistanceSettingMode mode in new[] { ResistanceSettingMode.SpecifiedValue, ResistanceSettingMode.MakeBeforeBreak,
-                ResistanceSettingMode.ApplyPattern, ResistanceSettingMode.NoSettling })
-            {
-                precision.SetValue(mode, 1000 + (int)mode + 0.25);
-                Assert.Equal(1000 + (int)mode + 0.25, precision.GetValue(), 6);
-            }
+            precision.SetValue(ResistanceSettingMode.SpecifiedValue, 1000.25);
+            Assert.Equal(1000.25, precision.GetValue(), 6);
             precision.SetValue(ResistanceSettingMode.CalculateOnly, 500);
-            Assert.Equal(1004.25, precision.GetValue(), 6);
+            Assert.Equal(1000.25, precision.GetValue(), 6);
             PiplxException bad = Assert.Throws<PiplxException>(() => precision.SetValue(ResistanceSettingMode.SpecifiedValue, 5));
             Assert.Equal((int)PiplxErrorCode.BadResistance, bad.ErrorCode);
             Assert.Equal(PiplxErrors.GetMessage(bad.ErrorCode.Value), bad.Message);

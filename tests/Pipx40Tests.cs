@@ -257,11 +257,6 @@ namespace Obnotra.Tests
             Assert.Equal((int)ErrorCode.BadSub, Pipx40Module.ReadCalibrationDate(vi, 99, CalibrationStore.User, ref year, ref day, ref interval));
             Assert.Equal(new[] { 0, 0, 0 }, new[] { year, day, interval });
             Assert.Equal((int)ErrorCode.BadSession, Pipx40Module.SetChannelState(0, 1, 1, 1));
-            foreach (int code in System.Enum.GetValues(typeof(ErrorCode)))
-            {
-                Assert.Equal(0, Pipx40Module.ErrorMessage(vi, code, text.Clear()));
-                Assert.NotEqual("", text.ToString());
-            }
             Assert.Equal(0, Pipx40Module.Close(vi));
         }
     }

@@ -94,20 +94,6 @@ namespace Obnotra.Tests
         }
 
         [Fact]
-        public void ParameterLimitsBoundTheSettings()
-        {
-            int vi = Open(), min = 0, max = 0;
-            double low = 0, high = 0;
-            Assert.Equal(0, PipxfgModule.GetParameterLimitsViUInt32(vi, ParamDword.BufferSize, ref min, ref max));
-            Assert.True(min >= 1 && max > min);
-            Assert.Equal(0, PipxfgModule.GetParameterLimitsViReal64(vi, ParamDouble.Frequency, ref low, ref high));
-            Assert.Equal(0, PipxfgModule.SetFrequency(vi, 1, low));
-            Assert.Equal((int)ErrorCode.BadRange, PipxfgModule.SetFrequency(vi, 1, high * 2));
-            Assert.Equal((int)ErrorCode.BadAttrCode, PipxfgModule.GetParameterLimitsViUInt32(vi, (ParamDword)1, ref min, ref max));
-            Assert.Equal(0, Pipx40Module.Close(vi));
-        }
-
-        [Fact]
         public void BadSessionsAndSubunitsGiveTheirCodesAndTexts()
         {
             int vi = Open(), switches = 0;

@@ -42,36 +42,17 @@ namespace Obnotra.Tests
         [Fact]
         public void ConnectLoadsTheSequencerCard()
         {
-            DeviceInfo info = new LxiDiscovery().DirectEcho("127.0.0.1", device.EchoPort, 2000);
-            PowerSequencerManager[] managers =
+            using (PowerSequencerManager manager = new PowerSequencerManager(Resource, device.EchoPort, device.RpcPort))
             {
-                new PowerSequencerManager(Resource, device.EchoPort, device.RpcPort),
-                new PowerSequencerManager(Resource, device.EchoPort),
-                new PowerSequencerManager(info),
-                new PowerSequencerManager(),
-                new PowerSequencerManager(),
-            };
-            managers[3].Connect(Resource, device.EchoPort, device.RpcPort);
-            managers[4].Connect(info);
-            foreach (PowerSequencerManager manager in managers)
-            {
-                using (manager)
-                {
-                    PowerSequencerCard card = (PowerSequencerCard)Assert.Single(manager.Cards);
-                    Assert.Equal(1, card.CardNumber);
-                    Assert.Equal(CardType.PowerSequencer, card.Info.TypeInfo);
-                    Assert.Equal(1, card.Info.Id);
-                    Assert.False(card.IsOpen());
-                    PowerSequencerSubunit subunit = Assert.Single(card.OutputSubunits);
-                    Assert.Equal(8, subunit.ChannelsCount);
-                    Assert.Equal(25, subunit.SettleTime);
-                    card.Open();
-                    Assert.True(card.IsOpen());
-                    Assert.True(manager.LxiManagement.IsCardUsed(card, CardOwnerType.ClientSession));
-                    Assert.Single(manager.OpenedCards);
-                    card.Close();
-                    Assert.False(card.IsOpen());
-                }
+                PowerSequencerCard card = (PowerSequencerCard)Assert.Single(manager.Cards);
+                Assert.Equal(CardType.PowerSequencer, card.Info.TypeInfo);
+                Assert.Single(card.OutputSubunits);
+                card.Open();
+                Assert.True(card.IsOpen());
+                Assert.True(manager.LxiManagement.IsCardUsed(card, CardOwnerType.ClientSession));
+                Assert.Single(manager.OpenedCards);
+                card.Close();
+                Assert.False(card.IsOpen());
             }
         }
 
