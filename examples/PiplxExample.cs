@@ -22,7 +22,7 @@ namespace Examples
             SubunitType type = 0;
             PiplxModule.SubInfo(session, card, 1, 1, ref type, ref rows, ref cols);
             Console.WriteLine("card {0}: {1}; subunit 1: {2}, {3} x {4}", card, text, type, rows, cols);
-            for (int i = 1; i <= Math.Min(3, Math.Min(rows, cols)); i++)
+            for (int i = 1; rows > 1 && i <= Math.Min(3, Math.Min(rows, cols)); i++)
             {
                 short state = 0;
                 Check(session, PiplxModule.OpCrosspoint(session, card, 1, i, i, 1));

@@ -54,12 +54,12 @@ namespace Obnotra.Tests
         public void ConnectLoadsTheCardsOfTheChassis()
         {
             int failures = 0;
-            // The function generator card has no subunit type of 016, so it is reported and left out.
+            // The function generator card counts as a pi620 card of the chassis, not as a piplx card.
             PiplxManager other = new PiplxManager("TCPIP::127.0.0.1::INSTR", device.EchoPort, device.RpcPort, false);
             other.LoadCardsException += (s, e) => failures++;
             other.Connect();
-            Assert.Equal(1, failures);
-            Assert.Equal(device.CardCount(CardType.PiplxCard) - 1, other.CardsCount);
+            Assert.Equal(0, failures);
+            Assert.Equal(new[] { device.CardCount(CardType.PiplxCard), 1 }, new[] { other.CardsCount, device.CardCount(CardType.pi620) });
             other.Disconnect();
             other.Connect("TCPIP::127.0.0.1::b1d2::INSTR", device.EchoPort, device.RpcPort);
             Assert.Equal("40-500-001@1:2", other.Cards.Single().ToString());
@@ -239,6 +239,10 @@ namespace Obnotra.Tests
             Assert.Equal(new[] { 36 }, matrix.ViewSubunitByBits());
             Assert.Equal("40-500-001", card.InfoEx.TypeCode);
             card.Close();
+            card = (PiplxCard)local[0];
+            card.Open();
+            Assert.Equal(16, ((DigitalSubunit)card.OutputSubunits[3]).GetThresholdVoltages().Length);
+            card.Close();
             local.Disconnect();
 
             PiplxManager single = new PiplxManager("PXI1::9");
@@ -411,6 +415,9 @@ namespace Obnotra.Tests
                 port.SetPattern(position, (byte)(0x10 + position));
             Assert.Equal(0x12, port.GetPattern(2));
             DigitalInputOutputExtension patterns = card.GetDigitalInputOutputExtension();
+            patterns.SetAllPortsPattern(3, new[] { 0x13, 0x23 });
+            Assert.Equal(0x23, ((DigitalInputOutputSubunit)card.OutputSubunits[1]).GetPattern(3));
+            Assert.Equal(new[] { 0x13, 0x23 }, patterns.GetAllPortsPattern(3));
             string local = Path.Combine(root, "local.pattern");
             patterns.DownloadPatternFile(0, 3, local);
             string[] lines = File.ReadAllLines(local);

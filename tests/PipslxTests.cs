@@ -25,6 +25,7 @@ namespace Obnotra.Tests
             Assert.Equal(0, PipslxModule.GetChanState(Sid, 1, ref state));
             Assert.Equal(1, state);
             Assert.Equal(0, PipslxModule.SetChanEnabled(Sid, 2, 1));
+            Assert.Equal(0, PipslxModule.SetChanEnabled(Sid, 3, 0));
             Assert.Equal(0, PipslxModule.GetChanEnabled(Sid, 2, ref enabled));
             Assert.Equal(1, enabled);
             Assert.Equal(0, PipslxModule.SetChanTime(Sid, 2, 1, 150));

@@ -98,6 +98,9 @@ namespace Obnotra.Tests
                 subunit.SetChannelTime(2, TimeType.StopSequenceTime, 40);
                 Assert.Equal(120, subunit.GetChannelTime(2, TimeType.StartSequenceTime));
                 Assert.Equal(40, subunit.GetChannelTime(2, TimeType.StopSequenceTime));
+                manager.Cards[0].Close();
+                using (PowerSequencerManager other = new PowerSequencerManager(Resource, device.EchoPort, device.RpcPort))
+                    Assert.Equal(new[] { 2, 7, 8 }, Open(other).GetChannelsInSequence());
             }
         }
 

@@ -16,20 +16,20 @@ namespace Obnotra.LxiStandIn
     public sealed class PiplxHandler : IFunctionHandler
     {
         // Function ids (016 FunctionId values).
-        private const int CardId = 0x10000, CardLoc = 0x10001, CardOpsCount = 0x10002, ClearAll = 0x10003;
+        private const int CardId = 0x10000, CardLoc = 0x10001, ClearAll = 0x10003;
         private const int ClearCard = 0x10004, ClearMask = 0x10005, ClearSub = 0x10006, CloseCards = 0x10007;
         private const int CloseSpecifiedCard = 0x10008, ClosureLimit = 0x10009, Diagnostic = 0x1000A, EnumerateSubs = 0x1000B;
         private const int MaskBit = 0x1000C, MaskCrossPoint = 0x1000D, OperateBit = 0x1000E, OperateCrossPoint = 0x1000F;
-        private const int OpenCards = 0x10010, OpenSpecifiedCard = 0x10011, ReadBit = 0x10012, ReadCalibration = 0x10013;
+        private const int OpenSpecifiedCard = 0x10011, ReadBit = 0x10012, ReadCalibration = 0x10013;
         private const int ReadSub = 0x10014, SetMode = 0x10015, SettleTime = 0x10016, Status = 0x10017;
-        private const int SubInfo = 0x10018, SubStatus = 0x10019, SubType = 0x1001A, Version = 0x1001B;
+        private const int SubInfo = 0x10018, SubStatus = 0x10019, Version = 0x1001B;
         private const int ViewBit = 0x1001C, ViewCrossPoint = 0x1001D, ViewMask = 0x1001E, ViewMaskBit = 0x1001F;
         private const int ViewMaskCrossPoint = 0x10020, ViewSub = 0x10021, WriteCalibration = 0x10022, WriteMask = 0x10023;
         private const int WriteSub = 0x10024, AttenuatorType = 0x10025, AttenuatorInfo = 0x10026, AttenuatorSetAttenuation = 0x10027;
         private const int AttenuatorGetAttenuation = 0x10028, AttenuatorPadValue = 0x10029, PowerSupplyType = 0x1002A;
         private const int PowerSupplyInfo = 0x1002B, PowerSupplySetVoltage = 0x1002C, PowerSupplyGetVoltage = 0x1002D;
-        private const int PowerSupplyEnable = 0x1002E, SubAttribute = 0x1002F, OperateSwitch = 0x10030, CountFreeCards = 0x10031;
-        private const int FindFreeCards = 0x10032, OpenCardsForRead = 0x10033, OpenSpecifiedCardForRead = 0x10034;
+        private const int PowerSupplyEnable = 0x1002E, SubAttribute = 0x1002F, OperateSwitch = 0x10030;
+        private const int OpenCardsForRead = 0x10033, OpenSpecifiedCardForRead = 0x10034;
         private const int WriteFloatingPointCalibration = 0x10035, ReadFloatingPointCalibration = 0x10036;
         private const int WriteCalibrationDate = 0x10037, ReadCalibrationDate = 0x10038, SetResistance = 0x10039;
         private const int GetResistance = 0x1003A, SetCalibrationPoint = 0x1003B, ResistorInfo = 0x1003C;
@@ -75,7 +75,6 @@ namespace Obnotra.LxiStandIn
             {
                 case CardId: status = PilpxiModule.CardId(Int(r), text); Answer(r, status, text.ToString()); break;
                 case CardLoc: status = PilpxiModule.CardLoc(Int(r), ref i, ref j); Answer(r, status, i, j); break;
-                case CardOpsCount: status = PilpxiModule.CardOpsCount(Int(r), ref i); Answer(r, status, i); break;
                 case ClearAll: Answer(r, PilpxiModule.ClearAll()); break;
                 case ClearCard: Answer(r, PilpxiModule.ClearCard(Int(r))); break;
                 case ClearMask: Answer(r, PilpxiModule.ClearMask(Int(r), Int(r))); break;
@@ -89,7 +88,6 @@ namespace Obnotra.LxiStandIn
                 case MaskCrossPoint: Answer(r, PilpxiModule.MaskCrosspoint(Int(r), Int(r), Int(r), Int(r), Flag(r))); break;
                 case OperateBit: Answer(r, PilpxiModule.OpBit(Int(r), Int(r), Int(r), Flag(r))); break;
                 case OperateCrossPoint: Answer(r, PilpxiModule.OpCrosspoint(Int(r), Int(r), Int(r), Int(r), Flag(r))); break;
-                case OpenCards:
                 case OpenCardsForRead:
                     i = PilpxiModule.OpenCards();
                     Answer(r, 0, i);
@@ -113,7 +111,6 @@ namespace Obnotra.LxiStandIn
                         break;
                     }
                 case SubStatus: Answer(r, 0, PilpxiModule.SubStatus(Int(r), Int(r))); break;
-                case SubType: status = PilpxiModule.SubType(Int(r), Int(r), r.Read<bool>() ? 1 : 0, text); Answer(r, status, text.ToString()); break;
                 case Version: Answer(r, 0, PilpxiModule.Version()); break;
                 case ViewBit: status = PilpxiModule.ViewBit(Int(r), Int(r), Int(r), ref s); Answer(r, status, s != 0); break;
                 case ViewCrossPoint: status = PilpxiModule.ViewCrosspoint(Int(r), Int(r), Int(r), Int(r), ref s); Answer(r, status, s != 0); break;
@@ -153,14 +150,6 @@ namespace Obnotra.LxiStandIn
                     status = PilpxiModule.OpSwitch(Int(r), Int(r), (SwitchFunction)Int(r), Int(r), Int(r), Int(r), (SwitchAction)Int(r), ref s);
                     Answer(r, status, s != 0);
                     break;
-                case CountFreeCards: status = PilpxiModule.CountFreeCards(ref i); Answer(r, status, i); break;
-                case FindFreeCards:
-                    {
-                        i = Int(r);
-                        int[] buses = new int[Math.Max(i, 0)], devices = new int[buses.Length];
-                        Answer(r, PilpxiModule.FindFreeCards(i, buses, devices), buses, devices);
-                        break;
-                    }
                 case WriteFloatingPointCalibration:
                     {
                         i = Int(r); j = Int(r); k = Int(r);
@@ -287,9 +276,10 @@ namespace Obnotra.LxiStandIn
             return true;
         }
 
+        /// <summary>The 41-620 function generator, the last card, counts as a pi620 card.</summary>
         public int CardCount(CardType cardType)
         {
-            return cardType == CardType.PiplxCard ? cardCount : 0;
+            return cardType == CardType.PiplxCard ? cardCount - 1 : cardType == CardType.pi620 ? 1 : 0;
         }
 
         public void SessionClosed(Session session)

@@ -1185,6 +1185,20 @@ static double from_celsius(card_t *k, int sub, double c)
 	return scale == 1 ? c * 9.0 / 5.0 + 32.0 : scale == 2 ? c + 273.15 : c;
 }
 
+/* DioAllPortData: the pattern at pos of each DIO port of the card, one int a port, copied into get
+ * and from set where given; gives their bytes. */
+static int all_ports(card_t *k, int pos, unsigned char *get, const unsigned char *set)
+{
+	int i, n = 0;
+	for (i = 0; i < k->spec->nout; i++)
+		if (k->out[i].type == CM_DIO) {
+			if (get) memcpy(get + n, &k->out[i].pattern[pos], 4);
+			if (set) memcpy(&k->out[i].pattern[pos], set + n, 4);
+			n += 4;
+		}
+	return n;
+}
+
 /* Default of an attribute never set. */
 static void attr_default(card_t *k, sub_t *s, int code, unsigned char *buf)
 {
@@ -1205,6 +1219,7 @@ static void attr_default(card_t *k, sub_t *s, int code, unsigned char *buf)
 	case 1086: i = 1; break;
 	case 1087: i = 100; break;
 	case 1156: i = s && s->type == CM_INPUTCMP ? 1 : 0; break;
+	case 1158: i = kind_size('D', s) / 8; break;   /* one threshold per channel, as ProgThresholdArray holds */
 	case 4352: i = k->spec->caps; break;
 	case 4354: i = 2; break;
 	case 4355: i = k->spec->slot; break;
@@ -1253,6 +1268,10 @@ int cm_get_attribute(int card, int sub, int out, int code, void *value, int len)
 		i = stored_int(k, sub, out, 1171, 0);
 		if (i < 0 || i >= NPAT) return CM_BADATTRVALUE;
 		memcpy(tmp, &s->pattern[i], 4);
+	} else if (code == 4106) {                 /* one pattern a DIO port, at DioAllPortDataOffset */
+		i = stored_int(k, sub, out, 4107, 0);
+		if (i < 0 || i >= NPAT) return CM_BADATTRVALUE;
+		size = all_ports(k, i, tmp, NULL);
 	} else if (code == 4110) {
 		strcpy((char *)tmp, k->validation);
 		size = (int)strlen(k->validation) + 1;
@@ -1289,6 +1308,7 @@ int cm_set_attribute(int card, int sub, int out, int code, const void *value, in
 		return CM_ATTRREADONLY;
 	}
 	size = kind == 's' ? (int)strnlen(value, ATTRLEN - 1) + 1 : kind_size(kind, s);
+	if (code == 4106) size = all_ports(k, 0, NULL, NULL);
 	if (len >= 0 && kind != 's' && len < size) return CM_BUFFERUNDERSIZE;
 	if (kind == 'i') memcpy(&v, value, 4);
 	if (kind == 'd') memcpy(&d, value, 8);
@@ -1310,6 +1330,11 @@ int cm_set_attribute(int card, int sub, int out, int code, const void *value, in
 		e = stored_int(k, sub, out, 1171, 0);
 		if (e < 0 || e >= NPAT) return CM_BADATTRVALUE;
 		s->pattern[e] = (unsigned)v;
+		return CM_OK;
+	case 4106:                                  /* one pattern a DIO port, at DioAllPortDataOffset */
+		e = stored_int(k, sub, out, 4107, 0);
+		if (e < 0 || e >= NPAT) return CM_BADATTRVALUE;
+		all_ports(k, e, NULL, value);
 		return CM_OK;
 	case 4356:                                  /* relay counting flush / database file */
 		if (!(k->spec->caps & CAP_RCOUNT)) return CM_ATTRUNSUPPORTED;

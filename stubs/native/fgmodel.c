@@ -36,6 +36,7 @@ static const struct { double min, max; int code; } limits[FG_NPARAMS] = {
 	{ 1e-9, 1000, FG_BADRANGE },   /* pulse width, s */
 };
 
+/* Weak: libpifglx_w32.so has this file without the card model and never calls fg_cm_card. */
 int cm_card_is_open(int card) __attribute__((weak, visibility("hidden")));
 int cm_sub_info(int card, int sub, int out, int *type, int *rows, int *cols) __attribute__((weak, visibility("hidden")));
 #define CM_FG 21 /* the card model's function-generator subunit type (008 SubunitType.FunctionGenerator) */
@@ -66,14 +67,13 @@ fg_card *fg_card_for(int ns, int card)
 	return c;
 }
 
-/* Without the card model linked in, any card number from 1 stands for an open function-generator card. */
 fg_card *fg_cm_card(int card, int sub, int *code)
 {
-	int type = CM_FG, rows, cols;
+	int type, rows, cols;
 	*code = FG_OK;
-	if (cm_card_is_open ? !cm_card_is_open(card) : card < 1)
+	if (!cm_card_is_open(card))
 		*code = FG_NOCARD;
-	else if (cm_sub_info && (*code = cm_sub_info(card, sub, 1, &type, &rows, &cols)) == FG_OK && type != CM_FG)
+	else if ((*code = cm_sub_info(card, sub, 1, &type, &rows, &cols)) == FG_OK && type != CM_FG)
 		*code = FG_SUBTYPE;
 	return *code ? NULL : fg_card_for(0, card);
 }

@@ -1,8 +1,9 @@
 /*
  * Stand-in for the maker's power-sequencer driver pipslx_w32.dll (built as libpipslx_w32.so), the 20
- * PIPSLX_* functions that 001_ObnotraPipslxInterop declares, over a plain model of a power sequencer
- * per session id: open mode (closed / open / open for read), PSLX_CHANS channels with state, enabled
- * flag (member of the sequence) and start/stop delays, and a settle time. Sequence(1) switches the
+ * PIPSLX_* functions that 001_ObnotraPipslxInterop declares, over a plain model of one power sequencer
+ * shared by every session id: PSLX_CHANS channels with state, enabled flag (member of the sequence)
+ * and start/stop delays, and a settle time; each session id keeps its open mode (closed / open / open
+ * for read). Sequence(1) switches the
  * enabled channels on, Sequence(0) switches them off, Shutdown switches every channel off; the
  * channel test reports the real state of each channel. Errors carry 001's PipslxErrorCode numbers:
  * a bad session id is InvalidSession, a closed session NotConnected, a setter while the session is
@@ -36,9 +37,10 @@
 enum { CLOSED, OPEN, OPEN_READ };
 
 struct chan { short state, enabled; int stop_time, start_time; };
-struct session { int mode, last_error; struct chan chans[PSLX_CHANS]; };
+struct session { int mode, last_error; };
 
 static struct session sessions[PSLX_SESSIONS];
+static struct chan chans[PSLX_CHANS];
 static int last_error_no_session;
 
 static const char *messages[] = {
@@ -90,7 +92,7 @@ static struct chan *channel(int sid, int chan, int wr, int *err)
 		*err = fail(sid, PSLX_BAD_FORMAT);
 		return NULL;
 	}
-	return &sessions[sid].chans[chan - 1];
+	return &chans[chan - 1];
 }
 
 static int copy_text(int sid, const char *text, char *buffer, int length)
@@ -243,7 +245,7 @@ int PIPSLX_ChanTest(int sid, int *badChans, int *badChansLength)
 	if (*badChansLength > PSLX_CHANS)
 		*badChansLength = PSLX_CHANS;
 	for (i = 0; i < *badChansLength; i++)
-		badChans[i] = sessions[sid].chans[i].state;
+		badChans[i] = chans[i].state;
 	return ok(sid);
 }
 
@@ -256,8 +258,8 @@ int PIPSLX_Sequence(int sid, int sequenceType)
 	if (sequenceType != 0 && sequenceType != 1)
 		return fail(sid, PSLX_BAD_FORMAT);
 	for (i = 0; i < PSLX_CHANS; i++)
-		if (sessions[sid].chans[i].enabled)
-			sessions[sid].chans[i].state = (short)sequenceType;
+		if (chans[i].enabled)
+			chans[i].state = (short)sequenceType;
 	return ok(sid);
 }
 
@@ -278,7 +280,7 @@ int PIPSLX_Shutdown(int sid)
 	if (err)
 		return err;
 	for (i = 0; i < PSLX_CHANS; i++)
-		sessions[sid].chans[i].state = 0;
+		chans[i].state = 0;
 	return ok(sid);
 }
 

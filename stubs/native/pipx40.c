@@ -45,8 +45,8 @@ API int pipx40_close(int vi) { return cm_vi_card(vi) ? code(cm_vi_close(vi)) : B
 API int pipx40_self_test(int vi, short *result, char *message)
 {
 	CARD(vi);
-	*result = 0;
-	RET(vi, cm_copy_text(cm_status(card) ? "Self-test found a fault" : "Self-test passed", message, -1));
+	*result = cm_status(card) != 0;
+	RET(vi, cm_copy_text(*result ? "Self-test found a fault" : "Self-test passed", message, -1));
 }
 API int pipx40_reset(int vi) { CARD(vi); RET(vi, cm_clear_card(card)); }
 API int pipx40_revision_query(int vi, char *driver_rev, char *instr_rev)

@@ -5,15 +5,9 @@
  * card ask for a function generator at subunit 1. */
 #include "fgmodel.h"
 
-int cm_vi_card(int vi) __attribute__((weak, visibility("hidden")));
+int cm_vi_card(int vi);
 
 #define PIPX40_ERROR_BASE (-1074001921) /* 015 ErrorCode: BadSession (card code 1) is base + 1 */
-
-/* The card behind session vi (vi itself when the card model is not linked in). */
-static int vi_card(int vi)
-{
-	return cm_vi_card ? cm_vi_card(vi) : vi;
-}
 
 static int pipx40_code(int code)
 {
@@ -22,8 +16,8 @@ static int pipx40_code(int code)
 
 #define SUB(Name, name, fn, params, args) \
 	int pipxfg_##name(int vi, int subUnit FG_TAIL params) \
-	{ int e; fg_card *c = fg_cm_card(vi_card(vi), subUnit, &e); return pipx40_code(c ? fn(c, subUnit FG_TAIL args) : e); }
+	{ int e; fg_card *c = fg_cm_card(cm_vi_card(vi), subUnit, &e); return pipx40_code(c ? fn(c, subUnit FG_TAIL args) : e); }
 #define CARD(Name, name, fn, params, args) \
 	int pipxfg_##name(int vi FG_TAIL params) \
-	{ int e; fg_card *c = fg_cm_card(vi_card(vi), 1, &e); return pipx40_code(c ? fn(c FG_TAIL args) : e); }
+	{ int e; fg_card *c = fg_cm_card(cm_vi_card(vi), 1, &e); return pipx40_code(c ? fn(c FG_TAIL args) : e); }
 FG_CALLS(SUB, CARD)
