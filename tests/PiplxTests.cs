@@ -8,7 +8,6 @@ using Obnotra.Lxi.Piplx.Birst;
 using Obnotra.LxiStandIn;
 using Obnotra.Pilpxi.Interop;
 using Xunit;
-using OutputSubunitCapabilities = Obnotra.Lxi.Piplx.OutputSubunitCapabilities;
 using BatterySimulatorSubunit = Obnotra.Lxi.Piplx.BatterySimulatorSubunit;
 using DisplacementModuleMode = Obnotra.Pilpxi.Interop.LvdtInputModes;
 using SubunitType = Obnotra.Lxi.Piplx.SubunitType;
