@@ -591,16 +591,13 @@ namespace Obnotra.Lxi.Communication
                         }
                     }
                 }
-                if (session != null && session.Client != null && session.Client.Connected)
+                if (session != null)
                 {
                     if (ls != null)
                     {
                         ls.Close();
                     }
-                    if (session.Connected)
-                    {
-                        session.Close();
-                    }
+                    session.Close();
                 }
                 // Every per-connection value is reset, including ports set by constructors, so a
                 // later Connect() with no arguments uses an empty resource.
