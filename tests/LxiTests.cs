@@ -197,6 +197,12 @@ namespace Obnotra.Tests
                 Assert.Equal(content, downloaded.ToArray());
                 Assert.Equal(100, progress.Last());
 
+                fs.FsUploadFile(new MemoryStream(), "/data/empty.bin");
+                progress.Clear();
+                fs.FsDownloadFile("/data/empty.bin", new MemoryStream(), (s, e) => progress.Add(e.Percentage));
+                Assert.Equal(new[] { 100 }, progress);
+                fs.FsDeleteFile("/data/empty.bin");
+
                 fs.FsDeleteFile("/data/file.bin");
                 Assert.False(fs.FsFileExists("/data/file.bin"));
                 fs.FsDeleteDirectory("/data");

@@ -29,8 +29,8 @@ namespace Obnotra.Lxi.Communication
         public int Percentage
         {
             // Multiplies before dividing so integer division keeps precision. Size 200 and
-            // Transferred 50 give 5000 / 200 = 25. A zero Size throws DivideByZeroException.
-            get { return (int)((Transferred * 100) / Size); }
+            // Transferred 50 give 5000 / 200 = 25. A zero Size has nothing to transfer and reports 100.
+            get { return Size == 0 ? 100 : (int)((Transferred * 100) / Size); }
         }
 
         /// <summary>
