@@ -251,8 +251,8 @@ namespace Obnotra.Lxi.Communication.Filters
                 var responseData = new byte[intMsgLen]; // intMsgLen
                 byte[] bytes = null;
 
-                // This assumes a single read fills all four bytes of the error code.
-                int len = Read(responseData, 0, responseData.Length);
+                // Reads until all four bytes of the error code have arrived.
+                int len = ReadHeader(responseData);
 
                 // after calling all ReadTimeout exceptions will go to catch statement
                 int errorCode = BitConverter.ToInt32(responseData, 0);
@@ -280,7 +280,7 @@ namespace Obnotra.Lxi.Communication.Filters
                 bytesOffset += responseData.Length;
 
                 // 2. receiving answer length
-                len = Read(responseData, 0, responseData.Length);
+                len = ReadHeader(responseData);
                 int answerLength = BitConverter.ToInt32(responseData, 0);
                 // The check keeps answerLength plus the 8 header bytes from overflowing an int.
                 if (answerLength > int.MaxValue - (responseData.Length * 2))
@@ -330,5 +330,21 @@ namespace Obnotra.Lxi.Communication.Filters
         }
 
         #endregion
+
+        /// <summary>
+        /// Fills the whole buffer, reading as often as needed; a closed connection throws Disconnected.
+        /// </summary>
+        private int ReadHeader(byte[] buffer)
+        {
+            var offset = 0;
+            while (offset < buffer.Length)
+            {
+                var n = Read(buffer, offset, buffer.Length - offset);
+                if (n == 0)
+                    throw new ClientBridgeException((int)ClientBridgeErrorCode.Disconnected);
+                offset += n;
+            }
+            return offset;
+        }
     }
 }
