@@ -719,10 +719,13 @@ namespace Obnotra.Lxi.Communication
     /// <remarks>No error is reported if the directory does not exist.</remarks>
     public void FsDeleteDirectory(string remoteDirectory)
     {
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsDeleteDirectory,
-        remoteDirectory);
-      this.manager.Stream.ReceiveMessage();
+      lock (this)
+      {
+        this.manager.Stream.SendMessage(
+          ServerBridgeFunctionId.FsDeleteDirectory,
+          remoteDirectory);
+        this.manager.Stream.ReceiveMessage();
+      }
     }
 
     /// <summary>
@@ -732,10 +735,13 @@ namespace Obnotra.Lxi.Communication
     /// <remarks>No error is reported if the file does not exist.</remarks>
     public void FsDeleteFile(string remoteFile)
     {
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsDeleteFile,
-        remoteFile);
-      this.manager.Stream.ReceiveMessage();
+      lock (this)
+      {
+        this.manager.Stream.SendMessage(
+          ServerBridgeFunctionId.FsDeleteFile,
+          remoteFile);
+        this.manager.Stream.ReceiveMessage();
+      }
     }
 
     /// <summary>
@@ -747,30 +753,33 @@ namespace Obnotra.Lxi.Communication
     /// on the device’s file system; false otherwise.</returns>
     public bool FsDirectoryExists(string remoteDirectory)
     {
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsDirectoryExists,
-        remoteDirectory);
-      object[] results = null;
-      // The not-found code becomes false whether it comes back as a status or as a
-      // ServerBridgeException. Every other code goes out as an exception.
-      try
+      lock (this)
       {
-        results = this.manager.Stream.ReceiveMessage(
-          typeof(int));
-        if ((ServerBridgeErrorCode)results[ServerBridgeResponseParameter.StatusCode] == ServerBridgeErrorCode.Success)
-          return true;
-
-        // A non-success status is thrown here so that it reaches the same not-found check as an
-        // exception raised while receiving.
-        throw new ServerBridgeException((int)results[ServerBridgeResponseParameter.StatusCode]);
-      }
-      catch (ServerBridgeException ex)
-      {
-        if ((ServerBridgeErrorCode)ex.Data["ErrorCode"] == ServerBridgeErrorCode.DirectoryNotExists)
+        this.manager.Stream.SendMessage(
+          ServerBridgeFunctionId.FsDirectoryExists,
+          remoteDirectory);
+        object[] results = null;
+        // The not-found code becomes false whether it comes back as a status or as a
+        // ServerBridgeException. Every other code goes out as an exception.
+        try
         {
-          return false;
+          results = this.manager.Stream.ReceiveMessage(
+            typeof(int));
+          if ((ServerBridgeErrorCode)results[ServerBridgeResponseParameter.StatusCode] == ServerBridgeErrorCode.Success)
+            return true;
+
+          // A non-success status is thrown here so that it reaches the same not-found check as an
+          // exception raised while receiving.
+          throw new ServerBridgeException((int)results[ServerBridgeResponseParameter.StatusCode]);
         }
-        throw ex;
+        catch (ServerBridgeException ex)
+        {
+          if ((ServerBridgeErrorCode)ex.Data["ErrorCode"] == ServerBridgeErrorCode.DirectoryNotExists)
+          {
+            return false;
+          }
+          throw ex;
+        }
       }
     }
 
@@ -812,42 +821,45 @@ namespace Obnotra.Lxi.Communication
     /// a default value (512 bytes) will be used.</param>
     public void FsDownloadFile(string remoteFile, Stream stream, FileTransferProgressHandler progressStatus, int bufferSize = 512)
     {
-      this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.FsDownloadFileBegin,
-          remoteFile);
-      var response = this.manager.Stream.ReceiveMessage(
-        typeof(int));
-      ServerBridgeErrorCode statusCode = (ServerBridgeErrorCode)response[ServerBridgeResponseParameter.StatusCode];
-      if (statusCode == ServerBridgeErrorCode.Success)
+      lock (this)
       {
-        var fileLength = (int)response[ServerBridgeResponseParameter.FileLength];
-        byte[] buffer = null;
-        // Chunks of at most bufferSize bytes are requested until the device sends an empty chunk,
-        // which ends the transfer. An empty file therefore takes one round trip.
-        do
+        this.manager.Stream.SendMessage(
+            ServerBridgeFunctionId.FsDownloadFileBegin,
+            remoteFile);
+        var response = this.manager.Stream.ReceiveMessage(
+          typeof(int));
+        ServerBridgeErrorCode statusCode = (ServerBridgeErrorCode)response[ServerBridgeResponseParameter.StatusCode];
+        if (statusCode == ServerBridgeErrorCode.Success)
         {
-          this.manager.Stream.SendMessage(
-            ServerBridgeFunctionId.FsDownloadFileData,
-            bufferSize);
-          response = this.manager.Stream.ReceiveMessage(
-            typeof(byte[]));
-          buffer = (byte[])response[ServerBridgeResponseParameter.FileData];
-          stream.Write(buffer, 0, buffer.Length);
-          if (progressStatus != null)
-            progressStatus(this, new FileTransferProgressEventArgs(fileLength, stream.Position));
-        }
-        while (buffer.Length != 0);
-        // The device expects this finish message after the empty chunk. Its reply must still be
-        // read so the next request gets its own answer.
-        this.manager.Stream.SendMessage(ServerBridgeFunctionId.FsDownloadFileEnd);
-        response = this.manager.Stream.ReceiveMessage();
+          var fileLength = (int)response[ServerBridgeResponseParameter.FileLength];
+          byte[] buffer = null;
+          // Chunks of at most bufferSize bytes are requested until the device sends an empty chunk,
+          // which ends the transfer. An empty file therefore takes one round trip.
+          do
+          {
+            this.manager.Stream.SendMessage(
+              ServerBridgeFunctionId.FsDownloadFileData,
+              bufferSize);
+            response = this.manager.Stream.ReceiveMessage(
+              typeof(byte[]));
+            buffer = (byte[])response[ServerBridgeResponseParameter.FileData];
+            stream.Write(buffer, 0, buffer.Length);
+            if (progressStatus != null)
+              progressStatus(this, new FileTransferProgressEventArgs(fileLength, stream.Position));
+          }
+          while (buffer.Length != 0);
+          // The device expects this finish message after the empty chunk. Its reply must still be
+          // read so the next request gets its own answer.
+          this.manager.Stream.SendMessage(ServerBridgeFunctionId.FsDownloadFileEnd);
+          response = this.manager.Stream.ReceiveMessage();
 
-        // The stream is rewound so the caller can read the downloaded data at once. This requires
-        // a seekable stream.
-        stream.Seek(0, SeekOrigin.Begin);
+          // The stream is rewound so the caller can read the downloaded data at once. This requires
+          // a seekable stream.
+          stream.Seek(0, SeekOrigin.Begin);
+        }
+        else
+          throw new ServerBridgeException((int)statusCode);
       }
-      else
-        throw new ServerBridgeException((int)statusCode);
     }
 
     /// <summary>
@@ -859,30 +871,33 @@ namespace Obnotra.Lxi.Communication
     /// the device’s file system; false otherwise.</returns>
     public bool FsFileExists(string remoteFile)
     {
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsFileExists,
-        remoteFile);
-      object[] results = null;
-      // The not-found code becomes false whether it comes back as a status or as a
-      // ServerBridgeException. Every other code goes out as an exception.
-      try
+      lock (this)
       {
-        results = this.manager.Stream.ReceiveMessage(
-          typeof(int));
-        if ((ServerBridgeErrorCode)results[ServerBridgeResponseParameter.StatusCode] == ServerBridgeErrorCode.Success)
-          return true;
-
-        // A non-success status is thrown here so that it reaches the same not-found check as an
-        // exception raised while receiving.
-        throw new ServerBridgeException((int)results[ServerBridgeResponseParameter.StatusCode]);
-      }
-      catch (ServerBridgeException ex)
-      {
-        if ((ServerBridgeErrorCode)ex.Data["ErrorCode"] == ServerBridgeErrorCode.FileNotExists)
+        this.manager.Stream.SendMessage(
+          ServerBridgeFunctionId.FsFileExists,
+          remoteFile);
+        object[] results = null;
+        // The not-found code becomes false whether it comes back as a status or as a
+        // ServerBridgeException. Every other code goes out as an exception.
+        try
         {
-          return false;
+          results = this.manager.Stream.ReceiveMessage(
+            typeof(int));
+          if ((ServerBridgeErrorCode)results[ServerBridgeResponseParameter.StatusCode] == ServerBridgeErrorCode.Success)
+            return true;
+
+          // A non-success status is thrown here so that it reaches the same not-found check as an
+          // exception raised while receiving.
+          throw new ServerBridgeException((int)results[ServerBridgeResponseParameter.StatusCode]);
         }
-        throw ex;
+        catch (ServerBridgeException ex)
+        {
+          if ((ServerBridgeErrorCode)ex.Data["ErrorCode"] == ServerBridgeErrorCode.FileNotExists)
+          {
+            return false;
+          }
+          throw ex;
+        }
       }
     }
 
@@ -893,11 +908,14 @@ namespace Obnotra.Lxi.Communication
     /// <returns>POSIX file permission.</returns>
     public int FsGetDirectoryAttributes(string remoteDirectory)
     {
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsGetDirectoryAttributes,
-        remoteDirectory);
-      return (int)this.manager.Stream.ReceiveMessage(
-        typeof(int))[ServerBridgeResponseParameter.FileAttributes];
+      lock (this)
+      {
+        this.manager.Stream.SendMessage(
+          ServerBridgeFunctionId.FsGetDirectoryAttributes,
+          remoteDirectory);
+        return (int)this.manager.Stream.ReceiveMessage(
+          typeof(int))[ServerBridgeResponseParameter.FileAttributes];
+      }
     }
 
     /// <summary>
@@ -907,11 +925,14 @@ namespace Obnotra.Lxi.Communication
     /// <returns>POSIX file permission.</returns>
     public int FsGetFileAttributes(string remoteFile)
     {
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsGetFileAttributes,
-        remoteFile);
-      return (int)this.manager.Stream.ReceiveMessage(
-        typeof(int))[ServerBridgeResponseParameter.FileAttributes];
+      lock (this)
+      {
+        this.manager.Stream.SendMessage(
+          ServerBridgeFunctionId.FsGetFileAttributes,
+          remoteFile);
+        return (int)this.manager.Stream.ReceiveMessage(
+          typeof(int))[ServerBridgeResponseParameter.FileAttributes];
+      }
     }
 
     /// <summary>
@@ -922,12 +943,15 @@ namespace Obnotra.Lxi.Communication
     /// <remarks>See chmod Linux command for acceptable values.</remarks>
     public void FsSetDirectoryAttributes(string remoteDirectory, int attributes)
     {
-      // The attributes are sent before the path, the same order as in FsCreateDirectory.
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsSetDirectoryAttributes,
-        attributes,
-        remoteDirectory);
-      this.manager.Stream.ReceiveMessage();
+      lock (this)
+      {
+        // The attributes are sent before the path, the same order as in FsCreateDirectory.
+        this.manager.Stream.SendMessage(
+          ServerBridgeFunctionId.FsSetDirectoryAttributes,
+          attributes,
+          remoteDirectory);
+        this.manager.Stream.ReceiveMessage();
+      }
     }
 
     /// <summary>
@@ -938,12 +962,15 @@ namespace Obnotra.Lxi.Communication
     /// <remarks>See chmod Linux command for acceptable values.</remarks>
     public void FsSetFileAttributes(string remoteFile, int attributes)
     {
-      // The attributes are sent before the path, the same order as in FsCreateDirectory.
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsSetFileAttributes,
-        attributes,
-        remoteFile);
-      this.manager.Stream.ReceiveMessage();
+      lock (this)
+      {
+        // The attributes are sent before the path, the same order as in FsCreateDirectory.
+        this.manager.Stream.SendMessage(
+          ServerBridgeFunctionId.FsSetFileAttributes,
+          attributes,
+          remoteFile);
+        this.manager.Stream.ReceiveMessage();
+      }
     }
 
     /// <summary>
@@ -1003,38 +1030,41 @@ namespace Obnotra.Lxi.Communication
     /// <param name="attributes">The chmod attributes that should be set for remote file</param>
     public void FsUploadFile(Stream stream, string remoteFile, FileTransferProgressHandler progressStatus, bool force = false, int attributes = 644)
     {
-      // The start message carries the overwrite flag as 1 or 0. Its reply is read before any data
-      // goes out, so a refused start stops the upload before the first chunk.
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsUploadFileBegin,
-        force ? 1 : 0,
-        remoteFile);
-      this.manager.Stream.ReceiveMessage();
-
-      byte[] buffer = new Byte[512];
-      int bytes = 0;
-      while ((bytes = stream.Read(buffer, 0, buffer.Length)) > 0)
+      lock (this)
       {
-        // Only the bytes actually read are copied out, so a short last read does not resend stale
-        // bytes left over from the previous chunk.
-        byte[] bytesToSend = new byte[bytes];
-        Array.Copy(buffer, bytesToSend, bytes);
+        // The start message carries the overwrite flag as 1 or 0. Its reply is read before any data
+        // goes out, so a refused start stops the upload before the first chunk.
         this.manager.Stream.SendMessage(
-          ServerBridgeFunctionId.FsUploadFileData,
-          bytesToSend);
-        // Every chunk waits for its reply before the next one, which keeps requests and replies
-        // paired one to one.
+          ServerBridgeFunctionId.FsUploadFileBegin,
+          force ? 1 : 0,
+          remoteFile);
         this.manager.Stream.ReceiveMessage();
-        if (progressStatus != null)
-          progressStatus(this, new FileTransferProgressEventArgs(stream.Length, stream.Position));
-      }
 
-      // The attributes go out only with the finish message, after all the data.
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.FsUploadFileEnd,
-        attributes,
-        remoteFile);
-      this.manager.Stream.ReceiveMessage();
+        byte[] buffer = new Byte[512];
+        int bytes = 0;
+        while ((bytes = stream.Read(buffer, 0, buffer.Length)) > 0)
+        {
+          // Only the bytes actually read are copied out, so a short last read does not resend stale
+          // bytes left over from the previous chunk.
+          byte[] bytesToSend = new byte[bytes];
+          Array.Copy(buffer, bytesToSend, bytes);
+          this.manager.Stream.SendMessage(
+            ServerBridgeFunctionId.FsUploadFileData,
+            bytesToSend);
+          // Every chunk waits for its reply before the next one, which keeps requests and replies
+          // paired one to one.
+          this.manager.Stream.ReceiveMessage();
+          if (progressStatus != null)
+            progressStatus(this, new FileTransferProgressEventArgs(stream.Length, stream.Position));
+        }
+
+        // The attributes go out only with the finish message, after all the data.
+        this.manager.Stream.SendMessage(
+          ServerBridgeFunctionId.FsUploadFileEnd,
+          attributes,
+          remoteFile);
+        this.manager.Stream.ReceiveMessage();
+      }
     }
 
     /// <summary>
@@ -1044,16 +1074,19 @@ namespace Obnotra.Lxi.Communication
     /// <returns><c>true</c> if the service is running, otherwise <c>false</c>.</returns>
     public bool IsServiceRunning(LxiServices service)
     {
-      this.manager.Stream.SendMessage(
-        ServerBridgeFunctionId.IsServiceRunning,
-        (int)service);
-      var response = this.manager.Stream.ReceiveMessage(
-        typeof(int));
-      // The running flag is read only on success. Any value above zero counts as running.
-      if ((ServerBridgeErrorCode)response[ServerBridgeResponseParameter.StatusCode] == ServerBridgeErrorCode.Success)
-        return ((int)response[ServerBridgeResponseParameter.IsServiceRunning]) > 0;
-      else
-        throw new ServerBridgeException((int)response[ServerBridgeResponseParameter.StatusCode]);
+      lock (this)
+      {
+        this.manager.Stream.SendMessage(
+          ServerBridgeFunctionId.IsServiceRunning,
+          (int)service);
+        var response = this.manager.Stream.ReceiveMessage(
+          typeof(int));
+        // The running flag is read only on success. Any value above zero counts as running.
+        if ((ServerBridgeErrorCode)response[ServerBridgeResponseParameter.StatusCode] == ServerBridgeErrorCode.Success)
+          return ((int)response[ServerBridgeResponseParameter.IsServiceRunning]) > 0;
+        else
+          throw new ServerBridgeException((int)response[ServerBridgeResponseParameter.StatusCode]);
+      }
     }
 
     /// <summary>
