@@ -29,16 +29,17 @@ namespace Matrix_60_590
         private SwitchSubunit yAxisSwitchSub2;
         private SwitchSubunit xSwitchSub2;
         /// <summary>
-        /// Static so the nested Switches and Matrixes command handlers can reach it. Every view
-        /// shares it, and the most recently constructed view sets it for all of them.
+        /// The card this view drives. Each Switches and Matrixes item keeps its own reference so
+        /// its command handler reaches this view's card.
         /// </summary>
-        private static PiplxCard card;
+        private PiplxCard card;
         private bool is40x40 = false;
         
         public class Switches : System.ComponentModel.INotifyPropertyChanged
         {
             public Boolean State;
             public String Lbl;
+            internal PiplxCard card;
             public event PropertyChangedEventHandler PropertyChanged;
 
             private void NotifyChange(PropertyChangedEventArgs e)
@@ -87,6 +88,7 @@ namespace Matrix_60_590
         public class Matrixes : System.ComponentModel.INotifyPropertyChanged
         {
             public Boolean State;
+            internal PiplxCard card;
             public event PropertyChangedEventHandler PropertyChanged;
 
             private void NotifyChange(PropertyChangedEventArgs e)
@@ -321,18 +323,18 @@ namespace Matrix_60_590
                 {
                     // subunit is stored zero-based, as an index into card.Subunits, while
                     // SubunitNumber counts from 1.
-                    switches.Add(new Switches { lbl = txt + from, indx = from - 40, subunit = subunit.SubunitNumber - 1, lblName = lblname + from.ToString() });
+                    switches.Add(new Switches { lbl = txt + from, indx = from - 40, subunit = subunit.SubunitNumber - 1, lblName = lblname + from.ToString(), card = this.card });
                 }
                 else if (txt == "S" || txt == "S2")
                 {
-                    switches.Add(new Switches { lbl = txt + from, indx = from, subunit = subunit.SubunitNumber - 1, lblName = lblname + from });
+                    switches.Add(new Switches { lbl = txt + from, indx = from, subunit = subunit.SubunitNumber - 1, lblName = lblname + from, card = this.card });
                 }
                 else
                 {
                     // For every other row the bit restarts at 1 on its own subunit while the label
                     // keeps counting from 'from', so the second half's Y row can read Y21 upward
                     // but still drive bits 1, 2, and so on.
-                    switches.Add(new Switches { lbl = txt + from, indx = i + 1, subunit = subunit.SubunitNumber - 1, lblName = lblname + (i + 1).ToString() });
+                    switches.Add(new Switches { lbl = txt + from, indx = i + 1, subunit = subunit.SubunitNumber - 1, lblName = lblname + (i + 1).ToString(), card = this.card });
                 }
                 from++;
             }
@@ -348,7 +350,7 @@ namespace Matrix_60_590
             }
             for (int i = 0; i < count; i++)
             {
-                matrix.Add(new Matrixes { indx = from, subunit = subunit.SubunitNumber - 1 });
+                matrix.Add(new Matrixes { indx = from, subunit = subunit.SubunitNumber - 1, card = this.card });
                 from++;
             }
             return matrix;
@@ -413,7 +415,7 @@ namespace Matrix_60_590
         #region ulož/načti popisky
         private void btnSaveLabels_Click(object sender, RoutedEventArgs e)
         {
-            PiplxCardInfo card = (PiplxCardInfo)Matrix_60_590_View.card.Info;
+            PiplxCardInfo card = (PiplxCardInfo)this.card.Info;
             SaveFileDialog sfd = new SaveFileDialog();
             // The suggested name matches the file loaded automatically in the constructor.
             sfd.FileName = card.TypeCode + card.SerialNumber + ".txt";
@@ -519,7 +521,7 @@ namespace Matrix_60_590
         /// <param name="e"></param>
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
-            PiplxCardInfo card = (PiplxCardInfo)Matrix_60_590_View.card.Info;
+            PiplxCardInfo card = (PiplxCardInfo)this.card.Info;
             // Unloaded can fire more than once, for example when the control leaves and re-enters
             // the tree, and each time it overwrites the per-card file in the working directory.
             saveLabels(card.TypeCode + card.SerialNumber + ".txt");
