@@ -316,8 +316,10 @@ namespace Obnotra.Pipx40.Interop
 					switch (typeName)
 					{
 						case "System.Byte":
-						case "System.SByte":
 							attrValue = (T)(object)__buffer[0];
+							break;
+						case "System.SByte":
+							attrValue = (T)(object)unchecked((sbyte)__buffer[0]);
 							break;
 						case "System.Int16":
 							attrValue = (T)(object)BitConverter.ToInt16(__buffer, 0);
@@ -338,7 +340,7 @@ namespace Obnotra.Pipx40.Interop
 							attrValue = (T)(object)BitConverter.ToUInt64(__buffer, 0);
 							break;
 						case "System.Char":
-							attrValue = (T)(object)BitConverter.ToChar(__buffer, 0);
+							attrValue = (T)(object)(char)__buffer[0];
 							break;
 						case "System.Single":
 							attrValue = (T)(object)BitConverter.ToSingle(__buffer, 0);
