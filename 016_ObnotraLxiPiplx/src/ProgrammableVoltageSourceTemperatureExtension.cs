@@ -92,9 +92,12 @@ namespace Obnotra.Lxi.Piplx
         /// <returns>Resulting voltage in volts.</returns>
         protected double CalculateVoltage()
         {
-            // The temperature just read is written back as the set temperature before the voltage
-            // is calculated.
-            double value = CalculateTemperature();
+            // The set temperature is read and written back before the voltage is calculated.
+            double value = SubunitFunctions.GetAttribute<double>(
+                this.Card,
+                this.Subunit.SubunitNumber,
+                this.Subunit.IsOutput,
+                AttributeCode.ThermoSetTemperature);
             SubunitFunctions.SetAttribute<double>(
                 this.Card,
                 this.Subunit.SubunitNumber,
