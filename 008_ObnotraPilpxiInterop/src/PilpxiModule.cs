@@ -393,7 +393,7 @@ namespace Obnotra.Pilpxi.Interop {
 						case "System.UInt32": attrValue = (T)(object)BitConverter.ToUInt32(data, 0); break;
 						case "System.Int64": attrValue = (T)(object)BitConverter.ToInt64(data, 0); break;
 						case "System.UInt64": attrValue = (T)(object)BitConverter.ToUInt64(data, 0); break;
-						case "System.Char": attrValue = (T)(object)BitConverter.ToChar(data, 0); break;
+						case "System.Char": attrValue = (T)(object)(char)data[0]; break;
 						case "System.Single": attrValue = (T)(object)BitConverter.ToSingle(data, 0); break;
 						case "System.Double": attrValue = (T)(object)BitConverter.ToDouble(data, 0); break;
 						case "System.Boolean": attrValue = (T)(object)BitConverter.ToBoolean(data, 0); break;
