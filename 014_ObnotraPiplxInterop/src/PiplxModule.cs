@@ -545,7 +545,7 @@ namespace Obnotra.Piplx.Interop
                             AttrValue = (T)(object)BitConverter.ToUInt64(bAttrValue, 0);
                             break;
                         case "System.Char":
-                            AttrValue = (T)(object)BitConverter.ToChar(bAttrValue, 0);
+                            AttrValue = (T)(object)(char)bAttrValue[0];
                             break;
                         case "System.Single":
                             AttrValue = (T)(object)BitConverter.ToSingle(bAttrValue, 0);
