@@ -795,7 +795,7 @@ namespace Obnotra.Pipx40.Interop
                         case "System.UInt32": attrValue = (T)((object)BitConverter.ToUInt32(buffer, 0)); break;
                         case "System.Int64":  attrValue = (T)((object)BitConverter.ToInt64(buffer, 0)); break;
                         case "System.UInt64": attrValue = (T)((object)BitConverter.ToUInt64(buffer, 0)); break;
-                        case "System.Char":   attrValue = (T)((object)BitConverter.ToChar(buffer, 0)); break;
+                        case "System.Char":   attrValue = (T)((object)(char)buffer[0]); break;
                         case "System.Single": attrValue = (T)((object)BitConverter.ToSingle(buffer, 0)); break;
                         case "System.Double": attrValue = (T)((object)BitConverter.ToDouble(buffer, 0)); break;
                         case "System.Boolean": attrValue = (T)((object)BitConverter.ToBoolean(buffer, 0)); break;
