@@ -6,7 +6,7 @@ using Obnotra.Lxi.Communication;
 namespace Examples
 {
     /// <summary>
-    /// 006: finds the chassis by its echo port, connects, locks and unlocks it, prints its card
+    /// Obnotra.Lxi: finds the chassis by its echo port, connects, locks and unlocks it, prints its card
     /// counts and voltages, uploads a file and downloads it back, then disconnects.
     /// Args: [host=127.0.0.1] [echoPort=9999].
     /// </summary>

@@ -5,7 +5,7 @@ using Obnotra.Pi620.Interop;
 namespace Examples
 {
     /// <summary>
-    /// 012: finds the local 41-620 cards, opens the first and runs a triangle sweep from 1 kHz to 10 kHz
+    /// Obnotra.Pi620.Interop: finds the local 41-620 cards, opens the first and runs a triangle sweep from 1 kHz to 10 kHz
     /// on channel 1.
     /// </summary>
     public static class Pi620Example

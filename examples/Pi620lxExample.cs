@@ -5,7 +5,7 @@ using Obnotra.Pi620lx.Interop;
 namespace Examples
 {
     /// <summary>
-    /// 003: finds the 41-620 cards of an LXI chassis session, opens the first and generates a 1 kHz sine
+    /// Obnotra.Pi620lx.Interop: finds the 41-620 cards of an LXI chassis session, opens the first and generates a 1 kHz sine
     /// on channel 1. The session id (the chassis-management session, default 1) is the first argument.
     /// </summary>
     public static class Pi620lxExample

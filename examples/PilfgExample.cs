@@ -6,7 +6,7 @@ using Obnotra.Pilpxi.Interop;
 namespace Examples
 {
     /// <summary>
-    /// 005: opens the function-generator card with 008's calls (default bus 1, slot 13), sets up a
+    /// Obnotra.Pilfg.Interop: opens the function-generator card with Obnotra.Pilpxi.Interop's calls (default bus 1, slot 13), sets up a
     /// triangle on subunit 1, starts and stops it, prints what came back and closes the card.
     /// </summary>
     public static class PilfgExample

@@ -5,7 +5,7 @@ using Obnotra.Pilpxi.Interop;
 namespace Examples
 {
     /// <summary>
-    /// 008: opens the first free PXI card, closes and reads back a few switches of its first output
+    /// Obnotra.Pilpxi.Interop: opens the first free PXI card, closes and reads back a few switches of its first output
     /// subunit, prints what came back and closes the card.
     /// </summary>
     public static class PilpxiExample

@@ -5,7 +5,7 @@ using Obnotra.Piplx.Interop;
 namespace Examples
 {
     /// <summary>
-    /// 014: with a session id (default 1, as the chassis-management driver hands out), opens a card
+    /// Obnotra.Piplx.Interop: with a session id (default 1, as the chassis-management driver hands out), opens a card
     /// (default bus 1, slot 2), closes and reads back a few crosspoints or switches of its first
     /// output subunit, prints what came back and closes the card.
     /// </summary>

@@ -6,7 +6,7 @@ using Obnotra.LxiStandIn;
 namespace Examples
 {
     /// <summary>
-    /// 016: connects to an LXI chassis (by default the stand-in chassis) and sets and reads back a
+    /// Obnotra.Lxi.Piplx: connects to an LXI chassis (by default the stand-in chassis) and sets and reads back a
     /// precision resistor, an RF attenuator, a power supply voltage and a thermocouple temperature.
     /// Arguments: [host echoPort rpcPort].
     /// </summary>

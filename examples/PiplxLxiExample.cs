@@ -6,7 +6,7 @@ using Obnotra.LxiStandIn;
 namespace Examples
 {
     /// <summary>
-    /// 016: connects to an LXI chassis (by default the stand-in chassis, started here on free
+    /// Obnotra.Lxi.Piplx: connects to an LXI chassis (by default the stand-in chassis, started here on free
     /// loopback ports), lists its cards, and switches a switch subunit and a matrix crosspoint.
     /// Arguments: [host echoPort rpcPort].
     /// </summary>

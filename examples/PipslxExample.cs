@@ -5,7 +5,7 @@ using Obnotra.Pipslx.Interop;
 namespace Examples
 {
     /// <summary>
-    /// 001: a power-sequencer session through the pipslx driver: channels 1-3 in the sequence with
+    /// Obnotra.Pipslx.Interop: a power-sequencer session through the pipslx driver: channels 1-3 in the sequence with
     /// delays, sequence up, channel test, sequence down. Args: [session id].
     /// </summary>
     public static class PipslxExample

@@ -5,7 +5,7 @@ using Obnotra.Pipx40.Interop;
 namespace Examples
 {
     /// <summary>
-    /// 015: opens a session on a card (default resource PXI1::1::INSTR), closes and reads back a few
+    /// Obnotra.Pipx40.Interop: opens a session on a card (default resource PXI1::1::INSTR), closes and reads back a few
     /// switches of its first output subunit, prints what came back and closes the session.
     /// </summary>
     public static class Pipx40Example

@@ -6,7 +6,7 @@ using Obnotra.Pipxfg.Interop;
 namespace Examples
 {
     /// <summary>
-    /// 007: opens a 015 session on the function-generator card (default resource PXI1::13::INSTR),
+    /// Obnotra.Pipxfg.Interop: opens an Obnotra.Pipx40.Interop session on the function-generator card (default resource PXI1::13::INSTR),
     /// sets up a sine on subunit 1, starts and stops it, prints what came back and closes the session.
     /// </summary>
     public static class PipxfgExample

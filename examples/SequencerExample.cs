@@ -4,7 +4,7 @@ using Obnotra.Lxi.PowerSequencer;
 namespace Examples
 {
     /// <summary>
-    /// 017: the power sequencer of an LXI chassis (the stand-in: stubs/LxiDevice): open the card, put
+    /// Obnotra.Lxi.PowerSequencer: the power sequencer of an LXI chassis (the stand-in: stubs/LxiDevice): open the card, put
     /// channels 1-3 in the sequence with delays, start it, print the channel states, shut down.
     /// Args: [host=127.0.0.1] [echoPort=9999] [rpcPort=1024].
     /// </summary>

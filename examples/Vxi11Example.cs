@@ -5,7 +5,7 @@ using Lxi.Vxi11Discovery;
 namespace Examples
 {
     /// <summary>
-    /// 010: VXI-11 discovery of the network. Args: [broadcastAddress].
+    /// Lxi.Vxi11Discovery: VXI-11 discovery of the network. Args: [broadcastAddress].
     /// </summary>
     public static class Vxi11Example
     {

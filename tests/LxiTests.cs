@@ -26,7 +26,7 @@ namespace Obnotra.Tests
     }
 
     /// <summary>
-    /// 006 and 010 against the stand-in chassis (stubs/LxiDevice, on free loopback ports) and the
+    /// Obnotra.Lxi and Lxi.Vxi11Discovery against the stand-in chassis (stubs/LxiDevice, on free loopback ports) and the
     /// libpivxi11.so stand-in.
     /// </summary>
     [Collection("LxiDevice")]

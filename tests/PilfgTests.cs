@@ -8,8 +8,8 @@ using ClockSource = Obnotra.Pilfg.Interop.ClockSource;
 namespace Obnotra.Tests
 {
     /// <summary>
-    /// 005 on the libpilpxi.so stand-in: the function-generator card (bus 1, slot 13, three
-    /// function-generator subunits) opened with 008's calls.
+    /// Obnotra.Pilfg.Interop on the libpilpxi.so stand-in: the function-generator card (bus 1, slot 13, three
+    /// function-generator subunits) opened with Obnotra.Pilpxi.Interop's calls.
     /// </summary>
     [Collection("pilpxi")]
     public class PilfgTests : IDisposable

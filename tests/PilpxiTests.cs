@@ -6,7 +6,7 @@ using Xunit;
 namespace Obnotra.Tests
 {
     /// <summary>
-    /// 008 on the libpilpxi.so stand-in (cards on bus 1: slot 1 switches/inputs, 2 matrices with BIRST,
+    /// Obnotra.Pilpxi.Interop on the libpilpxi.so stand-in (cards on bus 1: slot 1 switches/inputs, 2 matrices with BIRST,
     /// 3 resistors, 4 attenuator, 6 PSU, 7 battery simulator, 8 voltage source, 9 DIO).
     /// </summary>
     [Collection("pilpxi")]

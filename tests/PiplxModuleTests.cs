@@ -6,7 +6,7 @@ using Xunit;
 namespace Obnotra.Tests
 {
     /// <summary>
-    /// 014 on the libpiplx_w32.so stand-in, with a session id as the picmlx stand-in hands out (cards
+    /// Obnotra.Piplx.Interop on the libpiplx_w32.so stand-in, with a session id as the picmlx stand-in hands out (cards
     /// on bus 1: slot 1 switches/inputs, 2 matrices, 3 resistors, 4 attenuator, 6 PSU and power
     /// source, 7 battery simulator, 8 voltage source, 9 DIO).
     /// </summary>

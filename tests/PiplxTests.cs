@@ -17,7 +17,7 @@ using SwitchFunction = Obnotra.Lxi.Piplx.SwitchFunction;
 namespace Obnotra.Tests
 {
     /// <summary>
-    /// 016 through PiplxManager: against the stand-in chassis (stubs/LxiDevice, whose cards are those
+    /// Obnotra.Lxi.Piplx through PiplxManager: against the stand-in chassis (stubs/LxiDevice, whose cards are those
     /// of the libpilpxi.so stand-in) and on the local PXI path.
     /// </summary>
     [Collection("pilpxi")]

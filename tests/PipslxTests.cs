@@ -5,7 +5,7 @@ using Xunit;
 namespace Obnotra.Tests
 {
     /// <summary>
-    /// 001 on the libpipslx_w32.so stand-in; shares the library's process-wide sessions with the
+    /// Obnotra.Pipslx.Interop on the libpipslx_w32.so stand-in; shares the library's process-wide sessions with the
     /// power-sequencer tests, hence one collection.
     /// </summary>
     [Collection("pipslx")]

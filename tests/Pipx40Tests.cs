@@ -5,7 +5,7 @@ using Xunit;
 namespace Obnotra.Tests
 {
     /// <summary>
-    /// 015 on the libpipx40_32.so stand-in: sessions on "PXI1::&lt;slot&gt;::INSTR" (slot 1 switches/inputs,
+    /// Obnotra.Pipx40.Interop on the libpipx40_32.so stand-in: sessions on "PXI1::&lt;slot&gt;::INSTR" (slot 1 switches/inputs,
     /// 2 matrices, 3 resistors, 4 attenuator, 6 PSU, 7 battery simulator, 8 voltage source, 9 DIO).
     /// </summary>
     [Collection("pipx40")]

@@ -7,7 +7,7 @@ using ClockSource = Obnotra.Pipxfg.Interop.ClockSource;
 namespace Obnotra.Tests
 {
     /// <summary>
-    /// 007 on the libpipx40_32.so stand-in: a 015 session on the function-generator card
+    /// Obnotra.Pipxfg.Interop on the libpipx40_32.so stand-in: an Obnotra.Pipx40.Interop session on the function-generator card
     /// ("PXI1::13::INSTR", three function-generator subunits).
     /// </summary>
     [Collection("pipx40")]

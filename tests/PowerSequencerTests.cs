@@ -8,7 +8,7 @@ using Xunit;
 namespace Obnotra.Tests
 {
     /// <summary>
-    /// 017 against the stand-in chassis (stubs/LxiDevice), which answers through 001 on
+    /// Obnotra.Lxi.PowerSequencer against the stand-in chassis (stubs/LxiDevice), which answers through Obnotra.Pipslx.Interop on
     /// libpipslx_w32.so; in the collection of the other pipslx tests, as the driver's sessions are
     /// process-wide.
     /// </summary>

@@ -1,4 +1,4 @@
-// Example of 018_Components: one window with the four controls. The matrix reports its clicks,
+// Example of Components: one window with the four controls. The matrix reports its clicks,
 // the wire switch toggles, and the progress bar counts down before it "sends" the knob's value.
 using System;
 using System.Windows;

@@ -1,4 +1,4 @@
-// Example of 011_Matrix60590, doing the soft front panel host's part: connect to an LXI chassis,
+// Example of Matrix_60_590, doing the soft front panel host's part: connect to an LXI chassis,
 // take its 60-590 card, open it, ask the plug-in for the card's panel and show it, read the relays
 // back into it, and restore and save its state as the host does.
 //   Matrix60590Example.exe <chassis address> [echo port] [RPC port]

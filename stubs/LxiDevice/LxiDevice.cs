@@ -1,5 +1,5 @@
 // Stand-in for an LXI chassis and the server on it, which cannot be had here. It listens on
-// 127.0.0.1 only: the RPC port takes the commands of 006 (TransferFilter/LxiStream frames), the
+// 127.0.0.1 only: the RPC port takes the commands of Obnotra.Lxi (TransferFilter/LxiStream frames), the
 // echo port answers discovery (TCP: the description frame on connect; UDP: a 4-byte reply port,
 // then the description frame sent back by TCP to that port of the sender).
 //
@@ -58,9 +58,9 @@ namespace Obnotra.LxiStandIn
         private void RegisterHandlers()
         {
             Register(new ServerBridgeHandler());     // 0x000F00xx, server bridge
-            Register(new PowerSequencerHandler());   // 0x0002xxxx, power sequencer (001 PipslxModule)
+            Register(new PowerSequencerHandler());   // 0x0002xxxx, power sequencer (Obnotra.Pipslx.Interop PipslxModule)
             Register(new FileSystemHandler());       // 0x000F0029-0x000F003B, device file system
-            Register(new PiplxHandler());            // 0x0001xxxx, piplx (016)
+            Register(new PiplxHandler());            // 0x0001xxxx, piplx (Obnotra.Lxi.Piplx)
         }
 
         /// <summary>Adds a handler after those registered already.</summary>

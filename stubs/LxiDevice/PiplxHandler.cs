@@ -1,5 +1,5 @@
-// Stand-in for an LXI chassis (see LxiDevice.cs): the piplx functions (016 FunctionId, 0x0001xxxx),
-// answered by the chassis's own card driver, 008's PilpxiModule (the libpilpxi.so stand-in).
+// Stand-in for an LXI chassis (see LxiDevice.cs): the piplx functions (Obnotra.Lxi.Piplx FunctionId, 0x0001xxxx),
+// answered by the chassis's own card driver, Obnotra.Pilpxi.Interop's PilpxiModule (the libpilpxi.so stand-in).
 using System;
 using System.IO;
 using System.Text;
@@ -15,7 +15,7 @@ namespace Obnotra.LxiStandIn
     /// </summary>
     public sealed class PiplxHandler : IFunctionHandler
     {
-        // Function ids (016 FunctionId values).
+        // Function ids (Obnotra.Lxi.Piplx FunctionId values).
         private const int CardId = 0x10000, CardLoc = 0x10001, ClearAll = 0x10003;
         private const int ClearCard = 0x10004, ClearMask = 0x10005, ClearSub = 0x10006, CloseCards = 0x10007;
         private const int CloseSpecifiedCard = 0x10008, ClosureLimit = 0x10009, Diagnostic = 0x1000A, EnumerateSubs = 0x1000B;

@@ -1,5 +1,5 @@
-// Stand-in for an LXI chassis (see LxiDevice.cs): the power-sequencer functions (0x0002xxxx, 017's
-// FunctionId), answered by the chassis's own sequencer driver, 001's PipslxModule (the
+// Stand-in for an LXI chassis (see LxiDevice.cs): the power-sequencer functions (0x0002xxxx, Obnotra.Lxi.PowerSequencer's
+// FunctionId), answered by the chassis's own sequencer driver, Obnotra.Pipslx.Interop's PipslxModule (the
 // libpipslx_w32.so stand-in).
 using System;
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ namespace Obnotra.LxiStandIn
     /// </summary>
     public sealed class PowerSequencerHandler : IFunctionHandler
     {
-        // Function ids (017 FunctionId values).
+        // Function ids (Obnotra.Lxi.PowerSequencer FunctionId values).
         private const int Open = 0x20000, OpenForRead = 0x20001, Close = 0x20002, GetChannelState = 0x20003;
         private const int SetChannelState = 0x20004, GetChannelTime = 0x20005, SetChannelTime = 0x20006;
         private const int GetChannelEnabled = 0x20007, SetChannelEnabled = 0x20008, ChannelTest = 0x20009;

@@ -1114,7 +1114,7 @@ static int attr_kind(int code)
 		1168, 1174, 1184, 1184, 1200, 1217, 1232, 1234, 4096, 4101, 4103, 4114, 4352, 4358, 4608, 4630, 0 };
 	static const int dbl[] = { 1028, 1028, 1035, 1052, 1088, 1089, 1107, 1110, 1124, 1124, 1129, 1134,
 		1138, 1140, 1142, 1142, 1155, 1155, 1200, 1200, 1203, 1206, 1209, 1216, 4097, 4097,
-		4613, 4613, 0 };                          /* VDT positions, delays, levels, offsets: int, as 016 reads them */
+		4613, 4613, 0 };                          /* VDT positions, delays, levels, offsets: int, as Obnotra.Lxi.Piplx reads them */
 	static const int byt[] = { 1053, 1055, 1090, 1090, 0 };
 	static const int str[] = { 1056, 1056, 1119, 1119, 4103, 4103, 4110, 4112, 4358, 4358, 0 };
 	if (!in_ranges(code, valid)) return 0;

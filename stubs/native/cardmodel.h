@@ -3,7 +3,7 @@
  * pipx40_32.dll and piplx_w32.dll: one simulated card model (a fixed set of PXI cards with their
  * subunits, states, masks, calibration stores and attributes) shared by libpilpxi.so,
  * libpipx40_32.so and libpiplx_w32.so. Every call answers with the error numbering of
- * 008 ErrorCode (014 LXIErrorCode uses the same numbers; 015 maps them to its own base).
+ * Obnotra.Pilpxi.Interop ErrorCode (Obnotra.Piplx.Interop LXIErrorCode uses the same numbers; Obnotra.Pipx40.Interop maps them to its own base).
  */
 #ifndef CARDMODEL_H
 #define CARDMODEL_H
@@ -11,7 +11,7 @@
 /* The model's functions stay inside each library, so that every driver keeps its own cards. */
 #pragma GCC visibility push(hidden)
 
-/* Error codes (008 ErrorCode). */
+/* Error codes (Obnotra.Pilpxi.Interop ErrorCode). */
 enum {
 	CM_OK = 0, CM_NOCARD = 1, CM_NOINFO = 2, CM_DISABLED = 3, CM_BADSUB = 4, CM_BADBIT = 5,
 	CM_NOCALDATA = 6, CM_BADARRAY = 7, CM_MUXILLEGAL = 8, CM_EXCESSCLOSURE = 9, CM_ILLEGALMASK = 10,
@@ -27,7 +27,7 @@ enum {
 	CM_LASTERROR = 75
 };
 
-/* Subunit type codes (008 SubunitType). */
+/* Subunit type codes (Obnotra.Pilpxi.Interop SubunitType). */
 enum {
 	CM_INPUT = 1, CM_INPUTCMP = 2, CM_SW = 1, CM_MUX = 2, CM_MUXM = 3, CM_MAT = 4, CM_MATR = 5,
 	CM_DIG = 6, CM_RES = 7, CM_ATTEN = 8, CM_PSUDC = 9, CM_BATT = 10, CM_VSOURCE = 11, CM_MATP = 12,

@@ -39,7 +39,7 @@ static const struct { double min, max; int code; } limits[FG_NPARAMS] = {
 /* Weak: libpifglx_w32.so has this file without the card model and never calls fg_cm_card. */
 int cm_card_is_open(int card) __attribute__((weak, visibility("hidden")));
 int cm_sub_info(int card, int sub, int out, int *type, int *rows, int *cols) __attribute__((weak, visibility("hidden")));
-#define CM_FG 21 /* the card model's function-generator subunit type (008 SubunitType.FunctionGenerator) */
+#define CM_FG 21 /* the card model's function-generator subunit type (Obnotra.Pilpxi.Interop SubunitType.FunctionGenerator) */
 
 static fg_card **cards;
 static int ncards;

@@ -10,8 +10,8 @@
 
 #pragma GCC visibility push(hidden) /* the model stays inside each library */
 
-/* The codes the model answers with, numbered as the drivers' error codes (008 ErrorCode,
- * 014 LXIErrorCode); pipxfg_ turns them into its own (015 ErrorCode). */
+/* The codes the model answers with, numbered as the drivers' error codes (Obnotra.Pilpxi.Interop ErrorCode,
+ * Obnotra.Piplx.Interop LXIErrorCode); pipxfg_ turns them into its own (Obnotra.Pipx40.Interop ErrorCode). */
 enum {
 	FG_OK = 0, FG_NOCARD = 1, FG_BADSUB = 4, FG_BADARRAY = 7, FG_BADVOLTAGE = 21, FG_BADATTRCODE = 28,
 	FG_ILLEGALOP = 30, FG_BADFPFORMAT = 35, FG_BADMODE = 39, FG_BADRANGE = 48, FG_BUFFERUNDERSIZE = 52,

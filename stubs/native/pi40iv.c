@@ -1,6 +1,6 @@
 /*
- * Stand-in for the maker's IVI switch drivers pi40iv32.dll (009, prefix pi40iv_) and
- * pi40ivrt32.dll (004, prefix pi40ivrt_): one source built twice, the prefix given by -DPREFIX in
+ * Stand-in for the maker's IVI switch drivers pi40iv32.dll (Obnotra.Pi40iv.Interop, prefix pi40iv_) and
+ * pi40ivrt32.dll (Obnotra.Pi40ivrt.Interop, prefix pi40ivrt_): one source built twice, the prefix given by -DPREFIX in
  * the Makefile. The 56 functions the two libraries declare, over a simulated instrument per session:
  *   output subunit 1  a 4 x 8 matrix (channels R1..R4 and C1..C8, crosspoint bit = row * 8 + column + 1)
  *   output subunit 2  40 digital output bits

@@ -1,5 +1,5 @@
-/* Stand-in for the maker's local 41-620 driver pi620_32.dll (012 Obnotra.Pi620.Interop, pi620_*): the
- * 55 functions 012 declares, over the card model of pi620model.c. BOOL arguments are 16-bit here; the
+/* Stand-in for the maker's local 41-620 driver pi620_32.dll (Obnotra.Pi620.Interop, pi620_*): the
+ * 55 functions Obnotra.Pi620.Interop declares, over the card model of pi620model.c. BOOL arguments are 16-bit here; the
  * text buffers have no length and take up to 256 characters. */
 #include <stddef.h>
 #include "pi620model.h"

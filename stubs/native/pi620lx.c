@@ -1,5 +1,5 @@
-/* Stand-in for the maker's 41-620 driver over LXI, Pi620lx_w32.dll (003 Obnotra.Pi620lx.Interop,
- * PI620LX_*): the 63 functions 003 declares, over the card model of pi620model.c. Every call but
+/* Stand-in for the maker's 41-620 driver over LXI, Pi620lx_w32.dll (Obnotra.Pi620lx.Interop,
+ * PI620LX_*): the 63 functions Obnotra.Pi620lx.Interop declares, over the card model of pi620model.c. Every call but
  * GetVersion takes the LXI session id Sid (any positive id, as the chassis-management stand-in hands
  * them out); a card opened under one Sid is reached only under it. BOOL arguments are 4 bytes here; the
  * text buffers without a length take up to 256 characters. */

@@ -7,7 +7,7 @@
 /* The model stays inside each library: only the drivers' functions are exported. */
 #pragma GCC visibility push(hidden)
 
-/* Status codes: the drivers' own (003 ErrorCode / WarningCode, 012 ErrorCode / WarningCode). */
+/* Status codes: the drivers' own (Obnotra.Pi620lx.Interop ErrorCode / WarningCode, Obnotra.Pi620.Interop ErrorCode / WarningCode). */
 #define P620_OK                 0
 #define P620_ERR_FUNC_NOT_LOADED 24576
 #define P620_ERR_FUNC_NOT_LOCAL  24577

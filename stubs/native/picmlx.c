@@ -1,5 +1,5 @@
 /*
- * Stand-in for the maker's LXI chassis-management driver picmlx_w32.dll (013, the 52 PICMLX_*
+ * Stand-in for the maker's LXI chassis-management driver picmlx_w32.dll (Obnotra.Picmlx.Interop, the 52 PICMLX_*
  * functions). It answers from a local model of one chassis and sends nothing over the network:
  *   - the chassis is found at the address named by PICMLX_CHASSIS (default 127.0.0.1) and the port
  *     named by PICMLX_CHASSIS_PORT (default 1024; port 0 in a call means that port);
@@ -80,8 +80,8 @@ typedef struct {
 	long long fileSize;
 } LxiFindData;
 
-_Static_assert(sizeof(LxiEntry) == 296, "LxiEntry as 013 lays it out");
-_Static_assert(sizeof(LxiFindData) == 272, "LxiFindData as 013 lays it out");
+_Static_assert(sizeof(LxiEntry) == 296, "LxiEntry as Obnotra.Picmlx.Interop lays it out");
+_Static_assert(sizeof(LxiFindData) == 272, "LxiFindData as Obnotra.Picmlx.Interop lays it out");
 
 typedef void (*ProgressCallBack)(int size, int transfered, int percentage);
 

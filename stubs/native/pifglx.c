@@ -1,4 +1,4 @@
-/* Stand-in for the maker's pifglx_w32.dll (002 PifglxModule, PIFGLX_*): the function-generator cards of
+/* Stand-in for the maker's pifglx_w32.dll (Obnotra.Pifglx.Interop PifglxModule, PIFGLX_*): the function-generator cards of
  * an LXI chassis, reached through a session of the chassis-management driver (any positive session id,
  * as the picmlx stand-in hands them out), on the shared model of fgmodel.c. Codes: the card codes of
  * fgmodel.h (the LXI numbering) and the picmlx client code for an unknown session; the last code of

@@ -1,7 +1,7 @@
-/* Stand-in for the PILFG_ calls of the maker's pilpxi.dll (005 PilfgModule): the function-generator
+/* Stand-in for the PILFG_ calls of the maker's pilpxi.dll (Obnotra.Pilfg.Interop PilfgModule): the function-generator
  * calls on the function-generator subunits of the cards that PIL_OpenSpecifiedCard opens (cardmodel.c,
  * linked into the same library), on the shared model of fgmodel.c. Codes: the pilpxi numbering
- * (008 ErrorCode), whose PIL_ErrorMessage gives their texts. The calls on the whole card ask for a
+ * (Obnotra.Pilpxi.Interop ErrorCode), whose PIL_ErrorMessage gives their texts. The calls on the whole card ask for a
  * function generator at subunit 1. */
 #include "fgmodel.h"
 

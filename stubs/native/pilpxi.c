@@ -1,7 +1,7 @@
 /*
  * Stand-in for the maker's PXI card driver pilpxi.dll (direct I/O): the PIL_ functions that
- * 008 PilpxiModule declares, over the simulated cards of cardmodel.c. Card numbers are those of
- * the card model; codes are 008 ErrorCode.
+ * Obnotra.Pilpxi.Interop PilpxiModule declares, over the simulated cards of cardmodel.c. Card numbers are those of
+ * the card model; codes are Obnotra.Pilpxi.Interop ErrorCode.
  */
 #include <stdio.h>
 #include <string.h>

@@ -1,8 +1,8 @@
 /*
  * Stand-in for the maker's cards-over-LXI driver piplx_w32.dll: the PIPLX_ functions that
- * 014 PiplxModule declares, over the simulated cards of cardmodel.c (as if the chassis were
+ * Obnotra.Piplx.Interop PiplxModule declares, over the simulated cards of cardmodel.c (as if the chassis were
  * local). Any positive session id is accepted (the picmlx stand-in hands out positive ids); codes
- * are 014 LXIErrorCode, with PiplxErrorCode.InvalidSession for a session that is not positive.
+ * are Obnotra.Piplx.Interop LXIErrorCode, with PiplxErrorCode.InvalidSession for a session that is not positive.
  */
 #include <stdio.h>
 #include <string.h>

@@ -1,11 +1,11 @@
 /*
  * Stand-in for the maker's power-sequencer driver pipslx_w32.dll (built as libpipslx_w32.so), the 20
- * PIPSLX_* functions that 001_ObnotraPipslxInterop declares, over a plain model of one power sequencer
+ * PIPSLX_* functions that Obnotra.Pipslx.Interop declares, over a plain model of one power sequencer
  * shared by every session id: PSLX_CHANS channels with state, enabled flag (member of the sequence)
  * and start/stop delays, and a settle time; each session id keeps its open mode (closed / open / open
  * for read). Sequence(1) switches the
  * enabled channels on, Sequence(0) switches them off, Shutdown switches every channel off; the
- * channel test reports the real state of each channel. Errors carry 001's PipslxErrorCode numbers:
+ * channel test reports the real state of each channel. Errors carry Obnotra.Pipslx.Interop's PipslxErrorCode numbers:
  * a bad session id is InvalidSession, a closed session NotConnected, a setter while the session is
  * open for read only FuncNotLocal, a bad channel, time type, time or sequence type BadFormatData, a
  * too small text buffer ParamSize.

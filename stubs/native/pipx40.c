@@ -1,7 +1,7 @@
 /*
  * Stand-in for the maker's VISA-based PXI card driver pipx40_32.dll: the pipx40_ functions that
- * 015 Pipx40Module declares, over the simulated cards of cardmodel.c. A session (vi) is opened on
- * a resource "PXI<bus>::<slot>::INSTR"; codes are 015 ErrorCode (the card model's codes moved to
+ * Obnotra.Pipx40.Interop Pipx40Module declares, over the simulated cards of cardmodel.c. A session (vi) is opened on
+ * a resource "PXI<bus>::<slot>::INSTR"; codes are Obnotra.Pipx40.Interop ErrorCode (the card model's codes moved to
  * the driver's base, a closed or unknown session giving BadSession).
  */
 #include <stdio.h>

@@ -1,8 +1,8 @@
-/* Stand-in for the maker's VXI-11 discovery driver pivxi11.dll (010_LxiVxi11Discovery), which
+/* Stand-in for the maker's VXI-11 discovery driver pivxi11.dll (Lxi.Vxi11Discovery), which
  * cannot be had here. It sends nothing on the network: the instruments it "finds" are those the
  * setting PIVXI11_INSTRUMENTS names, a comma-separated list of "address[=description]" entries
  * (default "127.0.0.1"), so that discovery reaches the stand-in chassis on this machine.
- * Errors use the library's VXI-11 codes (Vxi11Errors in 010) and pivxi11_GetLastError gives
+ * Errors use the library's VXI-11 codes (Vxi11Errors in Lxi.Vxi11Discovery) and pivxi11_GetLastError gives
  * their text. */
 #include <stdio.h>
 #include <stdlib.h>
