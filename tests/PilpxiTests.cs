@@ -238,6 +238,10 @@ namespace Obnotra.Tests
             Assert.Equal(0, PilpxiModule.SetAttribute(card, 2, 1, GetAttributeCodes.IsSlew, true));
             Assert.Equal(0, PilpxiModule.GetAttribute(card, 2, 1, GetAttributeCodes.IsSlew, ref slewing));
             Assert.True(slewing);
+            bool[] slewings = { true };
+            Assert.Equal(0, PilpxiModule.SetAttribute(card, 2, 1, GetAttributeCodes.IsSlew, new[] { false }));
+            Assert.Equal(0, PilpxiModule.GetAttribute(card, 2, 1, GetAttributeCodes.IsSlew, ref slewings));
+            Assert.False(slewings[0]);
             Assert.Equal(0, PilpxiModule.GetAttribute(card, 0, 1, GetAttributeCodes.TemperatureSensorCount, ref number));
             double[] temperatures = new double[number];
             Assert.Equal(0, PilpxiModule.GetAttribute(card, 0, 1, GetAttributeCodes.TsTemperaturesCelsius, ref temperatures));

@@ -178,6 +178,10 @@ namespace Obnotra.Tests
             Assert.Equal(0, PiplxModule.SetAttribute(S, psu, 2, true, AttributeCodesEnum.IsSlew, true));
             Assert.Equal(0, PiplxModule.GetAttribute(S, psu, 2, true, AttributeCodesEnum.IsSlew, ref slewing));
             Assert.True(slewing);
+            bool[] slewings = { true };
+            Assert.Equal(0, PiplxModule.SetAttribute(S, psu, 2, true, AttributeCodesEnum.IsSlew, new[] { false }));
+            Assert.Equal(0, PiplxModule.GetAttribute(S, psu, 2, true, AttributeCodesEnum.IsSlew, ref slewings));
+            Assert.False(slewings[0]);
             byte slew = 0;
             Assert.Equal(0, PiplxModule.SetAttribute(S, psu, 2, true, AttributeCodesEnum.SlewRate, (byte)200));
             Assert.Equal(0, PiplxModule.GetAttribute(S, psu, 2, true, AttributeCodesEnum.SlewRate, ref slew));

@@ -204,6 +204,10 @@ namespace Obnotra.Tests
             Assert.Equal(0, Pipx40Module.SetAttribute(vi, 2, 1, GetAttributeCodes.IsSlew, true));
             Assert.Equal(0, Pipx40Module.GetAttribute(vi, 2, 1, GetAttributeCodes.IsSlew, ref slewing));
             Assert.True(slewing);
+            bool[] slewings = { true };
+            Assert.Equal(0, Pipx40Module.SetAttribute(vi, 2, 1, GetAttributeCodes.IsSlew, new[] { false }));
+            Assert.Equal(0, Pipx40Module.GetAttribute(vi, 2, 1, GetAttributeCodes.IsSlew, ref slewings));
+            Assert.False(slewings[0]);
             StringBuilder dump = new StringBuilder(256);
             Assert.Equal(0, Pipx40Module.GetAttribute(vi, 1, 1, GetAttributeCodes.DataDump, ref dump));
             Assert.StartsWith("PSUDC", dump.ToString());

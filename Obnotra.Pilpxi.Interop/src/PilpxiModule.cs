@@ -405,6 +405,8 @@ namespace Obnotra.Pilpxi.Interop {
 							break;
 						default: break;
 					}
+				} else if(arr is bool[]) {
+					for(int i = 0; i < arr.Length; i++) arr.SetValue(BitConverter.ToInt32(data, i * 4) != 0, i);
 				} else Buffer.BlockCopy(data, 0, arr, 0, data.Length);
 			} finally {
 				Marshal.FreeHGlobal(unmanagedPointer);
@@ -433,6 +435,7 @@ namespace Obnotra.Pilpxi.Interop {
 					len = Marshal.SizeOf(Type.GetType(typeString)) * arr.Length;
 					unmanagedPointer = Marshal.AllocHGlobal(len);
 					byte[] rawData = new byte[len];
+					if(arr is bool[]) arr = Array.ConvertAll((bool[])arr, b => b ? 1 : 0);
 					Buffer.BlockCopy(arr, 0, rawData, 0, len);
 					Marshal.Copy(rawData, 0, unmanagedPointer, rawData.Length);
 				} else if(attrValue is string || attrValue is StringBuilder) {

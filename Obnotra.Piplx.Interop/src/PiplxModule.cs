@@ -564,6 +564,14 @@ namespace Obnotra.Piplx.Interop
                             break;                       
                     }
                 }
+                else if (arrayAttrValue is bool[])
+                {
+                    // A bool takes four bytes in the block (its marshalled size) but one in the array.
+                    for (int i = 0; i < arrayAttrValue.Length; i++)
+                    {
+                        arrayAttrValue.SetValue(BitConverter.ToInt32(bAttrValue, i * 4) != 0, i);
+                    }
+                }
                 else
                 {
                     // Buffer.BlockCopy copies raw bytes and accepts only arrays of primitive
@@ -630,7 +638,12 @@ namespace Obnotra.Piplx.Interop
                     pAttrValue = Marshal.AllocHGlobal(size);
                     byte[] bAttrValue = new byte[size];
                     // BlockCopy requires a primitive element type and throws for any other array
-                    // before the native call.
+                    // before the native call. A bool array goes as four-byte values, the
+                    // marshalled size of bool.
+                    if (arrayAttrValue is bool[])
+                    {
+                        arrayAttrValue = Array.ConvertAll((bool[])arrayAttrValue, b => b ? 1 : 0);
+                    }
                     Buffer.BlockCopy(arrayAttrValue, 0, bAttrValue, 0, size);
                     Marshal.Copy(bAttrValue, 0, pAttrValue, bAttrValue.Length);
                 }

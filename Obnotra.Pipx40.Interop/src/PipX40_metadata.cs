@@ -364,6 +364,14 @@ namespace Obnotra.Pipx40.Interop
 							break;
 					}
 				}
+				else if (arr is bool[])
+				{
+					// A bool takes four bytes in the block (its marshalled size) but one in the array.
+					for (int i = 0; i < arr.Length; i++)
+					{
+						arr.SetValue(BitConverter.ToInt32(__buffer, i * 4) != 0, i);
+					}
+				}
 				else
 				{
 					// BlockCopy writes straight into the caller's array, so element types must be
@@ -416,6 +424,10 @@ namespace Obnotra.Pipx40.Interop
 					__value = Marshal.AllocHGlobal(__size);
 
 					byte[] __buffer = new byte[__size];
+					if (arr is bool[])
+					{
+						arr = Array.ConvertAll((bool[])arr, b => b ? 1 : 0);
+					}
 					Buffer.BlockCopy(arr, 0, __buffer, 0, __buffer.Length);
 					Marshal.Copy(__buffer, 0, __value, __buffer.Length);
 				}

@@ -812,6 +812,12 @@ namespace Obnotra.Pipx40.Interop
                             break;
                     }
                 }
+                else if (arr is bool[])
+                {
+                    // A bool takes four bytes in the block (its marshalled size) but one in the array.
+                    for (int i = 0; i < arr.Length; i++)
+                        arr.SetValue(BitConverter.ToInt32(buffer, i * 4) != 0, i);
+                }
                 else
                 {
                     // Arrays are filled in place, so attrValue still refers to the caller's own
@@ -871,7 +877,10 @@ namespace Obnotra.Pipx40.Interop
                     src = Marshal.AllocHGlobal(size);
                     byte[] buffer = new byte[size];
                     // The data is staged in a managed byte array because Marshal.Copy has no
-                    // overload that takes a plain Array.
+                    // overload that takes a plain Array. A bool array goes as four-byte values,
+                    // the marshalled size of bool.
+                    if (arr is bool[])
+                        arr = Array.ConvertAll((bool[])arr, b => b ? 1 : 0);
                     Buffer.BlockCopy(arr, 0, buffer, 0, buffer.Length);
                     Marshal.Copy(buffer, 0, src, buffer.Length);
                 }
