@@ -129,6 +129,12 @@ namespace Components {
             // states again after any change of Rows, Columns or switch size.
             switchStates = new bool[Rows, Columns];     //Переинициализируем под размер матрицы
 
+            // The old switches are let go: the property descriptor would otherwise keep each one,
+            // and this matrix through its handler, for the life of the program.
+            if (displayedSwitches != null)
+                foreach (MSwitch sw in displayedSwitches)
+                    DependencyPropertyDescriptor.FromProperty(MSwitch.SwitchStateDP, typeof(MSwitch)).RemoveValueChanged(sw, RaiseDisplayedSwitch_Clicked);
+
             // This removes the scroll bars along with everything else. The two bars are kept in
             // fields and added back below, so their handlers and settings survive the rebuild.
             matrix.Children.Clear();    //убираем скролл, всё остальное ещё раз придётся добавлять в специальном порядке
